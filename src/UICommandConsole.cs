@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no members or behaviour.
+/// </summary>
+public class UICommandConsole : MonoBehaviour
+{
+
+	
+	
+}
