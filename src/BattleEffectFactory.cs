@@ -78,7 +78,7 @@ public class BattleEffectFactory : MonoBehaviour {
 		if(attackInfo.attackType == BattleManager.AttackType.Other || attackInfo.attackType == BattleManager.AttackType.Skill){
 			//is null state, use damage type effect if normal attack
 			if(attackInfo.attackState.attackType == BattleManager.AttackType.Other || attackInfo.attackState.attackType == BattleManager.AttackType.Skill){
-				if(attackInfo.damageType == BattleManager.DamageType.Normal){
+				if(attackInfo.damageType == BattleManager.DamageType.Melee){
 					SetAttackEffect (attackInfo.source.state.attackType, attackInfo);
 				}
 

@@ -555,7 +555,7 @@ public class BattleManager : Singleton<BattleManager>
         enemys.Clear();
     }
 
-    public CharacterBehavior SpawnEnemy(string name, Vector3 position, int level, string behaviour, bool champion, List<string> championNames, SpawnData spawnData)
+    public CharacterBehavior SpawnEnemy(string name, Vector3 position, int level, string behaviour, bool champion, List<string> championNames, SpawnData spawnData = null)
     {
         CharacterBehavior enemy = factory.SpawnEnemy(name, position, level, behaviour, champion, championNames, spawnData);
 
@@ -2268,7 +2268,7 @@ public class BattleManager : Singleton<BattleManager>
         }
 	}
 
-	public static void RemoveStateEffect(CharacterBehavior target, string stateName, int count)
+	public static void RemoveStateEffect(CharacterBehavior target, string stateName, int count = 1)
 	{
 		CharacterState state = instance.stateData.GetSkillData(stateName);
 		RemoveStateEffect (target, state, count);

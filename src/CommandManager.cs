@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using RO;
 using Rewired;
 public class CommandManager : Singleton<CommandManager>
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using RO;
 using Rewired;
 public class ControllerManager : Singleton<ControllerManager> {
 

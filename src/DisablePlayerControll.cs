@@ -1,5 +1,4 @@
 using UnityEngine;
-using RO;
 public class DisablePlayerControll : MonoBehaviour {
 
 	// Use this for initialization

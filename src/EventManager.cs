@@ -197,7 +197,7 @@ public class EventManager : Singleton<EventManager> {
 	}
 
 	public void SendMessageToEvent(int value) {
-
+		eventInterpreter.SendMessage(value);
 	}
 
 	//イベントのリロード

@@ -463,6 +463,27 @@ public class GameManager : Singleton<GameManager>
         float waitTime = ScreenEffectManager.instance.fade.fadeTime;
         Invoke("ChangeMapWithFadeEnd", waitTime + 0.1f);
     }
+    private void ChangeMapWithFadeEnd()
+    {
+        ChangeMap(changeMap.mapID, changeMap.x, changeMap.y, changeMap.direction);
+        SetEventObjectsPosition();
+        eventObjectsPosition = null;
+        if (changeMapCallback != null)
+        {
+            changeMapCallback();
+            changeMapCallback = null;
+        }
+        if (OnChangeMap != null)
+        {
+            OnChangeMap(TileMapManager.instance.currentTiledData);
+        }
+        if (autoSave && !isInoreAutoSaveMapID(changeMap.mapID))
+        {
+            AutoSave();
+        }
+        ChangeMapAutoSave();
+        isChangingMap = false;
+    }
     private void EnablePlayerControll()
     {
         if (!player.controller.gameObject.activeSelf)
@@ -807,6 +828,10 @@ public class GameManager : Singleton<GameManager>
     {
         instance.SaveGame(filename, saveType);
         instance.SaveGame(string.Empty, GameData.SaveType.Continue);
+    }
+    public static void Save()
+    {
+        Save(string.Empty, GameData.SaveType.Normal);
     }
     public static void Load(string name, string extension = ".save")
     {

@@ -181,7 +181,7 @@ public class UISave : MonoBehaviour
 	void Load(string name)
 	{
 		Singleton<GameManager>.instance.PlaySound(loadSound);
-		GameManager.Load(name);
+		GameManager.Load(name, string.Empty);
 		menu.menu.isEnabled = false;
 		isUsingItem = true;
 		float time = Singleton<ScreenEffectManager>.instance.fadeTime;

@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Prinelor;
 using System;
 using System.Linq;
-using AA2;
 
 public class Wanderer : MonoBehaviour {
 	public tk2dSprite sprite;

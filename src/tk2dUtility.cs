@@ -1,7 +1,4 @@
 using UnityEngine;
-using Prinelor;
-using AA2;
-using SAM.UI;
 
 public static class tk2dUtility {
 

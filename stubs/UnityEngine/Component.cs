@@ -1,0 +1,73 @@
+// Stand-in for Unity's Component (UnityEngine): something attached to a GameObject; forwards
+// name, tag, lookups and messages to its GameObject.
+using System;
+
+namespace UnityEngine
+{
+	public class Component : Object
+	{
+		public GameObject gameObject { get; internal set; }
+
+		public Transform transform
+		{
+			get { return gameObject.transform; }
+		}
+
+		public override string name
+		{
+			get { return gameObject.name; }
+			set { gameObject.name = value; }
+		}
+
+		public string tag
+		{
+			get { return gameObject.tag; }
+			set { gameObject.tag = value; }
+		}
+
+		public T GetComponent<T>()
+		{
+			return gameObject.GetComponent<T>();
+		}
+
+		public Component GetComponent(Type type)
+		{
+			return gameObject.GetComponent(type);
+		}
+
+		public T[] GetComponents<T>()
+		{
+			return gameObject.GetComponents<T>();
+		}
+
+		public T GetComponentInChildren<T>()
+		{
+			return gameObject.GetComponentInChildren<T>();
+		}
+
+		public T[] GetComponentsInChildren<T>()
+		{
+			return gameObject.GetComponentsInChildren<T>();
+		}
+
+		public T[] GetComponentsInChildren<T>(bool includeInactive)
+		{
+			return gameObject.GetComponentsInChildren<T>(includeInactive);
+		}
+
+		public T GetComponentInParent<T>()
+		{
+			return gameObject.GetComponentInParent<T>();
+		}
+
+		public void SendMessage(string methodName)
+		{
+			gameObject.SendMessage(methodName);
+		}
+
+		public void SendMessage(string methodName, object value)
+		{
+			gameObject.SendMessage(methodName, value);
+		}
+	}
+}

@@ -1,0 +1,9 @@
+// Stand-in for Unity's EventType (UnityEngine): the kind of a GUI event.
+namespace UnityEngine
+{
+	public enum EventType
+	{
+		Layout,
+		Repaint
+	}
+}

@@ -1,0 +1,8 @@
+// Stand-in for Unity's GUISkin (UnityEngine): the styles GUI draws with.
+namespace UnityEngine
+{
+	public class GUISkin
+	{
+		public GUIStyle label { get; set; } = new GUIStyle();
+	}
+}

@@ -1,0 +1,12 @@
+// Stand-in for Unity's LogType (UnityEngine): the kind of a logged message.
+namespace UnityEngine
+{
+	public enum LogType
+	{
+		Error,
+		Assert,
+		Warning,
+		Log,
+		Exception
+	}
+}

@@ -1,0 +1,12 @@
+// Stand-in for Unity's TextGenerationSettings (UnityEngine): what a TextGenerator lays text out with.
+namespace UnityEngine
+{
+	public struct TextGenerationSettings
+	{
+		public Font font;
+		public int fontSize;
+		public FontStyle fontStyle;
+		public Vector2 generationExtents;
+		public float scaleFactor;
+	}
+}
