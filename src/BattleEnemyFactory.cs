@@ -38,6 +38,7 @@ public class BattleEnemyFactory : MonoBehaviour
 		}
 
 		CharacterBehavior enemy = spawnObject.GetComponent<CharacterBehavior>();
+		// BattleManager counts enemies of a kind by object name.
 		enemy.name = name;
 
 		// Under the enemies' parent, whose child count tells the battle whether enemies are left.

@@ -34,12 +34,37 @@ public class CharacterBehavior : MonoBehaviour
 	/// </summary>
 	public float jumpPowerRate = 1f;
 
-	public bool isDoNotMovement;
-	public bool isDoNotJump;
 	public bool isInvincible;
 	public bool isWarp;
 
 	public bool isDead { get; private set; }
+
+	/// <summary>
+	/// Set by skills; a stun the character does not resist also holds it in place.
+	/// </summary>
+	public bool isDoNotMovement
+	{
+		get
+		{
+			return _isDoNotMovement || isStunned;
+		}
+		set
+		{
+			_isDoNotMovement = value;
+		}
+	}
+
+	public bool isDoNotJump
+	{
+		get
+		{
+			return _isDoNotJump || isStunned;
+		}
+		set
+		{
+			_isDoNotJump = value;
+		}
+	}
 
 	/// <summary>
 	/// Raised with OnInitialize, after the skills are initialized.
@@ -66,6 +91,8 @@ public class CharacterBehavior : MonoBehaviour
 	public event Action<CharacterState> OnRemoveState;
 	public event Action OnHitWall;
 
+	private bool _isDoNotMovement;
+	private bool _isDoNotJump;
 	private bool isInitializing;
 	private BattleSpawnShadow spawnShadow;
 	private List<StateEffect> damageOverTimes = new List<StateEffect>();
@@ -102,6 +129,17 @@ public class CharacterBehavior : MonoBehaviour
 		get
 		{
 			return effects.Exists(e => e.state.stun);
+		}
+	}
+
+	/// <summary>
+	/// Stunned and not immune, which takes a total stun resist of 1 or more.
+	/// </summary>
+	private bool isStunned
+	{
+		get
+		{
+			return isStun && state.totalStunResist < 1f;
 		}
 	}
 
@@ -159,6 +197,25 @@ public class CharacterBehavior : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// The character's skills: those in activeSkills and every skill on the objects under it.
+	/// </summary>
+	private List<Skill> skills
+	{
+		get
+		{
+			List<Skill> list = new List<Skill>(GetComponentsInChildren<Skill>(true));
+			foreach (ActiveSkill activeSkill in activeSkills)
+			{
+				if (activeSkill != null && !list.Contains(activeSkill))
+				{
+					list.Add(activeSkill);
+				}
+			}
+			return list;
+		}
+	}
+
 	public float movementSpeedRate
 	{
 		get
@@ -176,6 +233,10 @@ public class CharacterBehavior : MonoBehaviour
 		spawnShadow = GetComponent<BattleSpawnShadow>();
 	}
 
+	/// <summary>
+	/// The skills get their owner at once, before their own Start runs; their OnInitialize waits for
+	/// the first LateUpdate.
+	/// </summary>
 	void OnEnable()
 	{
 		isDead = false;
@@ -184,6 +245,8 @@ public class CharacterBehavior : MonoBehaviour
 		isDoNotMovement = false;
 		isDoNotJump = false;
 		isInitializing = true;
+
+		skills.ForEach(s => s.characterBehavior = this);
 	}
 
 	/// <summary>
@@ -248,17 +311,7 @@ public class CharacterBehavior : MonoBehaviour
 		state.movementPower = 0f;
 		SetJumpForce();
 
-		foreach (ActiveSkill activeSkill in activeSkills)
-		{
-			if (activeSkill != null)
-			{
-				activeSkill.Initialize(this);
-			}
-		}
-		foreach (PassiveSkill passiveSkill in GetComponentsInChildren<PassiveSkill>(true))
-		{
-			passiveSkill.Initialize(this);
-		}
+		skills.ForEach(s => s.Initialize(this));
 
 		if (OnInitialize != null)
 		{

@@ -168,7 +168,7 @@ public class EventPageData : ICloneable {
 		tags = new List<string>();
 		// Tags are written in the page name as "{tag-a,b}"; for example "Door{tag-key,red}" gives
 		// tags key and red and leaves the name "Door".
-		MatchCollection matches = Regex.Matches(name, "{tag-[,-/\\_a-zA-Z0-9]+}");
+		MatchCollection matches = Regex.Matches(name, "{tag-[,-/_a-zA-Z0-9]+}");
 		foreach(Match match in matches) {
 			var tagCategories = match.Value.Replace("{tag-", string.Empty).Replace("}", string.Empty);
 			var categories = tagCategories.Split(',');
@@ -178,7 +178,7 @@ public class EventPageData : ICloneable {
 			}
 		}
 
-		name = Regex.Replace(name, "{tag-[,-/\\_a-zA-Z0-9]+}", string.Empty);
+		name = Regex.Replace(name, "{tag-[,-/_a-zA-Z0-9]+}", string.Empty);
 
 		if(list != null) {
 			list.ForEach((EventCommandData l) => {

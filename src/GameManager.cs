@@ -483,6 +483,8 @@ public class GameManager : Singleton<GameManager>
         }
         ChangeMapAutoSave();
         isChangingMap = false;
+        // The events' moves are started again once the screen has faded in.
+        Invoke("EnablePlayerControll", ScreenEffectManager.instance.fade.fadeTime);
     }
     private void EnablePlayerControll()
     {

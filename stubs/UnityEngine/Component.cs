@@ -1,5 +1,5 @@
 // Stand-in for Unity's Component (UnityEngine): something attached to a GameObject; forwards
-// name, tag, lookups and messages to its GameObject.
+// name, tag and component lookups to its GameObject.
 using System;
 
 namespace UnityEngine
@@ -30,11 +30,6 @@ namespace UnityEngine
 			return gameObject.GetComponent<T>();
 		}
 
-		public Component GetComponent(Type type)
-		{
-			return gameObject.GetComponent(type);
-		}
-
 		public T[] GetComponents<T>()
 		{
 			return gameObject.GetComponents<T>();
@@ -58,16 +53,6 @@ namespace UnityEngine
 		public T GetComponentInParent<T>()
 		{
 			return gameObject.GetComponentInParent<T>();
-		}
-
-		public void SendMessage(string methodName)
-		{
-			gameObject.SendMessage(methodName);
-		}
-
-		public void SendMessage(string methodName, object value)
-		{
-			gameObject.SendMessage(methodName, value);
 		}
 	}
 }

@@ -3,8 +3,10 @@
 // API for the host and the tests:
 //   Engine.Step(deltaTime = 1/60)  runs one frame in Unity's order: advance Time (deltaTime scaled
 //       by Time.timeScale), Start for new scripts, FixedUpdate, Update, due Invoke calls,
-//       coroutines, the Physics2D step with its trigger/collision messages, LateUpdate, then the
-//       destruction of what Destroy marked (OnDisable, OnDestroy), and the end of one-frame input.
+//       coroutines, audio positions, the Physics2D step with its trigger/collision messages,
+//       LateUpdate, then the destruction of what Destroy marked (OnDisable, OnDestroy), and the
+//       end of one-frame input. FixedUpdate and physics run once a frame, and not at all while
+//       Time.timeScale is 0.
 //   Engine.Reset()  removes every object from the scene (without calling their scripts) and resets
 //       Time, Input, pending invokes, coroutines and contacts, so a test starts clean.
 //   Engine.objects  all live GameObjects of the scene (active or not) in creation order,
@@ -13,7 +15,7 @@
 //       Instantiate (see there).
 //   Engine.hasQuit  true once Application.Quit took effect (after OnApplicationQuit): stop the loop.
 //   Input.SetKey(KeyCode, bool held) / Input.PressKey(KeyCode)  keys for the next frame.
-// Messages (Awake, Start, Update, OnTriggerEnter2D, SendMessage targets, ...) are found by name,
+// Messages (Awake, Start, Update, OnTriggerEnter2D, Invoke targets, ...) are found by name,
 // public or private, once per type. An exception in a script is logged like Unity does
 // (standard output and Application.logMessageReceived, LogType.Exception) and the frame goes on.
 using System;
@@ -32,12 +34,6 @@ namespace UnityEngine
 			public float time;
 		}
 
-		class PendingDestroy
-		{
-			public Object target;
-			public float time;
-		}
-
 		static readonly List<GameObject> liveObjects = new List<GameObject>();
 		static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		internal static readonly List<AudioSource> audioSources = new List<AudioSource>();
@@ -45,7 +41,7 @@ namespace UnityEngine
 		internal static readonly List<Rigidbody2D> bodies = new List<Rigidbody2D>();
 		static readonly List<Invocation> invocations = new List<Invocation>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
-		static readonly List<PendingDestroy> destroyQueue = new List<PendingDestroy>();
+		static readonly List<Object> destroyQueue = new List<Object>();
 		static readonly Dictionary<Type, Dictionary<string, MethodInfo>> methodCache = new Dictionary<Type, Dictionary<string, MethodInfo>>();
 		static int frame;
 		// Game time is a sum of float steps: a wait due within this margin is due now, so that, for
@@ -68,13 +64,14 @@ namespace UnityEngine
 			GUI.BeginFrame();
 			Time.Advance(deltaTime);
 			RunStarts();
-			RunPhase("FixedUpdate");
+			// With time stopped (timeScale 0) there is no fixed step: no FixedUpdate, no physics.
+			if (Time.deltaTime > 0f) RunPhase("FixedUpdate");
 			RunStarts();
 			RunPhase("Update");
 			RunInvokes();
 			RunCoroutines();
 			foreach (AudioSource a in audioSources.ToArray()) a.Advance(Time.unscaledDeltaTime);
-			Physics2D.Simulate(Time.deltaTime);
+			if (Time.deltaTime > 0f) Physics2D.Simulate(Time.deltaTime);
 			RunPhase("LateUpdate");
 			RunDestroys();
 			Input.EndFrame();
@@ -236,23 +233,6 @@ namespace UnityEngine
 		{
 			MethodInfo m = FindMethod(b.GetType(), message, 0);
 			if (m != null) Call(b, m, null);
-		}
-
-		// Calls the named method (with the value if it takes one) on each script of the object;
-		// false if none has it.
-		internal static bool SendMessage(GameObject g, string methodName, object value)
-		{
-			bool received = false;
-			foreach (Component c in g.components.ToArray())
-			{
-				MonoBehaviour b = c as MonoBehaviour;
-				if (b == null || b.engineDestroyed) continue;
-				MethodInfo m = FindMethod(b.GetType(), methodName, -1);
-				if (m == null) continue;
-				received = true;
-				Call(b, m, m.GetParameters().Length == 1 ? new object[] { value } : null);
-			}
-			return received;
 		}
 
 		// A physics message goes to every script of the object, enabled or not, as in Unity.
@@ -449,20 +429,20 @@ namespace UnityEngine
 
 		// ---- destruction ----
 
-		internal static void MarkDestroy(Object target, float delay)
+		internal static void MarkDestroy(Object target)
 		{
 			if (ReferenceEquals(target, null) || target.engineDestroyed) return;
-			destroyQueue.Add(new PendingDestroy { target = target, time = Time.time + delay });
+			destroyQueue.Add(target);
 		}
 
+		// Also what OnDisable/OnDestroy destroy in turn.
 		static void RunDestroys()
 		{
-			while (true)
+			while (destroyQueue.Count > 0)
 			{
-				PendingDestroy next = destroyQueue.Find(d => d.time <= Time.time + TimeMargin);
-				if (next == null) break;
-				destroyQueue.Remove(next);
-				DestroyNow(next.target);
+				Object next = destroyQueue[0];
+				destroyQueue.RemoveAt(0);
+				DestroyNow(next);
 			}
 		}
 
@@ -525,27 +505,8 @@ namespace UnityEngine
 			foreach (GameObject g in liveObjects)
 			{
 				if (!g.activeInHierarchy) continue;
-				if (type.IsInstanceOfType(g)) return g;
 				Component c = g.GetComponent(type);
 				if (c != null) return c;
-			}
-			return null;
-		}
-
-		// An active object by name, or by path ("Root/Child/Child", "/Root" for a root object).
-		internal static GameObject Find(string name)
-		{
-			if (name.IndexOf('/') < 0)
-				return liveObjects.Find(g => g.name == name && g.activeInHierarchy);
-			string[] parts = name.TrimStart('/').Split('/');
-			bool rootOnly = name.StartsWith("/");
-			foreach (GameObject g in liveObjects)
-			{
-				if (g.name != parts[0] || (rootOnly && !ReferenceEquals(g.transform.parentTransform, null))) continue;
-				Transform t = g.transform;
-				for (int i = 1; i < parts.Length && t != null; i++)
-					t = t.children.Find(child => child.gameObject.name == parts[i]);
-				if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
 			}
 			return null;
 		}

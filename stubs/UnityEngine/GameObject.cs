@@ -9,6 +9,7 @@ namespace UnityEngine
 	{
 		internal readonly List<Component> components = new List<Component>();
 		bool isActiveSelf = true;
+		int layerIndex;
 		// Set by Engine.MakePrefab: the tree below is an asset, outside the scene.
 		internal bool isPrefabRoot;
 
@@ -29,8 +30,6 @@ namespace UnityEngine
 			this.name = name;
 			isActiveSelf = active;
 		}
-
-		int layerIndex;
 
 		public Transform transform { get; internal set; }
 		public string tag { get; set; } = "Untagged";
@@ -151,7 +150,7 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		public Component GetComponent(Type type)
+		internal Component GetComponent(Type type)
 		{
 			foreach (Component c in components)
 				if (type.IsInstanceOfType(c) && !c.engineDestroyed) return c;
@@ -198,24 +197,6 @@ namespace UnityEngine
 				if (c != null) return c;
 			}
 			return default(T);
-		}
-
-		public void SendMessage(string methodName)
-		{
-			SendMessage(methodName, null);
-		}
-
-		// Calls the named method on every script of this object; logs an error if none has it.
-		public void SendMessage(string methodName, object value)
-		{
-			if (!Engine.SendMessage(this, methodName, value))
-				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-
-		// The active object of this name; a name with '/' is a path from a root object.
-		public static GameObject Find(string name)
-		{
-			return Engine.Find(name);
 		}
 	}
 }

@@ -1,7 +1,7 @@
 // Stand-in for Unity's Object (UnityEngine): base of everything in the scene. A destroyed
 // object compares equal to null (== / != / implicit bool as Unity overloads them).
 // Instantiate copies objects as Unity's serializer would (see ObjectCopy); Destroy takes effect
-// at the end of the frame (Engine.Step), or after the given delay in game time.
+// at the end of the frame (Engine.Step).
 using System;
 
 namespace UnityEngine
@@ -80,13 +80,7 @@ namespace UnityEngine
 		// Destroyed at the end of the current frame.
 		public static void Destroy(Object obj)
 		{
-			Engine.MarkDestroy(obj, 0f);
-		}
-
-		// Destroyed t seconds of game time from now.
-		public static void Destroy(Object obj, float t)
-		{
-			Engine.MarkDestroy(obj, t);
+			Engine.MarkDestroy(obj);
 		}
 
 		// The first live, active object of type T (components of active objects, in creation order).
