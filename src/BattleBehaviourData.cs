@@ -221,7 +221,7 @@ public class BattleBehaviourData : DataScriptableObject
 		{
 			// Spaces are not in the character class, so "wait(1, 2)" fails to match and is treated
 			// as a name.
-			MatchCollection mc = Regex.Matches(text, Regex.Escape("(") + "[-/\\_a-zA-Z0-9" + Regex.Escape(".,") + "]+" + Regex.Escape(")"));
+			MatchCollection mc = Regex.Matches(text, Regex.Escape("(") + "[-/_a-zA-Z0-9" + Regex.Escape(".,") + "]+" + Regex.Escape(")"));
 			string eventData = string.Empty;
 			string eventName = text;
 			bool flag = false;

@@ -55,8 +55,9 @@ public class SpawnManager : Singleton<SpawnManager> {
 	/// Returns every object in use to the pool, as at the end of a battle.
 	/// </summary>
 	public void AllDespawn () {
-		foreach (List<SpawnObject> list in pool.Values) {
-			foreach (SpawnObject spawnObject in list) {
+		// Snapshots, since a despawned object's OnDisable may spawn another.
+		foreach (List<SpawnObject> list in new List<List<SpawnObject>> (pool.Values)) {
+			foreach (SpawnObject spawnObject in list.ToArray ()) {
 				if (spawnObject != null) {
 					spawnObject.Despawn ();
 				}

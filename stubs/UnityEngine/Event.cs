@@ -1,11 +1,16 @@
-// Stand-in for Unity's Event (UnityEngine): the GUI event being processed. Whoever runs a GUI
-// pass sets Event.current; by default it is a Repaint (the only pass here is drawing).
+// Stand-in for Unity's Event (UnityEngine): the GUI event being processed. The only GUI pass
+// here is drawing (ConsoleWatchWindow.Draw), so the current event is a Repaint.
 namespace UnityEngine
 {
 	public class Event
 	{
-		public EventType type { get; set; }
+		Event(EventType type)
+		{
+			this.type = type;
+		}
 
-		public static Event current { get; set; } = new Event { type = EventType.Repaint };
+		public EventType type { get; private set; }
+
+		public static Event current { get; } = new Event(EventType.Repaint);
 	}
 }

@@ -9,7 +9,7 @@ namespace UnityEngine
 	{
 		static readonly Stack<Rect> scrollViews = new Stack<Rect>();
 
-		public static GUISkin skin { get; set; } = new GUISkin();
+		public static GUISkin skin { get; } = new GUISkin();
 
 		// The texts drawn by GUI.Label since the frame began.
 		public static readonly List<string> drawnLabels = new List<string>();

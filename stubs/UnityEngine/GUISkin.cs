@@ -3,6 +3,6 @@ namespace UnityEngine
 {
 	public class GUISkin
 	{
-		public GUIStyle label { get; set; } = new GUIStyle();
+		public GUIStyle label { get; } = new GUIStyle();
 	}
 }

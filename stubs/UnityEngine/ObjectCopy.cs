@@ -2,9 +2,10 @@
 // with all its components. Each copied component is made with its constructor, then gets the
 // original's field values: references to Objects inside the copied tree point to the copies,
 // [Serializable] class instances and lists/arrays are copied by value as Unity's serializer
-// does, other values are copied as they are (but a field Unity does not serialize keeps the
-// fresh object its constructor made, as in Unity). The copy is a root object in the scene at the
-// original's world position and rotation; Awake/OnEnable then run on its active objects.
+// does, delegates are not copied, other values are copied as they are (but a field Unity does
+// not serialize keeps the fresh object its constructor made, as in Unity). The copy is a root
+// object in the scene at the original's world position and rotation; Awake/OnEnable then run on
+// its active objects.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -139,6 +140,8 @@ namespace UnityEngine
 				return map.TryGetValue(value, out mapped) ? mapped : value;
 			}
 			if (t.IsValueType || value is string) return value;
+			// Unity never copies delegates (event handlers stay with the original).
+			if (value is Delegate) return fresh;
 			if (depth < MaxDepth)
 			{
 				Array array = value as Array;

@@ -1,14 +1,16 @@
 // Stand-in for Unity's Physics2D (UnityEngine): moves bodies and reports contacts once a frame,
 // and answers overlap queries.
 // Each step: every Rigidbody2D on an active object gets gravity and the forces and torques added
-// since the last step (each acts for Unity's fixed step of 0.02 s), then moves by its velocity and
-// turns by its angular velocity (unless fixedAngle). Then the
-// enabled colliders of active objects (boxes rotate with their transform) are tested pairwise:
-// a pair that overlaps (touching counts) sends OnTriggerEnter2D / OnTriggerStay2D (when either is
-// a trigger) or OnCollisionEnter2D / OnCollisionStay2D (with a Collision2D) to the scripts of
-// both objects, and the matching Exit2D message when it stops; the other collider is the
-// argument. Colliders on the same object or the same body do not meet. Bodies are not pushed
-// apart. Every body has a mass of 1. Layers: the layer named "IgnoreAll" meets nothing; all others meet each other.
+// since the last step (each acts for Unity's fixed step of 0.02 s; every body has mass 1), then
+// moves by its velocity and turns by its angular velocity (unless fixedAngle). Then the enabled
+// colliders of active objects (boxes rotate with their transform) are tested pairwise: a pair
+// that overlaps (touching counts) sends OnTriggerEnter2D / OnTriggerStay2D (when either is a
+// trigger) or OnCollisionEnter2D / OnCollisionStay2D (with a Collision2D) to the scripts of both
+// objects (and of a body's object when the collider is on a child), and the matching Exit2D
+// message when it stops; the other collider is the argument. Colliders on the same object or
+// the same body do not meet. Bodies are not pushed apart. Layers: the layer named "IgnoreAll"
+// meets nothing (what its name says; the project's collision matrix is not in the first commit);
+// all others meet each other.
 using System.Collections.Generic;
 
 namespace UnityEngine

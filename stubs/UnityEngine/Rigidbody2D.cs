@@ -38,8 +38,8 @@ namespace UnityEngine
 			pendingTorque += torque;
 		}
 
-		// Rotational inertia (of a unit mass, as all bodies here) from the body's own collider (box or circle, world size), or as a unit
-		// box if it has none.
+		// Rotational inertia of a unit mass (every body here has mass 1) shaped as the body's own
+		// collider (box or circle, world size), or as a unit box if it has none.
 		internal float Inertia()
 		{
 			Collider2D c = GetComponent<Collider2D>();
