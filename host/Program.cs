@@ -22,7 +22,9 @@ static class Program
 	{
 		string root = FindRepoRoot();
 		Application.dataPath = Path.Combine(root, "Assets");
-		Application.persistentDataPath = Path.Combine(root, "saves");
+		// --saves DIR: another save folder (the tests give each run its own).
+		int saves = Array.IndexOf(args, "--saves");
+		Application.persistentDataPath = saves >= 0 ? Path.GetFullPath(args[saves + 1]) : Path.Combine(root, "saves");
 		Directory.CreateDirectory(Application.persistentDataPath);
 
 		// --dev: the scene's developer mode (the command manager, the variables view).
