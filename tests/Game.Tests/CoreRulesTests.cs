@@ -1,4 +1,6 @@
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -6,12 +8,8 @@ public class CoreRulesTests
 {
 	internal static string AssetsPath()
 	{
-		string dir = Directory.GetCurrentDirectory();
-		while (!Directory.Exists(Path.Combine(dir, "Assets")))
-		{
-			dir = Path.GetDirectoryName(dir);
-		}
-		return Path.Combine(dir, "Assets");
+		string root = typeof(CoreRulesTests).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>().First(a => a.Key == "RepoRoot").Value;
+		return Path.Combine(root, "Assets");
 	}
 
 	[Fact]
