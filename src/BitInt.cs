@@ -8,7 +8,7 @@ using System.Collections.Generic;
 public class BitInt {
 	public static int length { get {return 32; } }
 	public static bool Get(int bit, int index){
-		int bitindex = (int)Math.Pow (2d, index);
+		int bitindex = 1 << index;
 		
 		// The test is greater than zero, so a bit reads true only when the masked value is
 		// positive.
@@ -23,7 +23,7 @@ public class BitInt {
 		bool[] result = new bool[length];
 		
 		for (int i = 0; i < length; i++) {
-			int bitindex = (int)Math.Pow (2d, i);
+			int bitindex = 1 << i;
 			
 			if((bit & bitindex) > 0){
 				result[i] = true;
@@ -40,7 +40,7 @@ public class BitInt {
 	}
 	
 	public static int Set(int bit, int index, bool value){
-		int bitindex = (int)Math.Pow (2d, index);
+		int bitindex = 1 << index;
 		
 		if (value) {
 			bit |= bitindex;
@@ -79,7 +79,7 @@ public class BitInt {
 	
 	public bool this[int index]{
 		get{
-			int bitindex = (int)Math.Pow (2d, index);
+			int bitindex = 1 << index;
 			
 			if((value & bitindex) > 0){
 				return true;
@@ -88,7 +88,7 @@ public class BitInt {
 			return false;
 		}
 		set{
-			int bitindex = (int)Math.Pow (2d, index);
+			int bitindex = 1 << index;
 			
 			if (value) {
 				this.value |= bitindex;
