@@ -135,11 +135,13 @@ static class Program
 				break;
 			case "console":
 				global::Console console = global::Console.Instance;
+				// The player opens the console to type into it (the Close command hides it again).
+				global::Console.Visible = true;
 				int before = console.output.Count;
 				console.Execute(rest);
 				// The console prints its own output lines; a frame lets the command take effect.
 				Frames(1);
-				System.Console.WriteLine("console: " + (console.output.Count - before) + " line(s) of output");
+				System.Console.WriteLine(console.output.Count < before ? "console: output cleared" : "console: " + (console.output.Count - before) + " line(s) of output");
 				break;
 			default:
 				throw new ArgumentException("unknown command " + command + " (key, hold, release, press, axis, type, wait, screen, console)");

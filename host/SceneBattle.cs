@@ -73,6 +73,7 @@ static partial class Scene
 		battle.battleEndItemMagnet = Make<ItemMagnet>("ItemMagnet", battle.player.transform);
 		battle.battleEndItemMagnet.radius = 5f;
 		battle.battleEndItemMagnet.power = 10f;
+		battle.battleEndItemMagnet.layerMask = 1 << LayerMask.NameToLayer("Item");
 		battle.skillManager = Make<SkillManager>("SkillManager", battle.transform);
 		Set(battle, "_battleEffectManager", Make<BattleEffectManager>("BattleEffectManager", battle.transform));
 		Set(battle, "_battleEffectFactory", EffectFactory(battle.transform));
@@ -111,6 +112,7 @@ static partial class Scene
 		};
 
 		BuildSpawnPrefabs();
+		BuildSkills(battle);
 		BuildWanderers();
 	}
 
@@ -301,7 +303,6 @@ static partial class Scene
 		Add<Rigidbody2D>(globeSpawn);
 		SpawnPrefab(globeSpawn);
 		GameObject globe = SpawnRoot("Globe");
-		Add<Rigidbody2D>(globe);
 		Pickup(globe, "Globe");
 		Globe g = Add<Globe>(globe);
 		g.life.time = 10f;
@@ -314,7 +315,6 @@ static partial class Scene
 		Add<Rigidbody2D>(bagSpawn);
 		SpawnPrefab(bagSpawn);
 		GameObject bag = SpawnRoot("ItemBag");
-		Add<Rigidbody2D>(bag);
 		Pickup(bag, "ItemBag");
 		Add<ItemBag>(bag).life.time = 10f;
 		Sprite("Sprite", bag.transform, "itembag");
@@ -348,9 +348,13 @@ static partial class Scene
 		SpawnPrefab(effectSprite);
 	}
 
-	// An item lying in the field: a trigger the player's magnet and body pick up.
+	// An item floating in the field (it sinks by itself, so no gravity), on the item layer that the
+	// battle's end magnet pulls; tagged as the player, the only one whose colliders take it.
 	static void Pickup(GameObject g, string material)
 	{
+		g.tag = "Player";
+		g.layer = LayerMask.NameToLayer("Item");
+		Add<Rigidbody2D>(g).gravityScale = 0f;
 		CircleCollider2D collider = Add<CircleCollider2D>(g);
 		collider.radius = 0.1f;
 		collider.isTrigger = true;
@@ -370,6 +374,8 @@ static partial class Scene
 		GameObject g = SpawnRoot(state.name);
 		CharacterBehavior enemy = BattleCharacter(g, "Enemy", state.sprite);
 		enemy.battleBehaviour = Add<BattleBehaviour>(g);
+		// The enemy's weapon state, added to its own on a weapon hit (one with no damage deals none).
+		enemy.weapon = characterStateData.GetSkillData("enemy_weapon");
 		Add<Enemy>(g);
 		return g;
 	}

@@ -91,17 +91,27 @@ static partial class Scene
 		screenEffects.mapEffect = new[] { MapEffect("field", screenEffects.transform), MapEffect("town", screenEffects.transform), MapEffect("home", screenEffects.transform) };
 		screenEffects.defaultEffect = MapEffect("default", screenEffects.transform);
 
-		// Music: one clip per music of the loop table (44.1 kHz), and the jingles.
+		// Music: one clip per music of the loop table (44.1 kHz), each running a second past its
+		// loop's end as music files do, and the jingles.
 		UniMusic music = Make<UniMusic>("UniMusic", root);
 		Set(music, "audioSource", Add<AudioSource>(Obj("Music", music.transform)));
 		Set(music, "meAudioSource", Add<AudioSource>(Obj("MusicEffect", music.transform)));
-		Set(music, "clips", gameSystemData.musicInfo.Select(m => new AudioClip(m.name, (m.loopStart + m.loopLength) / 44100f, 44100)).ToList());
+		Set(music, "clips", gameSystemData.musicInfo.Select(m => new AudioClip(m.name, (m.loopStart + m.loopLength) / 44100f + 1f, 44100)).ToList());
 		Set(music, "meClips", MusicEffects.Select(n => new AudioClip(n, 3f, 44100)).ToList());
 		((Timer)typeof(UniMusic).GetField("fadeTimer", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(music)).time = 1f;
+		// The ambient playlist (Master Audio): a song for each map's ambient sound, and "empty" for
+		// none.
+		DarkTonic.MasterAudio.MasterAudio.Playlist ambient = DarkTonic.MasterAudio.MasterAudio.GrabPlaylist("Ambient", true);
+		foreach (string song in tileMapData.tiledData.Select(t => t.properties.bgs.name).Where(n => n != "").Append("empty").Distinct())
+		{
+			if (!ambient.MusicSettings.Exists(m => m.songName == song)) ambient.MusicSettings.Add(new DarkTonic.MasterAudio.MusicSetting { songName = song });
+		}
 
 		// Items and the player's progress
 		ItemManager itemManager = Make<ItemManager>("ItemManager", root);
 		itemManager.itemData = itemData;
+		// The caps by tag as the scene sets them: gold is not held to the bag size.
+		itemManager.itemInventory.maximum.Add(new ItemInventory.Maximum { tag = "currency", max = 99999 });
 		Make<ItemEquipment>("ItemEquipment", root);
 		playerManager = Make<PlayerManager>("PlayerManager", root);
 		playerManager.stateData = characterStateData;
@@ -170,6 +180,7 @@ static partial class Scene
 		Set(game, "_developerMode", developerMode);
 		CommandManager commands = Make<CommandManager>("CommandManager", root);
 		commands.alias = new Dictionary<string, CommandAliase>();
+		if (developerMode) BuildDeveloper(commands, eventManager, controllerManager);
 		game.gameData.globalVariableCount = 100;
 		game.gameData.localVariableCount = 20;
 		game.gameData.initialItems = new List<GameData.InitialItem> { new GameData.InitialItem { id = 10, count = 3 } };

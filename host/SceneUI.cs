@@ -42,7 +42,7 @@ static partial class Scene
 		// Main menu on the map
 		GameObject main = Obj("UIMainMenu", ui, false);
 		UIMainMenu mainMenu = Add<UIMainMenu>(main);
-		mainMenu.menu = BasicMenu(main, "UIEquipment:Equipment", "UISkill:ActiveSkill", "UIFastTravel:FastTravel", "UIQuest:Quest", "UISave:Save", "UIOption:Option", "Title");
+		mainMenu.menu = BasicMenu(main, "UIEquipment:Equipment", "UISkill:ActiveSkill", "UIFastTravel:FastTravel", "UIQuest:Quest", "UISave:SaveGame", "UIOption:Option", "Title");
 		main.GetComponent<BasicMenuController>().canselCloseMenu = true;
 		menus.Add(main);
 
@@ -171,7 +171,7 @@ static partial class Scene
 		UIEquipment equipment = Add<UIEquipment>(g);
 		equipment.skill = skill;
 		string[][] slots = EquipmentSlots.Where(s => s[1].EndsWith("skill") == skill).ToArray();
-		equipment.menu = BasicMenu(g, slots.Select(s => s[0] + ":" + SlotKey(s[0])).ToArray());
+		equipment.menu = BasicMenu(g, slots.Select(s => s[0]).ToArray());
 		g.GetComponent<BasicMenuController>().canselBackMenu = true;
 
 		GameObject items = Obj("EquipmentItems", g.transform);
@@ -194,14 +194,6 @@ static partial class Scene
 		itemSelect.uiEquipment = equipment;
 		equipment.itemSelect = itemSelect;
 		return equipment;
-	}
-
-	static string SlotKey(string slot)
-	{
-		if (slot.StartsWith("ActiveSkill")) return "ActiveSkill";
-		if (slot.StartsWith("PassiveSkill")) return "PassiveSkill";
-		if (slot.StartsWith("Relic")) return "Relic";
-		return slot;
 	}
 
 	static UIVariablesController VariablesMenu(Transform ui)
@@ -316,6 +308,9 @@ static partial class Scene
 		list.controller.menu = list.menu;
 		list.controller.tradeList = list;
 		list.controller.pressInput = true;
+		// A held direction repeats after half a second, ten times a second (as the menus do).
+		list.controller.pressStart.time = 0.5f;
+		list.controller.pressDelay.time = 0.1f;
 		for (int i = 0; i < 6; i++)
 		{
 			UIMenuItem row = Make<UIMenuItem>("Row" + i, g.transform);
@@ -381,7 +376,6 @@ static partial class Scene
 		{
 			new UIButtonGuide.TradeButtonGuid.ButtonGuid { action = "Use", description = "Buy", tradeMode = true, type = UITrade.TradeType.Buy },
 			new UIButtonGuide.TradeButtonGuid.ButtonGuid { action = "Use", description = "Sell", tradeMode = true, type = UITrade.TradeType.Sell },
-			new UIButtonGuide.TradeButtonGuid.ButtonGuid { action = "Action", description = "Guide_Change" },
 			new UIButtonGuide.TradeButtonGuid.ButtonGuid { action = "Menu", description = "Guide_Back" },
 		} };
 		guide.eventButtonGuid = new List<UIButtonGuide.EventButtonGuid>

@@ -22,6 +22,11 @@ static class ScreenView
 		{
 			tk2dTextMesh mesh = g.GetComponent<tk2dTextMesh>();
 			if (mesh != null && mesh.enabled && mesh.text.Length > 0) s.AppendLine("  " + Path(g) + ": \"" + mesh.text.Replace("\n", "\\n") + "\"");
+			// uGUI texts too (the enemies' behaviour labels in developer mode), but once where a
+			// UITextMesh drives a tk2d text beside it with the same text (the prompts).
+			UnityEngine.UI.Text uiText = g.GetComponent<UnityEngine.UI.Text>();
+			bool shownBeside = uiText != null && g.transform.parent != null && g.transform.parent.GetComponentsInChildren<tk2dTextMesh>().Any(m => m.text == uiText.text);
+			if (uiText != null && uiText.enabled && !string.IsNullOrEmpty(uiText.text) && !shownBeside) s.AppendLine("  " + Path(g) + ": \"" + uiText.text.Replace("\n", "\\n") + "\" (ui)");
 		}
 		foreach (GameObject g in shown)
 		{
@@ -40,6 +45,12 @@ static class ScreenView
 			tk2dSpriteAnimator animator = g.GetComponent<tk2dSpriteAnimator>();
 			string library = animator != null && animator.Library != null ? animator.Library.name + ":" : "";
 			s.AppendLine("  " + Path(g) + ": " + library + sprite.CurrentSprite.name + " at (" + F(p.x) + ", " + F(p.y) + ")" + (sprite.color.a < 1 ? " alpha " + F(sprite.color.a) : ""));
+		}
+		// What scripts drew with GUI last frame: the developer console and its watch windows.
+		if (GUI.drawnLabels.Count > 0)
+		{
+			s.AppendLine("gui:");
+			foreach (string label in GUI.drawnLabels) s.AppendLine("  \"" + label.Replace("\n", "\\n") + "\"");
 		}
 		System.Console.Write(s.ToString());
 	}
@@ -70,6 +81,17 @@ static class ScreenView
 			s.Append(", gold " + Singleton<ItemManager>.instance.itemInventory.gold);
 		}
 		s.AppendLine();
+		// The bag and what is worn (kept in a save and restored by a load).
+		if (game.gameData.currentMapIndex >= 0 && Singleton<ItemManager>.instance != null && Singleton<ItemManager>.instance.itemInventory != null && playerManager != null && playerManager.equipment != null && playerManager.equipment.equipments != null)
+		{
+			ItemManager items = Singleton<ItemManager>.instance;
+			s.AppendLine("items: " + string.Join(", ", items.itemInventory.inventory.Where(i => i != null && i.item != null).Select(i => i.item.name + " " + i.count)));
+			s.AppendLine("equipped: " + string.Join(", ", playerManager.equipment.equipments.Where(id => id != -1).Select(id => items.GetItem(id) != null ? items.GetItem(id).name : id.ToString())));
+			s.AppendLine("skills: " + string.Join(", ", playerManager.equipment.skillList.Select(id => id == -1 ? "-" : items.GetItem(id).name)));
+			// The player's totals with what is worn (PlayerManager.InitializeState adds the items' stats).
+			CharacterState state = playerManager.playerState;
+			if (state != null) s.AppendLine("stats: damage " + state.totalMinDamage + "-" + state.totalMaxDamage + ", block " + F(state.totalBlockChance) + ", dodge " + F(state.totalDodgeChance) + ", critical " + F(state.totalCriticalHitChance));
+		}
 		if (Singleton<BattleManager>.instance != null && !Singleton<BattleManager>.instance.isEnded) s.AppendLine("battle under way");
 		if (Singleton<EventManager>.instance != null && Singleton<EventManager>.instance.eventInterpreter != null && EventManager.isRunEvent) s.AppendLine("event running");
 	}
@@ -90,6 +112,9 @@ static class ScreenView
 				if (item == null || !item.gameObject.activeSelf) continue;
 				tk2dTextMesh label = item.GetComponentInChildren<tk2dTextMesh>();
 				string text = label != null && label.text != item.name ? item.name + " \"" + label.text + "\"" : item.name;
+				// A toggle button on the entry (the variables view's switches) shows whether it is on.
+				tk2dUIToggleButton toggle = item.GetComponentInChildren<tk2dUIToggleButton>();
+				if (toggle != null) text += toggle.IsOn ? " (on)" : " (off)";
 				entries.Add((i == menu.selectedItemIndex ? "> " : "") + text + (item.isEnabled ? "" : " (disabled)"));
 			}
 			s.AppendLine("  " + Path(menu.gameObject) + (menu.isEnabled ? "" : " (no input)") + ": " + string.Join(" | ", entries));
@@ -102,7 +127,7 @@ static class ScreenView
 		if (music == null) return;
 		foreach (AudioSource source in music.GetComponentsInChildren<AudioSource>())
 		{
-			if (source.clip != null) s.AppendLine("music " + source.name + ": " + source.clip.name + (source.isPlaying ? " playing" : " stopped") + ", volume " + F(source.volume));
+			if (source.clip != null) s.AppendLine("music " + source.name + ": " + source.clip.name + (source.isPlaying ? " playing at " + F(source.time) + " s" : " stopped") + ", volume " + F(source.volume));
 		}
 		foreach (DarkTonic.MasterAudio.MasterAudio.Playlist playlist in DarkTonic.MasterAudio.MasterAudio.musicPlaylists)
 		{

@@ -26,6 +26,9 @@ public class CharacterBehavior : MonoBehaviour
 	/// </summary>
 	public BattleBehaviour battleBehaviour;
 
+	/// <summary>
+	/// The skills used by index (the player's skill slots in order; null for an empty slot).
+	/// </summary>
 	public List<ActiveSkill> activeSkills = new List<ActiveSkill>();
 	public List<StateEffect> effects = new List<StateEffect>();
 
@@ -373,7 +376,7 @@ public class CharacterBehavior : MonoBehaviour
 
 	public void UseSkill(int index, Vector2 axis)
 	{
-		if (isDead || index < 0 || index >= activeSkills.Count)
+		if (isDead || index < 0 || index >= activeSkills.Count || activeSkills[index] == null)
 		{
 			return;
 		}
@@ -393,7 +396,7 @@ public class CharacterBehavior : MonoBehaviour
 
 		foreach (ActiveSkill skill in activeSkills)
 		{
-			if (skillName == string.Empty || skill.name == skillName || skill.mainStateName == skillName)
+			if (skill != null && (skillName == string.Empty || skill.name == skillName || skill.mainStateName == skillName))
 			{
 				skill.UseSkill(axis);
 			}
@@ -402,7 +405,7 @@ public class CharacterBehavior : MonoBehaviour
 
 	public void HoldSkill(int index, Vector2 axis)
 	{
-		if (isDead || index < 0 || index >= activeSkills.Count)
+		if (isDead || index < 0 || index >= activeSkills.Count || activeSkills[index] == null)
 		{
 			return;
 		}
@@ -412,7 +415,7 @@ public class CharacterBehavior : MonoBehaviour
 
 	public void ReleaseSkill(int index, Vector2 axis)
 	{
-		if (isDead || index < 0 || index >= activeSkills.Count)
+		if (isDead || index < 0 || index >= activeSkills.Count || activeSkills[index] == null)
 		{
 			return;
 		}
@@ -422,7 +425,7 @@ public class CharacterBehavior : MonoBehaviour
 
 	public void CooldownSkill(float value)
 	{
-		activeSkills.ForEach(s => s.Cooldown(value));
+		activeSkills.FindAll(s => s != null).ForEach(s => s.Cooldown(value));
 	}
 
 	/// <summary>
@@ -430,7 +433,7 @@ public class CharacterBehavior : MonoBehaviour
 	/// </summary>
 	public void CooldownSkillRate(float rate)
 	{
-		activeSkills.ForEach(s => s.CooldownRate(rate));
+		activeSkills.FindAll(s => s != null).ForEach(s => s.CooldownRate(rate));
 	}
 
 	/// <summary>

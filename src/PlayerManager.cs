@@ -236,7 +236,7 @@ public class PlayerManager : Singleton<PlayerManager>
 	/// Readies the battle player from the equipment: it takes on the player's state (rebuilt from
 	/// the current level and equipment, so damage and healing in battle are kept), the weapon's
 	/// stats and the equipment's sprites, and carries the equipped skills' objects. Its active
-	/// skills are the filled skill slots in order.
+	/// skills are the skill slots in order.
 	/// </summary>
 	public void SetBattlePlayer()
 	{
@@ -253,7 +253,8 @@ public class PlayerManager : Singleton<PlayerManager>
 		player.characterSprite.bootsSprite = GetEquipmentSprite(equipment.feet);
 		player.characterSprite.SetSprite();
 
-		List<string> equipped = equipment.skillList.Where(id => id != -1).Select(id => GetItemName(id)).ToList();
+		// The skill items' objects, and the weapon's when it carries one (the flail).
+		List<string> equipped = equipment.skillList.Concat(new[] { equipment.weapon }).Where(id => id != -1).Select(id => GetItemName(id)).ToList();
 		foreach (GameObject skillObject in skillObjects)
 		{
 			bool isEquipped = equipped.Contains(skillObject.name);
@@ -261,12 +262,11 @@ public class PlayerManager : Singleton<PlayerManager>
 			skillObject.SetActive(isEquipped);
 		}
 
+		// Kept in slot order, an empty slot as null, so that the Skill1..Skill3 buttons, which
+		// check the slot, use the skill in it.
 		player.activeSkills = equipment.activeSkills
-			.Where(id => id != -1)
-			.Select(id => skillObjects.Find(o => o.name == GetItemName(id)))
-			.Where(o => o != null)
-			.Select(o => o.GetComponent<ActiveSkill>())
-			.Where(s => s != null)
+			.Select(id => skillObjects.Find(o => id != -1 && o.name == GetItemName(id)))
+			.Select(o => o == null ? null : o.GetComponent<ActiveSkill>())
 			.ToList();
 	}
 

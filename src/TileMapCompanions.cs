@@ -6,6 +6,7 @@ using System.Collections.Generic;
 /// characters walking behind the player: each time the player steps onto a new tile, each
 /// companion steps onto the tile the one before it has just left. The characters in companions are
 /// used in order, one per companion; the animation library of each is named after its item.
+/// Disabled (on the way back to the title) they are hidden until the player is put on a map again.
 /// </summary>
 public class TileMapCompanions : MonoBehaviour {
 	public List<TileMapCharacterController> companions;
@@ -14,6 +15,7 @@ public class TileMapCompanions : MonoBehaviour {
 
 	private int playerX;
 	private int playerY;
+	private bool isPlayerShown;
 
 	public bool isEnabled {
 		get { return _isEnabled; }
@@ -45,6 +47,13 @@ public class TileMapCompanions : MonoBehaviour {
 	}
 
 	void Update() {
+		// A new game or a load puts the player back on a map: the companions come with it.
+		if(player.gameObject.activeSelf && !isPlayerShown) isEnabled = true;
+		isPlayerShown = player.gameObject.activeSelf;
+		// The companions are hidden and shown with the player (transparency).
+		foreach(TileMapCharacterController companion in companions) {
+			if(companion.sprite.isVisible != player.sprite.isVisible) companion.sprite.isVisible = player.sprite.isVisible;
+		}
 		if(player.x == playerX && player.y == playerY) return;
 
 		// A jump of more than one tile (a transfer, a load) gathers everyone at the player again.

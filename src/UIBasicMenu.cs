@@ -94,10 +94,11 @@ public class UIBasicMenu : MonoBehaviour {
 		if(OnSelectItem != null) { OnSelectItem(selectedItem); }
 	}
 	/// <summary>
-	/// Puts the cursor back on the first entry without raising OnSelectItem.
+	/// Puts the cursor back on the first entry without raising OnSelectItem; with none shown yet
+	/// (rows that a menu fills when it opens, as the save list), on the first place.
 	/// </summary>
 	public void ResetCursor() {
-		selectedItemIndex = FindSelectable(0, 1);
+		selectedItemIndex = Mathf.Max(FindSelectable(0, 1), 0);
 	}
 	public void NextItem() {
 		Move(1, OnSelectNextOver);

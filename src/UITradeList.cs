@@ -2,9 +2,9 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// One side of the trade screen: the shop's items (Buy) or the held items (Sell), with the basket
-/// count of the item under the cursor changed by AddItem and RemoveItem. The rows' texts are drawn
-/// by their UITradeItem.
+/// One side of the trade screen: the shop's items (Buy) or the held items it buys back (Sell),
+/// with the basket count of the item under the cursor changed by AddItem and RemoveItem. The rows'
+/// texts are drawn by their UITradeItem.
 /// </summary>
 public class UITradeList : UIBasicItemMenu {
 	public UITrade trade;
@@ -18,7 +18,8 @@ public class UITradeList : UIBasicItemMenu {
 		if(tradeType == ShopManager.TradeInfo.TradeType.Buy) {
 			list = new List<Item>(Singleton<ItemManager>.instance.GetItems(trade.items.ToArray()));
 		} else {
-			list = Singleton<ItemManager>.instance.itemInventory.list;
+			// Only what the shop pays for: gold, locations, companions and the like have no sell price.
+			list = Singleton<ItemManager>.instance.itemInventory.list.FindAll(i => i.sellGold > 0);
 		}
 		RefreshFixedItemMenu();
 	}

@@ -2,8 +2,9 @@
 // method marked [ConsoleCommand] in the loaded assemblies, runs typed lines (Execute: the command
 // and its arguments, converted to the method's parameter types, the last string parameter
 // taking the rest of the line), keeps the output (each line also printed to standard output, and
-// while ForwardUnityConsole is set every Debug log message), and keeps the watch windows, updated
-// each frame. It is a scene object, made on first use of Instance when the scene has none.
+// while ForwardUnityConsole is set every Debug log message), shows its last lines while Visible,
+// and keeps the watch windows, updated and drawn each frame. It is a scene object, made on first
+// use of Instance when the scene has none.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -14,6 +15,8 @@ using UnityEngine;
 public class Console : MonoBehaviour
 {
 	static Console instance;
+	// How many lines of output the open console shows.
+	const int ShownLines = 8;
 	static bool forwardUnityConsole;
 
 	public static bool Visible { get; set; }
@@ -79,8 +82,15 @@ public class Console : MonoBehaviour
 
 	void RegisterCommands()
 	{
+		Assembly own = typeof(ConsoleCommandAttribute).Assembly;
 		foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
 		{
+			// Only an assembly built against the console can hold commands (and the others' own
+			// attributes need not load).
+			if (assembly != own && !Array.Exists(assembly.GetReferencedAssemblies(), a => a.Name == own.GetName().Name))
+			{
+				continue;
+			}
 			Type[] types;
 			try
 			{
@@ -264,8 +274,15 @@ public class Console : MonoBehaviour
 		}
 	}
 
+	// While open the console shows its last lines of output; the watch windows are always shown.
 	void OnGUI()
 	{
+		if (Visible)
+		{
+			string[] lines = string.Join("\n", output).Split('\n');
+			int shown = Math.Min(lines.Length, ShownLines);
+			GUI.Label(new Rect(0, 0, Screen.width, Screen.height / 2), string.Join("\n", lines, lines.Length - shown, shown));
+		}
 		for (int i = 0; i < windows.Count; i++)
 		{
 			windows[i].Draw(i);

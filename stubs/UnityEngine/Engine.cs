@@ -4,7 +4,7 @@
 //   Engine.Step(deltaTime = 1/60)  runs one frame in Unity's order: advance Time (deltaTime scaled
 //       by Time.timeScale), Start for new scripts, FixedUpdate, Update, due Invoke calls,
 //       coroutines, audio positions, the Physics2D step with its trigger/collision messages,
-//       LateUpdate, then the destruction of what Destroy marked (OnDisable, OnDestroy), and the
+//       LateUpdate, OnGUI, then the destruction of what Destroy marked (OnDisable, OnDestroy), and the
 //       end of one-frame input. FixedUpdate and physics run once a frame, and not at all while
 //       Time.timeScale is 0.
 //   Engine.Reset()  removes every object from the scene (without calling their scripts) and resets
@@ -73,6 +73,8 @@ namespace UnityEngine
 			foreach (AudioSource a in audioSources.ToArray()) a.Advance(Time.unscaledDeltaTime);
 			if (Time.deltaTime > 0f) Physics2D.Simulate(Time.deltaTime);
 			RunPhase("LateUpdate");
+			// What the scripts draw with GUI (GUI.drawnLabels keeps it until the next frame).
+			RunPhase("OnGUI");
 			RunDestroys();
 			Input.EndFrame();
 			if (quitRequested && !hasQuit)

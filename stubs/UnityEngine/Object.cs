@@ -15,10 +15,11 @@ namespace UnityEngine
 		// Set when the destruction has taken place; the object then equals null.
 		internal bool engineDestroyed;
 
+		// A null name is kept as "", as in Unity.
 		public virtual string name
 		{
 			get { return objectName; }
-			set { objectName = value; }
+			set { objectName = value ?? ""; }
 		}
 
 		internal int GetInstanceID()

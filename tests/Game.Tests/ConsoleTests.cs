@@ -1,0 +1,77 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Developer mode (job 12): the developer console, the game's command manager and its
+/// aliases, the variables view.</summary>
+public class ConsoleTests
+{
+	[Fact]
+	public void ConsoleCommandsAliasesAndTheVariablesViewWorkFromTheStart()
+	{
+		var lines = new List<string> { "console SystemInfo", "press Use", "wait 10", "type Hero", "press Use", "wait 3s", "press Use", "wait 10", "press Use", "wait 30",
+			"screen", "console Alias rich", "console Command switch 2 on", "console Command fly", "screen", "press Menu", "wait 10" };
+		// Down to the last entry of the main menu, the variables view; its cursor starts on switch 0.
+		for (int i = 0; i < 7; i++) lines.AddRange(new[] { "axis Move Vertical -1", "axis Move Vertical 0" });
+		lines.AddRange(new[] { "press Use", "wait 10", "press Use", "wait 2", "screen" });
+
+		string output = HostRun.Run(lines.ToArray());
+
+		Assert.Contains("Data Path: " + CoreRulesTests.AssetsPath(), output);
+		int[] gold = Regex.Matches(output, @"level \d+, gold (\d+)").Select(m => int.Parse(m.Groups[1].Value)).ToArray();
+		Assert.Equal(1000, gold[1] - gold[0]);
+		Assert.Contains("Unknown command: fly", output);
+		// Switch 0 turned by the Use action on its row, switch 2 by the command.
+		Assert.Contains("UIManager/UIVariables: > 0 (on) | 1 (off) | 2 (on) | 3 (off)", output);
+	}
+
+	[Fact]
+	public void AnAliasSendsItsLinesInOrderSplitOnSingleSpacesAndAnUnknownOneNothing()
+	{
+		Engine.Reset();
+		CommandManager commands = new GameObject("CommandManager").AddComponent<CommandManager>();
+		commands.alias = new Dictionary<string, CommandAliase> { { "setup", new CommandAliase { commands = new[] { "gold 5", "switch 1  on", "state" } } } };
+		var received = new List<string>();
+		commands.OnCommand += (name, args) => received.Add(name + "(" + string.Join(",", args) + ")");
+
+		commands.Alias("setup");
+		commands.Alias("none");
+
+		Assert.Equal(new[] { "gold(5)", "switch(1,,on)", "state()" }, received);
+	}
+
+	[ConsoleCommand("Adds two numbers", ConsoleCommandCategory.Misc)]
+	static int TestAdd(int a, int b)
+	{
+		return a + b;
+	}
+
+	[ConsoleCommand("Repeats the text, in capitals when loud", ConsoleCommandCategory.Misc)]
+	static string TestEcho(bool loud, string text)
+	{
+		return loud ? text.ToUpperInvariant() : text;
+	}
+
+	[Fact]
+	public void TheConsoleConvertsArgumentsAndRefusesWhatDoesNotFit()
+	{
+		Engine.Reset();
+		global::Console console = global::Console.Instance;
+
+		console.Execute("TestAdd 2 40");
+		Assert.Equal("42", console.output.Last());
+		// The last text parameter takes the rest of the line.
+		console.Execute("TestEcho 1 hello  there");
+		Assert.Equal("HELLO THERE", console.output.Last());
+		console.Execute("TestAdd 2 x");
+		Assert.Equal("Argument b: \"x\" is not a Int32", console.output.Last());
+		console.Execute("TestAdd 2");
+		Assert.StartsWith("Missing arguments: TestAdd <Int32 a> <Int32 b>", console.output.Last());
+		console.Execute("TestAdd 1 2 3");
+		Assert.StartsWith("Too many arguments", console.output.Last());
+		console.Execute("Nope 1");
+		Assert.Equal("Unknown command: Nope", console.output.Last());
+	}
+}

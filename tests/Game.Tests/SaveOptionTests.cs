@@ -1,0 +1,202 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Saves, options and achievements (jobs 9, 10, 15): one run of the start per job over two starts
+/// sharing a save folder, then the save rules in-process on the scene the start builds.
+/// </summary>
+public class SaveOptionTests
+{
+	static readonly string Down = "axis Move Vertical -1\nwait 4\naxis Move Vertical 0\nwait 20";
+	static readonly string NewGame = "press Use\nwait 10\ntype Hero\npress Use\nwait 3s\npress Use\nwait 30";
+
+	static string[] Lines(params string[] parts)
+	{
+		return string.Join("\n", parts).Split('\n');
+	}
+
+	static string Repeat(string lines, int count)
+	{
+		return string.Join("\n", Enumerable.Repeat(lines, count));
+	}
+
+	static string RunTwice(string[] first, string[] second, out string firstOutput)
+	{
+		string saves = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+		try
+		{
+			firstOutput = HostRun.RunIn(saves, first);
+			return HostRun.RunIn(saves, second);
+		}
+		finally
+		{
+			if (Directory.Exists(saves)) Directory.Delete(saves, true);
+		}
+	}
+
+	// ---- one run per job ----
+
+	[Fact]
+	public void SavedAtTheCrystalASecondStartContinuesThere()
+	{
+		// Up the path to the top row, left to the crystal (event 4), use it, then the main menu's
+		// Save on the "NEW SAVE" row.
+		string[] first = Lines(NewGame, "axis Move Vertical 1\nwait 3s\naxis Move Vertical 0", "axis Move Horizontal -1\nwait 2s\naxis Move Horizontal 0",
+			"press Use\nwait 1s\nscreen\npress Use\nwait 20\npress Menu\nwait 20", Repeat(Down, 4), "press Use\nwait 20\npress Use\nwait 20\nscreen");
+		string[] second = Lines(Down, "press Use\nwait 3s\nscreen");
+
+		string output = RunTwice(first, second, out string saving);
+
+		Assert.Contains("You can save now.", saving);
+		Assert.Matches("UISave: >  \"NEW SAVE\" \\| 0_Hero.save \"Hero\"", saving);
+		Assert.Contains("map 0 \"Green Field\", player at tile (2, 8) facing Left", output);
+		Assert.Contains("potion 5, sword 1, buckler 1, gold 50", output);
+		Assert.Contains("equipped: sword, buckler", output);
+	}
+
+	[Fact]
+	public void OptionsAreKeptForTheNextStart()
+	{
+		// Options: Japanese, the second colour mode, full screen, the sound volume down.
+		string right = "axis Move Horizontal 1\nwait 2\naxis Move Horizontal 0\nwait 4\npress Use\nwait 20";
+		string openOptions = Repeat(Down, 3) + "\npress Use\nwait 20";
+		string[] first = Lines(openOptions, right, Repeat(Down, 2), right, Down, right, Down, "axis Move Horizontal -1\nwait 30\naxis Move Horizontal 0\nwait 20\npress Menu\nwait 20");
+		string[] second = Lines(openOptions, "screen");
+
+		string output = RunTwice(first, second, out _);
+
+		Assert.Contains("LanguageValue: \"日本語\"", output);
+		Assert.Contains("ColorModeValue: \" 2\"", output);
+		Assert.Contains("DisplayModeValue: \"フルスクリーン\"", output);
+		Assert.Contains("SoundBar: bar 0.69", output);
+		Assert.Contains("MusicBar: bar 1", output);
+	}
+
+	[Fact]
+	public void AnAchievementUnlockedOnLoadIsKeptForTheNextStart()
+	{
+		// The world-clear item, a save from the main menu, back to the title and Continue.
+		string[] first = Lines(NewGame, "console Command item world_clear 1\npress Menu\nwait 20", Repeat(Down, 4), "press Use\nwait 20\npress Use\nwait 20\npress Menu\nwait 20",
+			Repeat(Down, 2), "press Use\nwait 2s", Down, "press Use\nwait 3s");
+
+		string output = RunTwice(first, Lines("screen"), out string unlocking);
+
+		Assert.DoesNotContain("achievement unlocked", unlocking.Substring(0, unlocking.IndexOf("> console")));
+		Assert.Contains("achievement unlocked: Clear", unlocking);
+		Assert.Contains("achievement unlocked: Clear", output.Substring(0, output.IndexOf("> screen")));
+	}
+
+	// ---- in-process, on the scene that the start builds ----
+
+	// The start's scene over a save folder of its own, on the title.
+	static GameManager StartScene(string saves)
+	{
+		Engine.Reset();
+		Application.dataPath = CoreRulesTests.AssetsPath();
+		Application.persistentDataPath = saves;
+		Directory.CreateDirectory(saves);
+		Assembly.Load("Host").GetType("Scene").GetMethod("Build", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Invoke(null, null);
+		GameManager.instance.StartApp();
+		Frames(30);
+		return GameManager.instance;
+	}
+
+	static void Frames(int n)
+	{
+		for (int i = 0; i < n; i++) Engine.Step(1f / 60f);
+	}
+
+	static void InNewGame(Action<GameManager> test)
+	{
+		string saves = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+		try
+		{
+			GameManager game = StartScene(saves);
+			game.NewGame("Hero");
+			Frames(120);
+			// The opening event's message, closed: its items are given and it ends.
+			Rewired.ReInput.players.GetPlayer(0).PressButton("Use");
+			Frames(30);
+			test(game);
+		}
+		finally
+		{
+			Engine.Reset();
+			if (Directory.Exists(saves)) Directory.Delete(saves, true);
+		}
+	}
+
+	[Fact]
+	public void ALoadRestoresVariablesSelfSwitchesItemsPositionAndPlayTime()
+	{
+		InNewGame(game =>
+		{
+			GameVariables variables = game.gameData.variables;
+			ItemInventory items = ItemManager.instance.itemInventory;
+			variables.global.SetSwitch(true, 2);
+			variables.global.SetVariables(42, 5);
+			variables.local[0].SetSwitch(true, 19);
+			variables.local[0].SetVariables(-7, 3);
+			variables.local[1].SetVariables(9, 0);
+			variables.SetSelfSwitch(true, 1, 0, 1);
+			items.RemoveItem("potion", 2);
+			int potions = items.Count("potion");
+			PlayerManager.instance.equipment.equipments[0] = -1;
+			game.player.controller.SetPosition(4, 6);
+			GameManager.playerTimer.playtime = 3725;
+			GameManager.Save();
+
+			variables.global.SetSwitch(false, 2);
+			variables.global.SetVariables(0, 5);
+			variables.local[0].SetSwitch(false, 19);
+			variables.local[0].SetVariables(0, 3);
+			variables.local[1].SetVariables(0, 0);
+			variables.SetSelfSwitch(false, 1, 0, 1);
+			items.ChangeItem("potion", 10);
+			PlayerManager.instance.equipment.equipments[0] = 1001;
+			game.player.controller.SetPosition(5, 1);
+			GameManager.playerTimer.playtime = 0;
+			GameManager.Load("0_Hero");
+			Frames(90);
+
+			variables = game.gameData.variables;
+			Assert.True(variables.global.switches[2]);
+			Assert.Equal(42, variables.global.intVariables[5]);
+			Assert.True(variables.local[0].switches[19]);
+			Assert.Equal(-7, variables.local[0].intVariables[3]);
+			Assert.Equal(9, variables.local[1].intVariables[0]);
+			Assert.Equal(new[] { false, true }, variables.GetSelfSwitches(0, 1).Take(2));
+			Assert.Equal(potions, items.Count("potion"));
+			Assert.Equal(-1, PlayerManager.instance.equipment.equipments[0]);
+			Assert.Equal(new[] { 4, 6 }, new[] { game.player.controller.x, game.player.controller.y });
+			Assert.InRange(GameManager.playerTimer.playtime, 3725, 3727);
+			// Global switch 2 is the future: the load unlocks its achievement.
+			Assert.True(GameManager.achievements.achievementFlags[(int)Achievements.Type.Future]);
+		});
+	}
+
+	[Fact]
+	public void SaveListsKeepTheirKindsAndADeletedSaveIsGone()
+	{
+		InNewGame(game =>
+		{
+			GameManager.Save();
+			GameManager.AutoSave();
+			GameManager.QuickSave();
+
+			var load = game.gameData.GetSaveState(UISave.Mode.Load);
+			Assert.Equal(new[] { "0_Hero.save:Normal", "Hero.auto:Auto", "Hero.quick:Quick" }, load.Select(s => s.filename + ":" + s.saveType).OrderBy(s => s));
+			// The save screen lists only the player's own saves.
+			Assert.Equal(new[] { "0_Hero.save" }, game.gameData.GetSaveState(UISave.Mode.Save).Select(s => s.filename));
+
+			GameManager.DeleteSave("");
+			GameManager.DeleteSave("Hero.quick");
+			Assert.Equal(2, game.gameData.GetSaveState(UISave.Mode.Load).Count);
+			Assert.True(ES2.Exists("continue"));
+		});
+	}
+}
