@@ -1,7 +1,7 @@
-// The scene's skills (see Scene.cs): the skill objects PlayerManager hands to the battle player,
-// one per item that gives one (the skill items, and the flail among the weapons), named after the
-// item and waiting inactive under PlayerManager; and the prefabs their skills spawn by name
-// through SpawnManager (the dragon, the knight, the titan fist, the dog, the flail, the field
+// The scene's skills (see Scene.cs): the skill objects PlayerManager copies onto the battle
+// player, one per item that gives one (the skill items, and the flail among the weapons), named
+// after the item and waiting inactive under PlayerManager; and the prefabs their skills spawn by
+// name through SpawnManager (the dragon, the knight, the titan fist, the dog, the flail, the field
 // shooter and the projectiles). The skills take their numbers from the skill data by name.
 using System.Collections.Generic;
 using System.Linq;
@@ -65,7 +65,8 @@ static partial class Scene
 		titan.titanFistGroundPound.count = 2;
 		titan.titanFistGroundPound.angle = 180f;
 		titan.titanFistGroundPound.transform.localEulerAngles = new Vector3(0f, 0f, 90f);
-		titan.titanFistRock = SkillShooter("Rock", newTitanFist.transform, player.transform, "new_titanfist", shockwave, 0.5f);
+		// The rock is put on the ground under the fist, in the battle field's own coordinates.
+		titan.titanFistRock = SkillShooter("TitanFistRock", battle.battle.transform, player.transform, "new_titanfist", shockwave, 0.5f);
 		TitanFistPrefab();
 
 		// Wanko: a dog that follows the player and barks; each use sends it to bite the closest

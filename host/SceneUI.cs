@@ -84,8 +84,10 @@ static partial class Scene
 		BuildMessageWindow(ui);
 		BuildPopups(ui);
 		BuildShop(ui);
+		// The shop's screens are menus too (the prompts show over them, routes and play time wait).
+		menus.AddRange(new[] { shopChoices, shopManager.uiTrade.gameObject, shopManager.uiShopSelect.gameObject });
 		// A shown menu holds the player still.
-		foreach (GameObject menu in menus.Concat(new[] { shopManager.uiTrade.gameObject, shopManager.uiShopSelect.gameObject, shopChoices }))
+		foreach (GameObject menu in menus)
 			Add<DisablePlayerControll>(menu);
 		BuildPlayerState(ui);
 		BuildButtonGuide(ui, titleMenu, mainMenu);

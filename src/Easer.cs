@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Eases from one value to another by t (0 at the start, 1 at the end) along an EaserEase curve.
-/// t is not clamped, and Back and Elastic curves pass beyond 'to' on the way.
+/// t is not clamped, and the Back curves pass beyond 'to' on the way.
 /// </summary>
 public static class Easer
 {

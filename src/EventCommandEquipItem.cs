@@ -32,6 +32,6 @@ public class EventCommandEquipItem : EventCommand {
 	}
 	
 	public void TakeItem() {
-		
+		Singleton<ItemEquipment>.instance.SetEquipment(itemIndex);
 	}
 }

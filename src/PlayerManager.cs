@@ -37,9 +37,11 @@ public class PlayerManager : Singleton<PlayerManager>
 	public Color healTextColor = Color.green;
 	/// <summary>
 	/// One object per skill item, named after the item, holding its ActiveSkill or passive skills;
-	/// those equipped ride on the battle player, the others wait under this manager.
+	/// they wait inactive under this manager, and each battle the battle player carries fresh
+	/// copies of those equipped, so every battle starts them anew.
 	/// </summary>
 	public List<GameObject> skillObjects;
+	private List<GameObject> battleSkillObjects = new List<GameObject>();
 
 	[SerializeField]
 	private UITab _uiPlayerState;
@@ -255,17 +257,25 @@ public class PlayerManager : Singleton<PlayerManager>
 
 		// The skill items' objects, and the weapon's when it carries one (the flail).
 		List<string> equipped = equipment.skillList.Concat(new[] { equipment.weapon }).Where(id => id != -1).Select(id => GetItemName(id)).ToList();
-		foreach (GameObject skillObject in skillObjects)
+		// The last battle's copies leave the player at once and are destroyed.
+		foreach (GameObject old in battleSkillObjects)
 		{
-			bool isEquipped = equipped.Contains(skillObject.name);
-			skillObject.transform.SetParent(isEquipped ? player.transform : transform, false);
-			skillObject.SetActive(isEquipped);
+			old.transform.SetParent(transform, false);
+			Destroy(old);
 		}
+		battleSkillObjects = skillObjects.Where(o => equipped.Contains(o.name)).Select(o =>
+		{
+			GameObject copy = Instantiate(o);
+			copy.name = o.name;
+			copy.transform.SetParent(player.transform, false);
+			copy.SetActive(true);
+			return copy;
+		}).ToList();
 
 		// Kept in slot order, an empty slot as null, so that the Skill1..Skill3 buttons, which
 		// check the slot, use the skill in it.
 		player.activeSkills = equipment.activeSkills
-			.Select(id => skillObjects.Find(o => id != -1 && o.name == GetItemName(id)))
+			.Select(id => battleSkillObjects.Find(o => id != -1 && o.name == GetItemName(id)))
 			.Select(o => o == null ? null : o.GetComponent<ActiveSkill>())
 			.ToList();
 	}

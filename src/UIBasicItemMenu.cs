@@ -59,30 +59,26 @@ public class UIBasicItemMenu : MonoBehaviour {
 	}
 	/// <summary>
 	/// Moves the rows by step and, when they moved, tells the owner about the item now under the
-	/// cursor. A wrap (loop) goes to the other end of the list.
+	/// cursor.
 	/// </summary>
-	private void Scroll(int step, bool wrapped) {
+	private void Scroll(int step) {
 		int previous = offset;
-		if(wrapped) {
-			offset = step > 0 ? 0 : list.Count;
-		} else {
-			offset += step;
-		}
+		offset += step;
 		RefreshFixedItemMenu();
 		if(offset != previous) {
 			menu.SelectItem(menu.selectedItemIndex);
 		}
 	}
-	private void HandleOnSelectNextOver(bool wrapped) {
-		Scroll(1, wrapped);
+	private void HandleOnSelectNextOver(bool pastEnd) {
+		Scroll(1);
 	}
-	private void HandleOnSelectPreviousOver(bool wrapped) {
-		Scroll(-1, wrapped);
+	private void HandleOnSelectPreviousOver(bool pastEnd) {
+		Scroll(-1);
 	}
-	private void HandleOnSelectNextShiftOver(bool wrapped) {
-		Scroll(menu.shift, wrapped);
+	private void HandleOnSelectNextShiftOver(bool pastEnd) {
+		Scroll(menu.shift);
 	}
-	private void HandleOnSelectPreviousShiftOver(bool wrapped) {
-		Scroll(-menu.shift, wrapped);
+	private void HandleOnSelectPreviousShiftOver(bool pastEnd) {
+		Scroll(-menu.shift);
 	}
 }

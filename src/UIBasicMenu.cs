@@ -16,10 +16,6 @@ public class UIBasicMenu : MonoBehaviour {
 	/// How far NextShift and PreviousShift move the cursor (a column or a page); 0 turns them off.
 	/// </summary>
 	public int shift;
-	/// <summary>
-	/// When set, moving past either end wraps around to the other.
-	/// </summary>
-	public bool loop;
 	public int selectedItemIndex;
 
 	public event Action<UIMenuItem> OnSelectItem;
@@ -27,8 +23,9 @@ public class UIBasicMenu : MonoBehaviour {
 	public event Action<UIMenuItem> OnUseMenuItem;
 	public event Action OnChangeToPrentMenu;
 	/// <summary>
-	/// Raised when the cursor would leave the list; the argument is true when it wrapped around
-	/// (loop), false when it stayed (scrolling lists move their contents instead).
+	/// Raised when the cursor would leave the list and stays (scrolling lists move their contents
+	/// instead); the argument is true when the move ran past the end of the list, false when it
+	/// stopped on a hidden entry within it.
 	/// </summary>
 	public event Action<bool> OnSelectNextOver;
 	public event Action<bool> OnSelectPreviousOver;
@@ -52,9 +49,13 @@ public class UIBasicMenu : MonoBehaviour {
 			return _items;
 		}
 	}
+	/// <summary>
+	/// The entry at the cursor, or null when the cursor is on none or on a hidden entry (the rows
+	/// of a closed save list, which still hears its buttons).
+	/// </summary>
 	public UIMenuItem selectedItem {
 		get {
-			if(selectedItemIndex < 0 || selectedItemIndex >= items.Count) { return null; }
+			if(selectedItemIndex < 0 || selectedItemIndex >= items.Count || !IsSelectable(selectedItemIndex)) { return null; }
 			return items[selectedItemIndex];
 		}
 	}
@@ -116,8 +117,7 @@ public class UIBasicMenu : MonoBehaviour {
 	}
 	/// <summary>
 	/// Steps the cursor by step entries. A single step passes over inactive entries; a longer one
-	/// must land on an active entry. Past the end the cursor wraps (loop) or stays, and over is
-	/// raised.
+	/// must land on an active entry. Past the end the cursor stays, and over is raised.
 	/// </summary>
 	private void Move(int step, Action<bool> over) {
 		int count = items.Count;
@@ -133,14 +133,7 @@ public class UIBasicMenu : MonoBehaviour {
 			SelectItem(target);
 			return;
 		}
-		if(loop) {
-			int wrapped = step > 0 ? FindSelectable(0, 1) : FindSelectable(count - 1, -1);
-			if(Mathf.Abs(step) != 1 && target >= 0) {
-				wrapped = IsSelectable(target % count) ? target % count : wrapped;
-			}
-			SelectItem(wrapped);
-		}
-		if(over != null) { over(loop); }
+		if(over != null) { over(target < 0 || target >= count); }
 	}
 	private bool IsSelectable(int index) {
 		return items[index].gameObject.activeSelf;

@@ -76,7 +76,8 @@ public class ES2
 		}
 	}
 
-	// The names of the files in that folder (relative to the save folder) matching the pattern.
+	// The names of the files in that folder (relative to the save folder) matching the pattern,
+	// in name order as the desktop's file system lists them.
 	public static string[] GetFiles(string path, string searchPattern)
 	{
 		string folder = Path.Combine(ES2File.Folder, path);
@@ -89,6 +90,7 @@ public class ES2
 		{
 			files[i] = Path.GetFileName(files[i]);
 		}
+		System.Array.Sort(files, System.StringComparer.Ordinal);
 		return files;
 	}
 }

@@ -8,8 +8,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>The map (jobs 3, 4, 13, 14): walking, map events, wanderers and music from the start;
-/// then the rules they rest on: passability, page conditions, branches with else, labels and common
-/// events.</summary>
+/// then the rules they rest on: branches with else, labels and common events, variable commands and
+/// conditions, page choice, events set moving, passability.</summary>
 public class MapEventTests
 {
 	// From the title to the first map, past the intro's message.
@@ -171,7 +171,7 @@ public class MapEventTests
 	}
 
 	[Fact]
-	public void ConditionsCompareVariablesSwitchesAndItemsAndTheLastPageThatHoldsIsShown()
+	public void VariableCommandsAndConditionsCompareAndTheLastPageThatHoldsIsShown()
 	{
 		Engine.Reset();
 		Application.dataPath = CoreRulesTests.AssetsPath();
@@ -185,7 +185,16 @@ public class MapEventTests
 		villager.mapID = 0;
 		villager.eventID = 1;
 		villager.eventIndex = 0;
-		game.gameData.variables.local[0].SetIntVariable(0, 2);
+		// Variables 0..1 = 2; 2 += variable 0; 3 = the count of item 10; 4 = random 6..6; 1 -= 5.
+		var list = new List<EventCommandData>
+		{
+			Command("122", 0, 0, 1, 0, 0, 2), Command("122", 0, 2, 2, 1, 1, 0), Command("122", 0, 3, 3, 0, 3, 10),
+			Command("122", 0, 4, 4, 0, 2, 6, 6), Command("122", 0, 1, 1, 2, 0, 5), Command("0", 0),
+		};
+		EventInterpreter interpreter = new EventInterpreter();
+		interpreter.StartEvent(list, villager);
+		interpreter.Update();
+		Assert.Equal(new[] { 2, -3, 2, 3, 6 }, game.gameData.variables.local[0].intVariables.Take(5));
 
 		Assert.True(Check(EventCondition.ConditionType.Variable, 0, 2, EventCondition.Operation.GreaterThanOrEqual, villager));
 		Assert.False(Check(EventCondition.ConditionType.Variable, 0, 2, EventCondition.Operation.NotEqual, villager));
@@ -206,6 +215,22 @@ public class MapEventTests
 		Assert.Equal(1, villager.currentPageIndex);
 		// A page without commands is never shown, whatever its conditions.
 		Assert.False(new EventPageData { conditions = new List<EventCondition>(), list = new List<EventCommandData>() }.CheckConditions(villager));
+	}
+
+	[Fact]
+	public void AnEventSetMovingOnTheFrameItIsSwitchedOnKeepsMoving()
+	{
+		Engine.Reset();
+		// The manager only answers (who the route's character is); it does not run.
+		Events().enabled = false;
+		EventObject walker = new GameObject("Walker").AddComponent<EventObject>();
+		TileMapCharacterMove move = walker.gameObject.AddComponent<TileMapCharacterMove>();
+
+		// As a plain map change does: the events are switched on and set moving in the same frame.
+		move.Play();
+		Engine.Step(1f / 60f);
+
+		Assert.True(move.isPlaying);
 	}
 
 	static bool Check(EventCondition.ConditionType type, int index, int value, EventCondition.Operation operation, EventObject eventObject)

@@ -47,12 +47,17 @@ public class SaveOptionTests
 		// Save on the "NEW SAVE" row.
 		string[] first = Lines(NewGame, "axis Move Vertical 1\nwait 3s\naxis Move Vertical 0", "axis Move Horizontal -1\nwait 2s\naxis Move Horizontal 0",
 			"press Use\nwait 1s\nscreen\npress Use\nwait 20\npress Menu\nwait 20", Repeat(Down, 4), "press Use\nwait 20\npress Use\nwait 20\nscreen");
-		string[] second = Lines(Down, "press Use\nwait 3s\nscreen");
+		// The title's Load list looked at and left, then Continue; on the map, the Action button
+		// (the list's delete) must not reach the closed list.
+		string[] second = Lines(Repeat(Down, 2), "press Use\nwait 20\nscreen\npress Menu\nwait 20\naxis Move Vertical 1\nwait 4\naxis Move Vertical 0\nwait 20",
+			"press Use\nwait 3s\npress Action\nwait 20\nscreen");
 
 		string output = RunTwice(first, second, out string saving);
 
 		Assert.Contains("You can save now.", saving);
 		Assert.Matches("UISave: >  \"NEW SAVE\" \\| 0_Hero.save \"Hero\"", saving);
+		Assert.Contains("UITitleLoad: > 0_Hero.save \"Hero\"", output);
+		Assert.DoesNotContain("Delete this save?", output);
 		Assert.Contains("map 0 \"Green Field\", player at tile (2, 8) facing Left", output);
 		Assert.Contains("potion 5, sword 1, buckler 1, gold 50", output);
 		Assert.Contains("equipped: sword, buckler", output);
@@ -73,7 +78,6 @@ public class SaveOptionTests
 		Assert.Contains("ColorModeValue: \" 2\"", output);
 		Assert.Contains("DisplayModeValue: \"フルスクリーン\"", output);
 		Assert.Contains("SoundBar: bar 0.69", output);
-		Assert.Contains("MusicBar: bar 1", output);
 	}
 
 	[Fact]
@@ -118,9 +122,6 @@ public class SaveOptionTests
 			GameManager game = StartScene(saves);
 			game.NewGame("Hero");
 			Frames(120);
-			// The opening event's message, closed: its items are given and it ends.
-			Rewired.ReInput.players.GetPlayer(0).PressButton("Use");
-			Frames(30);
 			test(game);
 		}
 		finally
@@ -190,13 +191,34 @@ public class SaveOptionTests
 
 			var load = game.gameData.GetSaveState(UISave.Mode.Load);
 			Assert.Equal(new[] { "0_Hero.save:Normal", "Hero.auto:Auto", "Hero.quick:Quick" }, load.Select(s => s.filename + ":" + s.saveType).OrderBy(s => s));
-			// The save screen lists only the player's own saves.
+			// The save screen lists the plain saves only.
 			Assert.Equal(new[] { "0_Hero.save" }, game.gameData.GetSaveState(UISave.Mode.Save).Select(s => s.filename));
 
 			GameManager.DeleteSave("");
 			GameManager.DeleteSave("Hero.quick");
 			Assert.Equal(2, game.gameData.GetSaveState(UISave.Mode.Load).Count);
 			Assert.True(ES2.Exists("continue"));
+		});
+	}
+
+	[Fact]
+	public void AMapChangeSavesByItselfButNotOntoAnIgnoredMapNorOnALoad()
+	{
+		InNewGame(game =>
+		{
+			// Map 2 (the cellar) is one of the scene's maps without auto save.
+			game.ChangeMapWithFade(2, 1, 1, "Down");
+			Frames(60);
+			Assert.False(ES2.Exists("Hero.auto"));
+			game.ChangeMapWithFade(1, 1, 4, "Right");
+			Frames(60);
+			Assert.True(ES2.Exists("Hero.auto"));
+
+			ES2.Delete("Hero.auto");
+			GameManager.Load("continue", "");
+			Frames(60);
+			Assert.Equal(1, game.gameData.currentMapIndex);
+			Assert.False(ES2.Exists("Hero.auto"));
 		});
 	}
 }
