@@ -1,13 +1,8 @@
-// Stand-in for Rewired's Controller: an input device (keyboard, joystick), by name.
+// Stand-in for Rewired's Controller: an input device (keyboard, joystick); the element maps and
+// the last active controller refer to it.
 namespace Rewired
 {
 	public class Controller
 	{
-		public readonly string name;
-
-		public Controller(string name)
-		{
-			this.name = name;
-		}
 	}
 }
