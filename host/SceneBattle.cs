@@ -26,13 +26,15 @@ static partial class Scene
 		battle.battleWave.pack.battleData = battleData;
 		battle.battleWave.pack.delay.time = 1f;
 		battle.tick.time = 1f;
-		// The field: a floor at y 0 between walls 4 units apart, the camera over it.
-		Set(battle, "_fieldMin", new Vector3(-2f, 0f, 0f));
-		Set(battle, "_fieldMax", new Vector3(2f, 3f, 0f));
+		// The field: a floor at y 0 between walls at x 0 and 10 (the code's fixed places: the centre
+		// at half the width, entries from x -1 and 11, spawns at x 0 to 10 and up to y 7), the camera
+		// over it.
+		Set(battle, "_fieldMin", new Vector3(0f, 0f, 0f));
+		Set(battle, "_fieldMax", new Vector3(10f, 6f, 0f));
 		Set(battle, "_maxKnockbackPower", new Vector3(6f, 6f, 0f));
 		Set(battle, "_pullTime", 0.3f);
-		battle.cameraPosition = new Vector3(0f, 1f, -10f);
-		battle.playerPosition = new Vector3(-1f, 0f, 0f);
+		battle.cameraPosition = new Vector3(5f, 2.5f, -10f);
+		battle.playerPosition = new Vector3(4f, 0f, 0f);
 		battle.battleMusic = "battle";
 		battle.startSound = "BattleStart";
 		battle.endSound = "BattleEnd";
@@ -99,9 +101,9 @@ static partial class Scene
 		// The area outside which characters fall dead, and its timed inner edge.
 		KillArea killArea = Make<KillArea>("KillArea", field);
 		Set(killArea, "minPoint", Point("Min", killArea.transform, new Vector3(-4f, -3f, 0f)));
-		Set(killArea, "maxPoint", Point("Max", killArea.transform, new Vector3(4f, 8f, 0f)));
-		Set(killArea, "timerMinPoint", Point("TimerMin", killArea.transform, new Vector3(-3f, -2f, 0f)));
-		Set(killArea, "timerMaxPoint", Point("TimerMax", killArea.transform, new Vector3(3f, 6f, 0f)));
+		Set(killArea, "maxPoint", Point("Max", killArea.transform, new Vector3(14f, 10f, 0f)));
+		Set(killArea, "timerMinPoint", Point("TimerMin", killArea.transform, new Vector3(-2f, -2f, 0f)));
+		Set(killArea, "timerMaxPoint", Point("TimerMax", killArea.transform, new Vector3(12f, 8f, 0f)));
 
 		Make<MovementsManager>("MovementsManager", root);
 		VersusManager versus = Make<VersusManager>("VersusManager", root);
@@ -178,16 +180,23 @@ static partial class Scene
 	static CharacterBehavior BattlePlayer(Transform field)
 	{
 		CharacterBehavior player = BattleCharacter(Obj("BattlePlayer", field), "Player", "player");
-		player.transform.position = new Vector3(-1f, 0f, 0f);
+		player.transform.position = new Vector3(4f, 0f, 0f);
 		PlayerBattleController controller = Add<PlayerBattleController>(player.gameObject);
 		controller.player = player;
 		controller.characterMotor = player.motor;
+		// The weapon turns (the skills roll and tilt it), and a dodge shakes a shadow of the body.
+		player.battleWeapon.swing = Add<WeaponSwing>(player.battleWeapon.gameObject);
+		BattleEffectDodge dodge = Add<BattleEffectDodge>(player.gameObject);
+		Set(dodge, "target", Sprite("DodgeShadow", player.characterSprite.sprite.transform, "player", false).transform);
+		Set(dodge, "characterSprite", player.characterSprite);
+		((Timer)typeof(BattleEffectDodge).GetField("timer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dodge)).time = 0.3f;
 		return player;
 	}
 
 	// A character of the battle: behaviour, motor and body with its hit collider (the body's
-	// script hears the hits), its sprite on a child, and its weapon's collider.
-	static CharacterBehavior BattleCharacter(GameObject g, string tag, string sprite)
+	// script hears the hits; none for a shadow of the player that can't be hit), its sprite on a
+	// child, and its weapon's collider.
+	static CharacterBehavior BattleCharacter(GameObject g, string tag, string sprite, bool hittable = true)
 	{
 		g.tag = tag;
 		g.layer = LayerMask.NameToLayer(tag == "Player" ? "Player" : "EnemyBody");
@@ -200,11 +209,14 @@ static partial class Scene
 		characterSprite.sprite.gameObject.layer = g.layer;
 		characterSprite.animator = Add<tk2dSpriteAnimator>(characterSprite.sprite.gameObject);
 		characterSprite.animator.Library = CharacterLibrary(sprite, characterSprite.sprite.transform);
-		BoxCollider2D body = Add<BoxCollider2D>(characterSprite.sprite.gameObject);
-		body.isTrigger = true;
-		body.size = new Vector2(0.3f, 0.3f);
-		body.offset = new Vector2(0f, 0.15f);
-		body.sharedMaterial = new PhysicsMaterial2D("Body");
+		if (hittable)
+		{
+			BoxCollider2D body = Add<BoxCollider2D>(characterSprite.sprite.gameObject);
+			body.isTrigger = true;
+			body.size = new Vector2(0.3f, 0.3f);
+			body.offset = new Vector2(0f, 0.15f);
+			body.sharedMaterial = new PhysicsMaterial2D("Body");
+		}
 		characterSprite.motor = behavior.motor;
 		characterSprite.attachPoint = Add<tk2dSpriteAttachPoint>(characterSprite.sprite.gameObject);
 		characterSprite.blink = Add<BlinkObject>(characterSprite.sprite.gameObject);
@@ -230,10 +242,13 @@ static partial class Scene
 		equipment.armorSprites.armor = equipment.armor;
 		equipment.armorSprites.boots = equipment.boots;
 		characterSprite.equipmentsSprites = equipment;
-		CharacterColliderEvent hits = Add<CharacterColliderEvent>(g);
-		hits.characterBehavior = behavior;
-		hits.weaponHitDelay.time = 0.1f;
-		hits.projectileHitDelay.time = 0.1f;
+		if (hittable)
+		{
+			CharacterColliderEvent hits = Add<CharacterColliderEvent>(g);
+			hits.characterBehavior = behavior;
+			hits.weaponHitDelay.time = 0.1f;
+			hits.projectileHitDelay.time = 0.1f;
+		}
 		BattleWeapon weapon = Make<BattleWeapon>("Weapon", g.transform);
 		weapon.tag = tag;
 		weapon.characterBehavior = behavior;
@@ -395,7 +410,9 @@ static partial class Scene
 
 	// A prefab's own references, as the prefab asset holds them: each empty inspector field of a
 	// game script that names a component type gets the one component of that type in the prefab
-	// (on the same object first). A prefab can refer to nothing outside itself.
+	// (on the same object first). A prefab can refer to nothing outside itself, so the fields that
+	// name something else are left as they are: a place (a Transform), the character acted on
+	// (target, player) and the prefab an effect spawns (ActiveSkillEffect.spawnObject).
 	static void AutoWire(GameObject prefab)
 	{
 		Component[] all = prefab.GetComponentsInChildren<Component>(true);
@@ -407,6 +424,7 @@ static partial class Scene
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					if (f.IsInitOnly || !typeof(Component).IsAssignableFrom(f.FieldType)) continue;
+					if (f.FieldType == typeof(Transform) || f.Name == "target" || f.Name == "player" || (c is ActiveSkillEffect && f.Name == "spawnObject")) continue;
 					if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) continue;
 					if ((UnityEngine.Object)f.GetValue(c) != null) continue;
 					Component[] candidates = all.Where(o => f.FieldType.IsInstanceOfType(o)).ToArray();

@@ -100,6 +100,160 @@ static partial class Scene
 		Set(skillFlail, "stateName", "flail");
 		Set(skillFlail, "characterBehavior", player);
 		SpawnPrefab(FlailPrefab());
+
+		// The weapons whose special is used from a skill slot (items tagged weapon and activeskill).
+		// The umbrella: it walks in from the field's edge and fights on its own, the stronger the
+		// longer the skill charged (a level for each charge).
+		ActiveSkill umbrellaSkill = SkillObject("umbrella", "special_umbrella");
+		umbrellaSkill.autoCharge = true;
+		umbrellaSkill.chargeTime.time = 1.5f;
+		umbrellaSkill.maxChargePower = 3;
+		umbrellaSkill.chargeStateNames = Enumerable.Range(1, 4).Select(i => "special_umbrella_level_" + i).ToList();
+		ActiveSkillSpecial2 umbrella = Add<ActiveSkillSpecial2>(umbrellaSkill.gameObject);
+		umbrella.activeSkill = umbrellaSkill;
+		umbrella.umbrella = true;
+		// At level 2 each swing ends in a burst of magic where the umbrella stands.
+		umbrella.umbrellaMagicShooter = SkillShooter("UmbrellaMagic", umbrellaSkill.transform, player.transform, "special_umbrella", shockwave, 0.5f);
+		umbrella.umbrellaMagicShooter.movementsName = "straight";
+		umbrella.umbrellaMagicShooter.count = 2;
+		umbrella.umbrellaMagicShooter.angle = 180f;
+		SpawnPrefab(UmbrellaPrefab());
+
+		// The titan fist: a fist punches in from one edge of the field three times, then one from
+		// the other.
+		ActiveSkill titanFistSkill = SkillObject("titanfist", "titanfist");
+		ActiveSkillSpecial fist = Add<ActiveSkillSpecial>(titanFistSkill.gameObject);
+		fist.activeSkill = titanFistSkill;
+		fist.titanFist = true;
+
+		// The mirage sword: a mirror image of the player walks the field swinging the player's
+		// weapon; when it fades it leaves shock waves behind.
+		ActiveSkill mirageSkill = SkillObject("mirage_sword", "mirage_sword");
+		ActiveSkillSpecial mirage = Add<ActiveSkillSpecial>(mirageSkill.gameObject);
+		mirage.activeSkill = mirageSkill;
+		mirage.mirageSword = true;
+		mirage.mirageShooter = SkillShooter("MirageShooter", mirageSkill.transform, player.transform, "mirage_sword", shockwave, 0.5f);
+		mirage.mirageShooter.movementsName = "straight";
+		mirage.mirageShooter.count = 2;
+		mirage.mirageShooter.angle = 180f;
+		SpawnPrefab(MirageSwordPrefab());
+
+		// The shine sword: a sword drops from above onto the player's place, and the player's own
+		// weapon grows into a shining sword that tilts down; when it ends, it flashes and sends
+		// shock waves both ways.
+		ActiveSkill shineSkill = SkillObject("shine_sword", "shinesword");
+		ActiveSkillSpecial shine = Add<ActiveSkillSpecial>(shineSkill.gameObject);
+		shine.activeSkill = shineSkill;
+		shine.shineSword = true;
+		shine.shineSword2 = true;
+		shine.scalingTime.time = 0.3f;
+		shine.scalingEaseType = EaserEase.OutBack;
+		shine.rotateTime.time = 0.3f;
+		shine.rotateEaseType = EaserEase.InSine;
+		shine.shinigEffect = Make<ActiveSkillEffect>("ShiningEffect", shineSkill.transform);
+		shine.shinigEffect.useSound = "ShineSword";
+		shine.shinigEffect.useFlash = true;
+		shine.shinigEffect.flashTime = 0.2f;
+		shine.shinigEffect.blinkTime = 0.05f;
+		shine.shiningShooter = SkillShooter("ShiningShooter", shineSkill.transform, player.transform, "shinesword", shockwave, 0.5f);
+		shine.shiningShooter.movementsName = "straight";
+		shine.shiningShooter.count = 2;
+		shine.shiningShooter.angle = 180f;
+		SpawnPrefab(ShineSwordPrefab());
+
+		// The godspeed blade: the player's weapon spins round for the skill's time.
+		ActiveSkill rollingSkill = SkillObject("godspeedblade2", "godspeedblade2");
+		ActiveSkillSpecial rolling = Add<ActiveSkillSpecial>(rollingSkill.gameObject);
+		rolling.activeSkill = rollingSkill;
+		rolling.rollingSword = true;
+
+		// The whip (Lamulana): its wielder is drawn in the player's place and the player's weapon
+		// hits no more; each use cracks the whip, and every few seconds the player gains its buff.
+		LamulanaObject(player);
+
+		// The lift: each use raises a platform in front of the player.
+		ActiveSkill liftSkill = SkillObject("lift", "lift");
+		ActiveSkillLift lift = Add<ActiveSkillLift>(liftSkill.gameObject);
+		lift.activeSkill = liftSkill;
+		LiftCreator creator = Add<LiftCreator>(liftSkill.gameObject);
+		creator.offset = new Vector3(0.5f, 0f, 0f);
+		creator.vector = Vector3.up;
+		creator.speed = 1f;
+		creator.time = 2f;
+		lift.liftCreators = new List<LiftCreator> { creator };
+		GameObject liftPrefab = SpawnRoot("Lift");
+		Add<Lift>(liftPrefab);
+		Add<tk2dSprite>(liftPrefab).SetSprite("lift");
+		SpawnPrefab(liftPrefab);
+
+		// The bomb seed (passive): every few seconds the player tosses a seed that bursts into fire
+		// where it lands.
+		GameObject seeds = SkillItemObject("bomb_seed");
+		PassiveSkillMovementSpawn seed = Add<PassiveSkillMovementSpawn>(seeds);
+		seed.sprite = "bomb_seed";
+		seed.movementTime = 0.8f;
+		seed.spawnTimer.time = 3f;
+		seed.projectileShooter = SkillShooter("Burst", seeds.transform, player.transform, "bomb_seed", fire, 0.4f);
+		seed.projectileShooter.movementsName = "straight";
+		seed.projectileShooter.count = 4;
+		seed.projectileShooter.angle = 180f;
+		GameObject seedPrefab = SpawnRoot("MovementSpawn");
+		Add<Rigidbody2D>(seedPrefab);
+		Add<MovementSpawn>(seedPrefab).sprite = Add<tk2dSprite>(seedPrefab);
+		SpawnPrefab(seedPrefab);
+	}
+
+	// The whip's wielder, a child of the whip's object (so it stands where the player stands): its
+	// sprite with its animations (the attack's frames call the hit on and off), its whip, and its
+	// dodge effect, which stands in for the player's while it is out.
+	static void LamulanaObject(CharacterBehavior player)
+	{
+		ActiveSkill skill = SkillObject("lamulana", "lamulana");
+		Lamulana lamulana = Add<Lamulana>(skill.gameObject);
+		lamulana.activeSkill = skill;
+		lamulana.player = player;
+		lamulana.characterBehavior = player;
+		lamulana.buffStateName = "lamulana_buff";
+		lamulana.buffTimer.time = 5f;
+		lamulana.whipSound = "Whip";
+		lamulana.character = Obj("Character", skill.transform, false);
+		LamulanaSprite sprite = Add<LamulanaSprite>(lamulana.character);
+		sprite.lamulana = lamulana;
+		lamulana.sprite = sprite;
+		sprite.sprite = Add<tk2dSprite>(lamulana.character);
+		sprite.sprite.SetSprite("lamulana");
+		sprite.animator = Add<tk2dSpriteAnimator>(lamulana.character);
+		sprite.animator.Library = Make<tk2dSpriteAnimation>("lamulana", lamulana.character.transform);
+		sprite.animator.Library.blankClip.wrapMode = tk2dSpriteAnimationClip.WrapMode.Loop;
+		sprite.animator.Library.clips = new[] { "attack_left", "attack_right" }.Select(name => new tk2dSpriteAnimationClip
+		{
+			name = name,
+			fps = 12,
+			wrapMode = tk2dSpriteAnimationClip.WrapMode.Once,
+			frames = new[] { "", "attack", "", "finishAttack" }.Select((e, i) => new tk2dSpriteAnimationFrame { spriteName = name + "/" + i, triggerEvent = e != "", eventInfo = e }).ToArray(),
+		}).ToArray();
+		sprite.blink = Add<BlinkObject>(lamulana.character);
+		sprite.blink.targetSprites = new[] { sprite.sprite };
+		sprite.blink.targetObjects = new GameObject[0];
+		lamulana.weapon = Make<BattleWeapon>("Whip", lamulana.character.transform);
+		lamulana.weapon.tag = "Player";
+		lamulana.weapon.characterBehavior = player;
+		lamulana.weapon.attackType = BattleManager.AttackType.Piercing;
+		lamulana.weapon.sprite = Add<tk2dSprite>(lamulana.weapon.gameObject);
+		BoxCollider2D whip = Add<BoxCollider2D>(lamulana.weapon.gameObject);
+		whip.isTrigger = true;
+		whip.size = new Vector2(0.6f, 0.15f);
+		whip.offset = new Vector2(0.4f, 0.2f);
+		whip.sharedMaterial = new PhysicsMaterial2D("Weapons");
+		BattleEffectDodge dodge = Add<BattleEffectDodge>(lamulana.character);
+		Set(dodge, "target", Sprite("DodgeShadow", lamulana.character.transform, "lamulana", false).transform);
+		Set(dodge, "characterSprite", player.characterSprite);
+		((Timer)typeof(BattleEffectDodge).GetField("timer", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(dodge)).time = 0.3f;
+		dodge.specialSprite = sprite;
+		dodge.visibleSprite = false;
+		dodge.isEnabled = false;
+		Set(lamulana, "battleEffectDodge", dodge);
+		Set(lamulana, "playerBattleEffectDodge", player.GetComponent<BattleEffectDodge>());
 	}
 
 	// The object of an item's skill, on the player's side.
@@ -222,8 +376,9 @@ static partial class Scene
 		return g;
 	}
 
-	// The fist: it hits as it drops (a projectile that outlives its hits). Wired by hand: its
-	// effect spawns nothing and its projectile's shooter is the caster.
+	// The fist, spawned as "TitanFist" by both fist skills: the new fist hits as it drops (a
+	// projectile that outlives its hits), the old one as it punches in from the side, its arm drawn
+	// back from the fist.
 	static void TitanFistPrefab()
 	{
 		GameObject g = SpawnRoot("TitanFist");
@@ -233,7 +388,6 @@ static partial class Scene
 		fist.projectile = Add<Projectile>(g);
 		fist.projectile.invulnerable = true;
 		Add<ColliderType>(g);
-		Set(fist, "spawnObject", g.GetComponent<SpawnObject>());
 		Set(fist, "sprite", Add<tk2dSprite>(g));
 		fist.projectile.GetComponent<tk2dSprite>().SetSprite("titanfist");
 		BoxCollider2D collider = Add<BoxCollider2D>(g);
@@ -244,7 +398,81 @@ static partial class Scene
 		fist.skillEffect.useSound = "TitanFist";
 		fist.start = 3f;
 		fist.end = 0.2f;
-		spawnManager.prefabs.Add(g.GetComponent<SpawnObject>());
+		TitanFist punch = Add<TitanFist>(g);
+		Set(punch, "sprite", Sprite("Arm", g.transform, "titanfist_arm"));
+		SpawnPrefab(g);
+	}
+
+	// The umbrella: a character of its own (for its motor) that walks with its umbrella held out;
+	// the umbrella is a projectile, switched on to hit by the umbrella's script.
+	static GameObject UmbrellaPrefab()
+	{
+		GameObject g = SpawnRoot("Umbrella");
+		g.tag = "Player";
+		Add<Rigidbody2D>(g).fixedAngle = true;
+		CharacterBehavior behavior = Add<CharacterBehavior>(g);
+		behavior.motor = Add<CharacterMotor>(g);
+		behavior.state.movementSpeed = 2f;
+		Umbrella umbrella = Add<Umbrella>(g);
+		umbrella.characterBehavior = behavior;
+		umbrella.sprite = Sprite("Sprite", g.transform, "umbrella");
+		umbrella.animator = Add<tk2dSpriteAnimator>(umbrella.sprite.gameObject);
+		umbrella.animator.Library = Make<tk2dSpriteAnimation>("umbrella", g.transform);
+		umbrella.animator.Library.blankClip.wrapMode = tk2dSpriteAnimationClip.WrapMode.Loop;
+		umbrella.weapon = Sprite("Weapon", umbrella.sprite.transform);
+		umbrella.weapon.tag = "Player";
+		umbrella.projectile = Add<Projectile>(umbrella.weapon.gameObject);
+		umbrella.projectile.invulnerable = true;
+		Add<ColliderType>(umbrella.weapon.gameObject);
+		BoxCollider2D collider = Add<BoxCollider2D>(umbrella.weapon.gameObject);
+		collider.isTrigger = true;
+		collider.size = new Vector2(0.4f, 0.3f);
+		collider.offset = new Vector2(0.2f, 0.15f);
+		collider.sharedMaterial = new PhysicsMaterial2D("Projectile");
+		umbrella.movePanel = Obj("MovePanel", g.transform, false);
+		umbrella.timer.time = 8f;
+		umbrella.spriteTimer.time = 0.2f;
+		umbrella.levelupTimer.time = 2f;
+		umbrella.swingTimer.time = 0.4f;
+		umbrella.waitTimer.time = 0.5f;
+		umbrella.fallDownTimer.time = 2f;
+		umbrella.fallDownSpeedTimer.time = 0.5f;
+		umbrella.finishSound = "UmbrellaFinish";
+		return g;
+	}
+
+	// The mirror image: a battle character that can't be hit, whose weapon hits for the player.
+	static GameObject MirageSwordPrefab()
+	{
+		GameObject g = SpawnRoot("MirageSword");
+		CharacterBehavior image = BattleCharacter(g, "Player", "player", false);
+		MirageSword mirage = Add<MirageSword>(g);
+		mirage.characterBehavior = image;
+		mirage.weapon = image.battleWeapon;
+		mirage.weapon.isMirage = true;
+		mirage.syncJump = true;
+		mirage.syncDirection = true;
+		mirage.reverseDirection = true;
+		return g;
+	}
+
+	// The shining sword: its blade hangs from the hilt down to the floor.
+	static GameObject ShineSwordPrefab()
+	{
+		GameObject g = SpawnRoot("ShineSword");
+		g.tag = "Player";
+		g.layer = LayerMask.NameToLayer("Projectile");
+		ShineSword sword = Add<ShineSword>(g);
+		sword.projectile = Add<Projectile>(g);
+		sword.projectile.invulnerable = true;
+		Add<ColliderType>(g);
+		BoxCollider2D collider = Add<BoxCollider2D>(g);
+		collider.isTrigger = true;
+		collider.size = new Vector2(0.3f, 2.8f);
+		collider.offset = new Vector2(0f, -1.4f);
+		collider.sharedMaterial = new PhysicsMaterial2D("Projectile");
+		Set(sword, "sprite", Sprite("Sprite", g.transform, "shinesword"));
+		return g;
 	}
 
 	static GameObject WankoPrefab()

@@ -25,28 +25,12 @@ public static class CustomUtility
 	/// </summary>
 	public static float Limit(float value, float min, float max)
 	{
-		if (value < min)
-		{
-			return min;
-		}
-		if (value > max)
-		{
-			return max;
-		}
-		return value;
+		return Mathf.Clamp(value, min, max);
 	}
 
 	public static int Limit(int value, int min, int max)
 	{
-		if (value < min)
-		{
-			return min;
-		}
-		if (value > max)
-		{
-			return max;
-		}
-		return value;
+		return Mathf.Clamp(value, min, max);
 	}
 
 	/// <summary>

@@ -181,8 +181,9 @@ public class PlayerManager : Singleton<PlayerManager>
 		}
 		playerState.SetLevel(GameManager.gameSystemData.playerStateRate);
 
+		// A weapon also held in a skill slot for its special counts its stats once.
 		playerState.SetEquipment();
-		foreach (int id in equipment.equipmentList.Concat(equipment.skillList))
+		foreach (int id in equipment.equipmentList.Concat(equipment.skillList.Where(id => id != equipment.weapon)))
 		{
 			CharacterState itemState = GetEquipmentState(id);
 			if (itemState != null)
@@ -255,7 +256,8 @@ public class PlayerManager : Singleton<PlayerManager>
 		player.characterSprite.bootsSprite = GetEquipmentSprite(equipment.feet);
 		player.characterSprite.SetSprite();
 
-		// The skill items' objects, and the weapon's when it carries one (the flail).
+		// The skill items' objects, and the weapon's when it carries one (the flail; the weapons
+		// whose special is used by a button are also put in a skill slot).
 		List<string> equipped = equipment.skillList.Concat(new[] { equipment.weapon }).Where(id => id != -1).Select(id => GetItemName(id)).ToList();
 		// The last battle's copies leave the player at once and are destroyed.
 		foreach (GameObject old in battleSkillObjects)
@@ -268,6 +270,11 @@ public class PlayerManager : Singleton<PlayerManager>
 			GameObject copy = Instantiate(o);
 			copy.name = o.name;
 			copy.transform.SetParent(player.transform, false);
+			// The skills know their owner before they wake, as when the player itself is enabled.
+			foreach (Skill skill in copy.GetComponentsInChildren<Skill>(true))
+			{
+				skill.characterBehavior = player;
+			}
 			copy.SetActive(true);
 			return copy;
 		}).ToList();

@@ -15,7 +15,13 @@ public class RandomVector
     public bool y;
     public bool z;
 
-    public void Set(RandomVector other) { min = other.min; max = other.max; x = other.x; y = other.y; z = other.z; }
+    public void Set( RandomVector other ) {
+        min = other.min;
+        max = other.max;
+        x = other.x;
+        y = other.y;
+        z = other.z;
+    }
 
     /// <summary>
     /// A fresh value is drawn on each read; disabled axes are always 0.

@@ -13,8 +13,9 @@ public class SpawnManager : Singleton<SpawnManager> {
 	private Dictionary<string, List<SpawnObject>> pool = new Dictionary<string, List<SpawnObject>> ();
 
 	/// <summary>
-	/// The object is active when set runs, so set can rely on OnEnable having reset it; OnSpawn
-	/// follows set, and lateSet comes last. Returns null when no prefab has the name.
+	/// The object is active when set runs, so set can rely on OnEnable having reset it; then its
+	/// SpawnSetters' Set run, OnSpawn follows, and lateSet and the SpawnSetters' LateSet come last.
+	/// Returns null when no prefab has the name.
 	/// </summary>
 	public SpawnObject Spawn (string name, Action<GameObject> set = null, Action<GameObject> lateSet = null) {
 		List<SpawnObject> list;
@@ -44,9 +45,16 @@ public class SpawnManager : Singleton<SpawnManager> {
 		if (set != null) {
 			set (spawnObject.gameObject);
 		}
+		SpawnSetter[] setters = spawnObject.GetComponents<SpawnSetter> ();
+		foreach (SpawnSetter setter in setters) {
+			setter.Set (spawnObject.gameObject);
+		}
 		spawnObject.Spawn ();
 		if (lateSet != null) {
 			lateSet (spawnObject.gameObject);
+		}
+		foreach (SpawnSetter setter in setters) {
+			setter.LateSet (spawnObject.gameObject);
 		}
 		return spawnObject;
 	}

@@ -80,7 +80,8 @@ public class UIMessageWindowController : Singleton<UIMessageWindowController> {
 		}
 	}
 	/// <summary>
-	/// Opens the window on the text of key; a key with no text ends at once and opens nothing.
+	/// Opens the window on the text of key; a key whose text is empty ends at once and opens
+	/// nothing. A key the table lacks shows UniLocalization.keyError ("...") as GetText gives it.
 	/// </summary>
 	public void Message(string key) {
 		messageKey = key;

@@ -22,12 +22,6 @@ public class ConsoleWatchWindow
 		get { return "Watch Window"; }
 	}
 
-	// What the title bar shows.
-	public string Caption
-	{
-		get { return Title; }
-	}
-
 	// Keeps the window on the screen.
 	public virtual void OnUpdate()
 	{

@@ -49,10 +49,5 @@ namespace UnityEngine
 		{
 			return gameObject.GetComponentsInChildren<T>(includeInactive);
 		}
-
-		public T GetComponentInParent<T>()
-		{
-			return gameObject.GetComponentInParent<T>();
-		}
 	}
 }

@@ -5,11 +5,6 @@ namespace UnityEngine
 {
 	public class Font : Object
 	{
-		public Font(string name)
-		{
-			this.name = name;
-		}
-
 		// The size GetCharacterInfo reports for.
 		public int fontSize { get; set; } = 16;
 

@@ -1,11 +1,8 @@
-// Stand-in for Unity's FontStyle (UnityEngine): a text's style.
+// Stand-in for Unity's FontStyle (UnityEngine): a text's style (texts here keep the plain one).
 namespace UnityEngine
 {
 	public enum FontStyle
 	{
-		Normal,
-		Bold,
-		Italic,
-		BoldAndItalic
+		Normal
 	}
 }

@@ -14,9 +14,6 @@ namespace UnityEngine
 		// The texts drawn by GUI.Label since the frame began.
 		public static readonly List<string> drawnLabels = new List<string>();
 
-		// The area of the window being drawn that drags it (no mouse here, so nothing drags it).
-		public static Rect dragArea { get; private set; }
-
 		public static void Label(Rect position, string text)
 		{
 			drawnLabels.Add(text);
@@ -44,9 +41,9 @@ namespace UnityEngine
 				scrollViews.Pop();
 		}
 
+		// No mouse here, so nothing drags the window.
 		public static void DragWindow(Rect position)
 		{
-			dragArea = position;
 		}
 
 		internal static void BeginFrame()

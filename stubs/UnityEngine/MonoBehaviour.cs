@@ -17,12 +17,6 @@ namespace UnityEngine
 			Engine.AddInvoke(this, methodName, time);
 		}
 
-		// Cancels all pending Invoke calls of this script.
-		public void CancelInvoke()
-		{
-			Engine.CancelInvoke(this, null);
-		}
-
 		public void CancelInvoke(string methodName)
 		{
 			Engine.CancelInvoke(this, methodName);

@@ -68,11 +68,6 @@ namespace UnityEngine
 
 		// Copies a GameObject (with its whole tree) or a Component (with its GameObject's tree,
 		// returning the copy's component); Awake/OnEnable run on the copy if it is active.
-		public static Object Instantiate(Object original)
-		{
-			return ObjectCopy.Instantiate(original);
-		}
-
 		public static T Instantiate<T>(T original) where T : Object
 		{
 			return (T)ObjectCopy.Instantiate(original);

@@ -5,8 +5,6 @@ namespace UnityEngine
 	{
 		public Font font;
 		public int fontSize;
-		public FontStyle fontStyle;
-		public Vector2 generationExtents;
 		public float scaleFactor;
 	}
 }

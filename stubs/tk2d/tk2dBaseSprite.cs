@@ -9,11 +9,6 @@ public class tk2dBaseSprite : MonoBehaviour
 	[SerializeField] Color _color = Color.white;
 	[SerializeField] Vector3 _scale = Vector3.one;
 
-	public tk2dSpriteCollectionData Collection
-	{
-		get { return collection; }
-	}
-
 	public int spriteId
 	{
 		get { return _spriteId; }

@@ -59,19 +59,6 @@ public class tk2dSpriteAnimator : MonoBehaviour
 		playing = false;
 	}
 
-	// Shows that frame of the current clip (clamped to the clip) and goes on from it if playing.
-	public void SetFrame(int frame)
-	{
-		if (currentClip == null || currentClip.frames.Length == 0)
-		{
-			return;
-		}
-		frame = Mathf.Clamp(frame, 0, currentClip.frames.Length - 1);
-		clipTime = frame;
-		eventFrame = frame;
-		ShowFrame(frame);
-	}
-
 	void Play(tk2dSpriteAnimationClip clip)
 	{
 		if (clip == null || (clip == currentClip && playing))

@@ -1,7 +1,6 @@
-// Stand-in for 2D Toolkit's tk2dTextMesh: text with colour and scale. Nothing is drawn; Commit
-// builds what would be shown (the text cut to maxChars), and LateUpdate builds it too after a
-// change, as tk2d rebuilds a changed mesh. The font is blank: every glyph is characterWidth wide
-// and each line lineHeight high (world units at scale 1), anchored at the lower left.
+// Stand-in for 2D Toolkit's tk2dTextMesh: text with colour and scale. Nothing is drawn, so there
+// is no mesh for Commit to build. The font is blank: every glyph is characterWidth wide and each
+// line lineHeight high (world units at scale 1), anchored at the lower left.
 using UnityEngine;
 
 public class tk2dTextMesh : MonoBehaviour
@@ -13,46 +12,33 @@ public class tk2dTextMesh : MonoBehaviour
 	public float characterWidth = 0.08f;
 	public float lineHeight = 0.16f;
 
-	// What the built mesh shows.
-	public string FormattedText { get; private set; } = "";
-	bool changed = true;
-
 	public string text
 	{
 		get { return _text; }
-		set { _text = value ?? ""; changed = true; }
+		set { _text = value ?? ""; }
 	}
 
 	public Color color
 	{
 		get { return _color; }
-		set { _color = value; changed = true; }
+		set { _color = value; }
 	}
 
 	public Vector3 scale
 	{
 		get { return _scale; }
-		set { _scale = value; changed = true; }
+		set { _scale = value; }
 	}
 
 	public int maxChars
 	{
 		get { return _maxChars; }
-		set { _maxChars = value; changed = true; }
+		set { _maxChars = value; }
 	}
 
+	// Nothing is drawn: there is no mesh to rebuild.
 	public void Commit()
 	{
-		FormattedText = _text.Length > _maxChars ? _text.Substring(0, _maxChars) : _text;
-		changed = false;
-	}
-
-	void LateUpdate()
-	{
-		if (changed)
-		{
-			Commit();
-		}
 	}
 
 	// The bounds the mesh would have for that text at the current scale.

@@ -46,7 +46,7 @@ public class SaveOptionTests
 		// Up the path to the top row, left to the crystal (event 4), use it, then the main menu's
 		// Save on the "NEW SAVE" row.
 		string[] first = Lines(NewGame, "axis Move Vertical 1\nwait 3s\naxis Move Vertical 0", "axis Move Horizontal -1\nwait 2s\naxis Move Horizontal 0",
-			"press Use\nwait 1s\nscreen\npress Use\nwait 20\npress Menu\nwait 20", Repeat(Down, 4), "press Use\nwait 20\npress Use\nwait 20\nscreen");
+			"press Use\nwait 1s\nscreen\npress Use\nwait 20\npress Menu\nwait 20", Repeat(Down, 4), "press Use\nwait 20\npress Use\nwait 20\nscreen\npress Quick Save\nwait 5");
 		// The title's Load list looked at and left, then Continue; on the map, the Action button
 		// (the list's delete) must not reach the closed list.
 		string[] second = Lines(Repeat(Down, 2), "press Use\nwait 20\nscreen\npress Menu\nwait 20\naxis Move Vertical 1\nwait 4\naxis Move Vertical 0\nwait 20",
@@ -56,7 +56,8 @@ public class SaveOptionTests
 
 		Assert.Contains("You can save now.", saving);
 		Assert.Matches("UISave: >  \"NEW SAVE\" \\| 0_Hero.save \"Hero\"", saving);
-		Assert.Contains("UITitleLoad: > 0_Hero.save \"Hero\"", output);
+		Assert.Matches("UITitleLoad: > .*0_Hero.save \"Hero\"", output);
+		Assert.Matches("UITitleLoad: .*Hero.quick \"Hero\"", output);
 		Assert.DoesNotContain("Delete this save?", output);
 		Assert.Contains("map 0 \"Green Field\", player at tile (2, 8) facing Left", output);
 		Assert.Contains("potion 5, sword 1, buckler 1, gold 50", output);

@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -24,6 +27,56 @@ public class SkillTests
 		Assert.Contains("battle under way", output);
 		Assert.Contains("[sound] Firewall", output);
 		Assert.Contains("SpawnManager/Fire: fire at", output);
+	}
+
+	// The weapons whose special is used from a skill slot: each, used once on the battle field,
+	// hurts a slime standing by the player (whose own weapon hits nothing) by its own means: the
+	// umbrella walking in, the titan fist punching, the mirror image's sword, the shining sword,
+	// the whip; and nothing throws on the way.
+	[Fact]
+	public void EachSpecialWeaponHurtsAnEnemyByItself()
+	{
+		string saves = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+		List<string> errors = new List<string>();
+		try
+		{
+			Engine.Reset();
+			Application.dataPath = CoreRulesTests.AssetsPath();
+			Application.persistentDataPath = saves;
+			Directory.CreateDirectory(saves);
+			Assembly.Load("Host").GetType("Scene").GetMethod("Build", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).Invoke(null, null);
+			Application.logMessageReceived += (text, trace, type) => { if (type == LogType.Exception || type == LogType.Error) errors.Add(text); };
+			GameManager.instance.StartApp();
+			Engine.Step(0.5f);
+			GameManager.instance.NewGame("Hero");
+			for (int i = 0; i < 120; i++) Engine.Step(1f / 60f);
+			BattleManager battle = BattleManager.instance;
+			battle.battle.SetActive(true);
+			foreach (string weapon in new[] { "umbrella", "titanfist", "mirage_sword", "shine_sword", "lamulana" })
+			{
+				ItemManager.instance.itemInventory.AddItem(weapon, 1);
+				PlayerManager.instance.Equipment("ActiveSkill1", ItemManager.instance.GetItem(weapon).id);
+				battle.SetPlayer();
+				CharacterBehavior player = battle.player;
+				CharacterBehavior slime = battle.SpawnEnemy("slime", player.transform.position + new Vector3(0.25f, 0f, 0f), 1, "default", false, null);
+				slime.battleBehaviour.enabled = false;
+				slime.state.health = slime.state.maxHealth = 1000;
+				Engine.Step(1f / 60f);
+				player.battleWeapon.SetInvincibleLayer();
+				player.UseSkill(0, Vector2.zero);
+				for (int i = 0; i < 360 && slime.state.health == 1000; i++) Engine.Step(1f / 60f);
+
+				Assert.True(slime.state.health < 1000, weapon);
+				SpawnManager.instance.AllDespawn();
+				Engine.Step(1f / 60f);
+			}
+			Assert.Empty(errors);
+		}
+		finally
+		{
+			Engine.Reset();
+			if (Directory.Exists(saves)) Directory.Delete(saves, true);
+		}
 	}
 
 	// The skill data and a battle manager to find it through (disabled: no battle runs).

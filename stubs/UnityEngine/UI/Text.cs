@@ -15,14 +15,12 @@ namespace UnityEngine.UI
 			get { return transform as RectTransform; }
 		}
 
-		// The settings to lay this text out in a box of the given size.
+		// The settings to lay this text out with (unwrapped, so the box's size does not matter).
 		public TextGenerationSettings GetGenerationSettings(Vector2 extents)
 		{
 			TextGenerationSettings s = new TextGenerationSettings();
 			s.font = font;
 			s.fontSize = fontSize;
-			s.fontStyle = fontStyle;
-			s.generationExtents = extents;
 			s.scaleFactor = 1f;
 			return s;
 		}
