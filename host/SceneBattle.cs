@@ -184,7 +184,9 @@ static partial class Scene
 		PlayerBattleController controller = Add<PlayerBattleController>(player.gameObject);
 		controller.player = player;
 		controller.characterMotor = player.motor;
-		// The weapon turns (the skills roll and tilt it), and a dodge shakes a shadow of the body.
+		// The weapon turns (the skills roll and tilt it, and may show another sprite on it for a
+		// while), and a dodge shakes a shadow of the body.
+		player.battleWeapon.sprite.SetSprite("weapon");
 		player.battleWeapon.swing = Add<WeaponSwing>(player.battleWeapon.gameObject);
 		BattleEffectDodge dodge = Add<BattleEffectDodge>(player.gameObject);
 		Set(dodge, "target", Sprite("DodgeShadow", player.characterSprite.sprite.transform, "player", false).transform);
@@ -199,7 +201,8 @@ static partial class Scene
 	static CharacterBehavior BattleCharacter(GameObject g, string tag, string sprite, bool hittable = true)
 	{
 		g.tag = tag;
-		g.layer = LayerMask.NameToLayer(tag == "Player" ? "Player" : "EnemyBody");
+		string layer = tag == "Player" ? "Player" : "EnemyBody";
+		g.layer = LayerMask.NameToLayer(layer);
 		Add<Rigidbody2D>(g).fixedAngle = true;
 		CharacterBehavior behavior = Add<CharacterBehavior>(g);
 		behavior.motor = Add<CharacterMotor>(g);
@@ -207,6 +210,8 @@ static partial class Scene
 		characterSprite.sprite = Sprite("Sprite", g.transform, sprite);
 		characterSprite.sprite.tag = tag;
 		characterSprite.sprite.gameObject.layer = g.layer;
+		// The layer the body goes back to after a time on the invincible layer.
+		characterSprite.normalLayer = layer;
 		characterSprite.animator = Add<tk2dSpriteAnimator>(characterSprite.sprite.gameObject);
 		characterSprite.animator.Library = CharacterLibrary(sprite, characterSprite.sprite.transform);
 		if (hittable)

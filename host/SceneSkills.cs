@@ -1,8 +1,10 @@
 // The scene's skills (see Scene.cs): the skill objects PlayerManager copies onto the battle
-// player, one per item that gives one (the skill items, and the flail among the weapons), named
-// after the item and waiting inactive under PlayerManager; and the prefabs their skills spawn by
-// name through SpawnManager (the dragon, the knight, the titan fist, the dog, the flail, the field
-// shooter and the projectiles). The skills take their numbers from the skill data by name.
+// player, one per item that gives one (the skill items, and the weapons: the flail by itself, the
+// others' specials from a skill slot), named after the item and waiting inactive under
+// PlayerManager; and the prefabs their skills spawn by name through SpawnManager (the dragon, the
+// knight, the titan fist, the dog, the flail, the field shooter, the umbrella, the mirror image,
+// the shining sword, the lift, the seed and the projectiles). The skills take their numbers from
+// the skill data by name.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -80,13 +82,13 @@ static partial class Scene
 
 		// Headbutt and trample: hits with the head jumping up into an enemy and with the feet
 		// landing on one, as many in a row as the item allows before touching the ground.
-		GameObject headbuttObject = PassiveSkillObject("headbutt", new Vector2(0f, 0.33f));
+		GameObject headbuttObject = PassiveSkillObject("headbutt", "Head-butt", new Vector2(0f, 0.33f));
 		Headbutt headbutt = Add<Headbutt>(headbuttObject);
 		headbutt.characterBehavior = player;
 		headbutt.motor = player.motor;
 		headbutt.state = characterStateData.GetSkillData("headbutt");
 		headbutt.headbuttCount = characterStateData.GetEquipmentData("headbutt").headbuttCount;
-		GameObject trampleObject = PassiveSkillObject("trample", new Vector2(0f, -0.02f));
+		GameObject trampleObject = PassiveSkillObject("trample", "Trample", new Vector2(0f, -0.02f));
 		Trample trample = Add<Trample>(trampleObject);
 		trample.characterBehavior = player;
 		trample.motor = player.motor;
@@ -191,16 +193,101 @@ static partial class Scene
 		GameObject seeds = SkillItemObject("bomb_seed");
 		PassiveSkillMovementSpawn seed = Add<PassiveSkillMovementSpawn>(seeds);
 		seed.sprite = "bomb_seed";
-		seed.movementTime = 0.8f;
+		seed.movementTime = 1f;
 		seed.spawnTimer.time = 3f;
 		seed.projectileShooter = SkillShooter("Burst", seeds.transform, player.transform, "bomb_seed", fire, 0.4f);
 		seed.projectileShooter.movementsName = "straight";
 		seed.projectileShooter.count = 4;
-		seed.projectileShooter.angle = 180f;
+		seed.projectileShooter.angle = 90f;
 		GameObject seedPrefab = SpawnRoot("MovementSpawn");
 		Add<Rigidbody2D>(seedPrefab);
 		Add<MovementSpawn>(seedPrefab).sprite = Add<tk2dSprite>(seedPrefab);
 		SpawnPrefab(seedPrefab);
+
+		// Heal: three heals of a tenth of the player's health half a second apart, each the less
+		// for the hits taken meanwhile; the player stands still while healing (the skill's time).
+		ActiveSkill healSkill = SkillObject("heal", "heal");
+		ActiveSkillHealing heal = Add<ActiveSkillHealing>(healSkill.gameObject);
+		heal.activeSkill = healSkill;
+		heal.stateName = "heal";
+		heal.count = 3;
+		heal.delay.time = 0.5f;
+		heal.damageLoss = true;
+		heal.damagePerLoss = 0.3f;
+		ActiveSkillMovementState still = Add<ActiveSkillMovementState>(healSkill.gameObject);
+		still.activeSkill = healSkill;
+		still.isDoNotMovement = true;
+		still.isDoNotJump = true;
+
+		// War cry: the player flies into a rage and every enemy is stunned, with a flash.
+		ActiveSkill cry = SkillObject("war_cry", "war_cry");
+		ActiveSkillStateEffect rage = Add<ActiveSkillStateEffect>(cry.gameObject);
+		rage.activeSkill = cry;
+		rage.stateName = "enrage";
+		ActiveSkillStateEffect stun = Add<ActiveSkillStateEffect>(cry.gameObject);
+		stun.activeSkill = cry;
+		stun.stateName = "stun";
+		stun.enemyTargeting = true;
+		stun.allEnemy = true;
+		ActiveSkillEffect shout = Add<ActiveSkillEffect>(cry.gameObject);
+		shout.activeSkill = cry;
+		shout.useSound = "WarCry";
+		shout.useFlash = true;
+		shout.flashTime = 0.2f;
+		shout.blinkTime = 0.05f;
+
+		// Warp: the player blinks two units the way the stick points (forward when let go),
+		// unseen and unhittable for a moment.
+		ActiveSkill warpSkill = SkillObject("warp", "warp");
+		ActiveSkillWarp warp = Add<ActiveSkillWarp>(warpSkill.gameObject);
+		warp.activeSkill = warpSkill;
+		warp.characterBehavior = player;
+		warp.warpType = ActiveSkillWarp.WarpType.Axis;
+		warp.warpValue = new Vector3(2f, 2f, 0f);
+		warp.defaultAxis = new Vector2(1f, 0f);
+		warp.delay.time = 0.2f;
+		warp.warpSound = "Warp";
+
+		// Magic bolt: a bolt flies the way the player faces, up or down as the stick points, and
+		// three more follow a quarter second apart; three uses in a row, one coming back each
+		// second, or all after the cooldown once spent.
+		ActiveSkill boltSkill = SkillObject("magic_bolt", "magic_bolt");
+		boltSkill.maxResource = 3;
+		boltSkill.useCost = 1;
+		boltSkill.regenerationResourceTimer.time = 1f;
+		ActiveSkillProjectile bolt = Add<ActiveSkillProjectile>(boltSkill.gameObject);
+		bolt.activeSkill = boltSkill;
+		bolt.projectileShooter = SkillShooter("Bolt", boltSkill.transform, player.transform, "magic_bolt", fire, 1f);
+		bolt.projectileShooter.transform.localPosition = new Vector3(0f, 0.15f, 0f);
+		bolt.movementsName = "straight";
+		bolt.setMovements = true;
+		bolt.autoInverse = true;
+		ActiveSkillAutoShooter more = Add<ActiveSkillAutoShooter>(boltSkill.gameObject);
+		more.activeSkill = boltSkill;
+		more.shooter = new List<ProjectileShooter> { bolt.projectileShooter };
+		more.startTimer.time = 0.25f;
+		more.timer.time = 0.6f;
+		ActiveSkillProjectileSetAngle aim = Add<ActiveSkillProjectileSetAngle>(boltSkill.gameObject);
+		aim.activeSkill = bolt;
+		aim.upAngle = 45f;
+		aim.downAngle = -45f;
+
+		// Fury (passive): a hit may set the enemy burning, a kill enrages the player, and hits
+		// may bring the skills' cooldowns forward.
+		GameObject fury = SkillItemObject("fury");
+		PassiveSkillAttackStateEffect burn = Add<PassiveSkillAttackStateEffect>(fury);
+		burn.onAttack = true;
+		burn.stateName = "burning";
+		burn.enemyIsTarget = true;
+		burn.procCoefficient = 0.25f;
+		PassiveSkillAttackStateEffect enrage = Add<PassiveSkillAttackStateEffect>(fury);
+		enrage.onFinishEnemy = true;
+		enrage.stateName = "enrage";
+		enrage.procCoefficient = 1f;
+		PassiveSkillCooldown cooldown = Add<PassiveSkillCooldown>(fury);
+		cooldown.onAttack = true;
+		cooldown.procCoefficient = 0.5f;
+		cooldown.value = 0.5f;
 	}
 
 	// The whip's wielder, a child of the whip's object (so it stands where the player stands): its
@@ -273,8 +360,9 @@ static partial class Scene
 		return skill;
 	}
 
-	// A passive hit: a trigger on the player's body, named by its material.
-	static GameObject PassiveSkillObject(string item, Vector2 offset)
+	// A passive hit: a trigger on the player's body, known by its material (the names the hit
+	// code looks for).
+	static GameObject PassiveSkillObject(string item, string material, Vector2 offset)
 	{
 		GameObject g = SkillItemObject(item);
 		g.layer = LayerMask.NameToLayer("Player");
@@ -282,7 +370,7 @@ static partial class Scene
 		collider.isTrigger = true;
 		collider.size = new Vector2(0.3f, 0.06f);
 		collider.offset = offset;
-		collider.sharedMaterial = new PhysicsMaterial2D(char.ToUpper(item[0]) + item.Substring(1));
+		collider.sharedMaterial = new PhysicsMaterial2D(material);
 		return g;
 	}
 

@@ -247,7 +247,13 @@ public class PlayerManager : Singleton<PlayerManager>
 		CharacterBehavior player = battlePlayer;
 		player.state = playerState;
 
-		player.weapon = GetEquipmentState(equipment.weapon) ?? new CharacterState();
+		// A copy of the weapon's data, which skills may change for the battle (the whip makes the
+		// weapon a fist's).
+		player.weapon = new CharacterState();
+		if (GetEquipmentState(equipment.weapon) != null)
+		{
+			player.weapon.Set(GetEquipmentState(equipment.weapon));
+		}
 		player.battleWeapon.attackType = player.weapon.attackType;
 		player.characterSprite.weaponSprite = GetEquipmentSprite(equipment.weapon);
 		player.characterSprite.shieldSprite = GetEquipmentSprite(equipment.offhand);

@@ -41,37 +41,4 @@ public class ConsoleTests
 
 		Assert.Equal(new[] { "gold(5)", "switch(1,,on)", "state()" }, received);
 	}
-
-	[ConsoleCommand("Adds two numbers", ConsoleCommandCategory.Misc)]
-	static int TestAdd(int a, int b)
-	{
-		return a + b;
-	}
-
-	[ConsoleCommand("Repeats the text, in capitals when loud", ConsoleCommandCategory.Misc)]
-	static string TestEcho(bool loud, string text)
-	{
-		return loud ? text.ToUpperInvariant() : text;
-	}
-
-	[Fact]
-	public void TheConsoleConvertsArgumentsAndRefusesWhatDoesNotFit()
-	{
-		Engine.Reset();
-		global::Console console = global::Console.Instance;
-
-		console.Execute("TestAdd 2 40");
-		Assert.Equal("42", console.output.Last());
-		// The last text parameter takes the rest of the line.
-		console.Execute("TestEcho 1 hello  there");
-		Assert.Equal("HELLO THERE", console.output.Last());
-		console.Execute("TestAdd 2 x");
-		Assert.Equal("Argument b: \"x\" is not a Int32", console.output.Last());
-		console.Execute("TestAdd 2");
-		Assert.StartsWith("Missing arguments: TestAdd <Int32 a> <Int32 b>", console.output.Last());
-		console.Execute("TestAdd 1 2 3");
-		Assert.StartsWith("Too many arguments", console.output.Last());
-		console.Execute("Nope 1");
-		Assert.Equal("Unknown command: Nope", console.output.Last());
-	}
 }

@@ -32,9 +32,10 @@ public class SkillTests
 	// The weapons whose special is used from a skill slot: each, used once on the battle field,
 	// hurts a slime standing by the player (whose own weapon hits nothing) by its own means: the
 	// umbrella walking in, the titan fist punching, the mirror image's sword, the shining sword,
-	// the whip; and nothing throws on the way.
+	// the whip; the godspeed blade spins the player's weapon and the warp moves the player;
+	// nothing throws or logs an error on the way.
 	[Fact]
-	public void EachSpecialWeaponHurtsAnEnemyByItself()
+	public void EachSpecialWeaponActsFromASkillSlot()
 	{
 		string saves = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 		List<string> errors = new List<string>();
@@ -51,25 +52,51 @@ public class SkillTests
 			GameManager.instance.NewGame("Hero");
 			for (int i = 0; i < 120; i++) Engine.Step(1f / 60f);
 			BattleManager battle = BattleManager.instance;
+			// The field, under way (hits count only then), with no waves.
 			battle.battle.SetActive(true);
+			battle.isEnded = false;
+			// The item put in the first skill slot and the battle player readied with it.
+			CharacterBehavior Equip(string item)
+			{
+				ItemManager.instance.itemInventory.AddItem(item, 1);
+				PlayerManager.instance.Equipment("ActiveSkill1", ItemManager.instance.GetItem(item).id);
+				battle.SetPlayer();
+				return battle.player;
+			}
 			foreach (string weapon in new[] { "umbrella", "titanfist", "mirage_sword", "shine_sword", "lamulana" })
 			{
-				ItemManager.instance.itemInventory.AddItem(weapon, 1);
-				PlayerManager.instance.Equipment("ActiveSkill1", ItemManager.instance.GetItem(weapon).id);
-				battle.SetPlayer();
-				CharacterBehavior player = battle.player;
+				CharacterBehavior player = Equip(weapon);
 				CharacterBehavior slime = battle.SpawnEnemy("slime", player.transform.position + new Vector3(0.25f, 0f, 0f), 1, "default", false, null);
 				slime.battleBehaviour.enabled = false;
-				slime.state.health = slime.state.maxHealth = 1000;
-				Engine.Step(1f / 60f);
+				slime.battleWeapon.SetInvincibleLayer();
 				player.battleWeapon.SetInvincibleLayer();
+				Engine.Step(1f / 60f);
+				int health = slime.state.health;
 				player.UseSkill(0, Vector2.zero);
-				for (int i = 0; i < 360 && slime.state.health == 1000; i++) Engine.Step(1f / 60f);
+				for (int i = 0; i < 360 && slime.state.health == health; i++) Engine.Step(1f / 60f);
 
-				Assert.True(slime.state.health < 1000, weapon);
+				Assert.True(slime.state.health < health, weapon);
 				SpawnManager.instance.AllDespawn();
 				Engine.Step(1f / 60f);
 			}
+
+			// The godspeed blade spins the player's own weapon for the skill's time (2 s).
+			CharacterBehavior hero = Equip("godspeedblade2");
+			Engine.Step(1f / 60f);
+			hero.UseSkill(0, Vector2.zero);
+			Engine.Step(0.1f);
+			Assert.NotEqual(0f, hero.battleWeapon.transform.localEulerAngles.z);
+			for (int i = 0; i < 25; i++) Engine.Step(0.1f);
+			Assert.Equal(0f, hero.battleWeapon.transform.localEulerAngles.z);
+
+			// The warp skill moves the player two units forward and brings its body back to its layer.
+			Equip("warp");
+			Engine.Step(1f / 60f);
+			float x = hero.transform.position.x;
+			hero.UseSkill(0, Vector2.zero);
+			for (int i = 0; i < 5; i++) Engine.Step(0.1f);
+			Assert.Equal(x + 2f, hero.transform.position.x, 2);
+			Assert.Equal(LayerMask.NameToLayer("Player"), hero.characterSprite.sprite.gameObject.layer);
 			Assert.Empty(errors);
 		}
 		finally
