@@ -27,6 +27,9 @@ static class Program
 		Application.persistentDataPath = saves >= 0 ? Path.GetFullPath(args[saves + 1]) : Path.Combine(root, "saves");
 		Directory.CreateDirectory(Application.persistentDataPath);
 
+		// --seed N: the random numbers start from N, for repeatable runs (the tests give one).
+		int seed = Array.IndexOf(args, "--seed");
+		if (seed >= 0) UnityEngine.Random.InitState(int.Parse(args[seed + 1]));
 		// --dev: the scene's developer mode (the command manager, the variables view).
 		Scene.developerMode = args.Contains("--dev");
 		Scene.Build();

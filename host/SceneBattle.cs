@@ -146,7 +146,7 @@ static partial class Scene
 		Set(manager, "randomMaxLevel", 2);
 		Set(manager, "wandererSpawnSound", "Wanderer");
 		Set(manager, "dogSound", "Bark");
-		((Timer)typeof(WandererManager).GetField("dogTimer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(manager)).time = 0.5f;
+		Get<Timer>(manager, "dogTimer").time = 0.5f;
 		WandererManager.TypeData types = new WandererManager.TypeData();
 		List<WandererManager.TypeData.Data> data = new List<WandererManager.TypeData.Data>();
 		foreach (string[] w in Wanderers)
@@ -188,11 +188,19 @@ static partial class Scene
 		// while), and a dodge shakes a shadow of the body.
 		player.battleWeapon.sprite.SetSprite("weapon");
 		player.battleWeapon.swing = Add<WeaponSwing>(player.battleWeapon.gameObject);
-		BattleEffectDodge dodge = Add<BattleEffectDodge>(player.gameObject);
-		Set(dodge, "target", Sprite("DodgeShadow", player.characterSprite.sprite.transform, "player", false).transform);
-		Set(dodge, "characterSprite", player.characterSprite);
-		((Timer)typeof(BattleEffectDodge).GetField("timer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dodge)).time = 0.3f;
+		Dodge(player.gameObject, player.characterSprite.sprite.transform, "player", player.characterSprite);
 		return player;
+	}
+
+	// A dodge effect on g, heard from characterSprite: for 0.3 s it shakes a shadow (a sprite
+	// under shadowParent, hidden until then).
+	static BattleEffectDodge Dodge(GameObject g, Transform shadowParent, string sprite, BattleCharacterSprite characterSprite)
+	{
+		BattleEffectDodge dodge = Add<BattleEffectDodge>(g);
+		Set(dodge, "target", Sprite("DodgeShadow", shadowParent, sprite, false).transform);
+		Set(dodge, "characterSprite", characterSprite);
+		Get<Timer>(dodge, "timer").time = 0.3f;
+		return dodge;
 	}
 
 	// A character of the battle: behaviour, motor and body with its hit collider (the body's
@@ -318,27 +326,14 @@ static partial class Scene
 		c.changeLayerTime.time = 0.5f;
 		SpawnPrefab(coin);
 
-		GameObject globeSpawn = SpawnRoot("GlobeSpawn");
-		Add<GlobeSpawn>(globeSpawn).timer.time = 0.2f;
-		Add<Rigidbody2D>(globeSpawn);
-		SpawnPrefab(globeSpawn);
-		GameObject globe = SpawnRoot("Globe");
-		Pickup(globe, "Globe");
-		Globe g = Add<Globe>(globe);
-		g.life.time = 10f;
-		g.globeCircle = Sprite("Circle", globe.transform, "globe_circle").gameObject;
+		Globe globe = Pickup<GlobeSpawn, Globe>("Globe");
+		globe.globeCircle = Sprite("Circle", globe.transform, "globe_circle").gameObject;
 		Sprite("Sprite", globe.transform, "globe");
-		SpawnPrefab(globe);
+		SpawnPrefab(globe.gameObject);
 
-		GameObject bagSpawn = SpawnRoot("ItemBagSpawn");
-		Add<ItemBagSpawn>(bagSpawn).timer.time = 0.2f;
-		Add<Rigidbody2D>(bagSpawn);
-		SpawnPrefab(bagSpawn);
-		GameObject bag = SpawnRoot("ItemBag");
-		Pickup(bag, "ItemBag");
-		Add<ItemBag>(bag).life.time = 10f;
+		ItemBag bag = Pickup<ItemBagSpawn, ItemBag>("ItemBag");
 		Sprite("Sprite", bag.transform, "itembag");
-		SpawnPrefab(bag);
+		SpawnPrefab(bag.gameObject);
 
 		GameObject text = SpawnRoot("BattleText");
 		BattleText battleText = Add<BattleText>(text);
@@ -368,17 +363,29 @@ static partial class Scene
 		SpawnPrefab(effectSprite);
 	}
 
-	// An item floating in the field (it sinks by itself, so no gravity), on the item layer that the
-	// battle's end magnet pulls; tagged as the player, the only one whose colliders take it.
-	static void Pickup(GameObject g, string material)
+	// A pickup named name (also its collider's material) and the spawn that drops it (name +
+	// "Spawn", giving way to it after 0.2 s); the pickup, its script T lasting 10 s, is left for
+	// the caller to draw and list. It floats in the field (it sinks by itself, so no gravity), on
+	// the item layer that the battle's end magnet pulls; tagged as the player, the only one whose
+	// colliders take it.
+	static T Pickup<TSpawn, T>(string name) where TSpawn : Component where T : Component
 	{
+		GameObject spawn = SpawnRoot(name + "Spawn");
+		Get<Timer>(Add<TSpawn>(spawn), "timer").time = 0.2f;
+		Add<Rigidbody2D>(spawn);
+		SpawnPrefab(spawn);
+
+		GameObject g = SpawnRoot(name);
 		g.tag = "Player";
 		g.layer = LayerMask.NameToLayer("Item");
 		Add<Rigidbody2D>(g).gravityScale = 0f;
 		CircleCollider2D collider = Add<CircleCollider2D>(g);
 		collider.radius = 0.1f;
 		collider.isTrigger = true;
-		collider.sharedMaterial = new PhysicsMaterial2D(material);
+		collider.sharedMaterial = new PhysicsMaterial2D(name);
+		T pickup = Add<T>(g);
+		Get<Timer>(pickup, "life").time = 10f;
+		return pickup;
 	}
 
 	static GameObject SpriteEffect<T>(string name) where T : Component

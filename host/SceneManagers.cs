@@ -98,7 +98,7 @@ static partial class Scene
 		Set(music, "meAudioSource", Add<AudioSource>(Obj("MusicEffect", music.transform)));
 		Set(music, "clips", gameSystemData.musicInfo.Select(m => new AudioClip(m.name, (m.loopStart + m.loopLength) / 44100f + 1f, 44100)).ToList());
 		Set(music, "meClips", MusicEffects.Select(n => new AudioClip(n, 3f, 44100)).ToList());
-		((Timer)typeof(UniMusic).GetField("fadeTimer", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(music)).time = 1f;
+		Get<Timer>(music, "fadeTimer").time = 1f;
 		// The ambient playlist (Master Audio): a song for each map's ambient sound, and "empty" for
 		// none.
 		DarkTonic.MasterAudio.MasterAudio.Playlist ambient = DarkTonic.MasterAudio.MasterAudio.GrabPlaylist("Ambient", true);

@@ -31,16 +31,11 @@ static partial class Scene
 		wall.sound = "Firewall";
 
 		// Dragon breath: a dragon flies in behind the player and breathes burning fire.
-		ActiveSkill dragonBreath = SkillObject("dragon_breath", "dragon_breath");
-		ActiveSkillSpecial dragon = Add<ActiveSkillSpecial>(dragonBreath.gameObject);
-		dragon.activeSkill = dragonBreath;
-		dragon.dragonBreath = true;
+		Special("dragon_breath", "dragon_breath").dragonBreath = true;
 		SpawnPrefab(DragonPrefab(fire));
 
 		// Knight move: a knight runs across the field, striking at its start and at the wall.
-		ActiveSkill knightMove = SkillObject("knight_move", "knight_move");
-		ActiveSkillSpecial knight = Add<ActiveSkillSpecial>(knightMove.gameObject);
-		knight.activeSkill = knightMove;
+		ActiveSkillSpecial knight = Special("knight_move", "knight_move");
 		knight.knightSkill = true;
 		knight.animationName = "knight";
 		SpawnPrefab(KnightPrefab(shockwave));
@@ -51,21 +46,17 @@ static partial class Scene
 		field.activeSkill = fieldShooter;
 		field.createNewField = true;
 		field.fieldSetShooter = Add<FieldShooterSetShooter>(fieldShooter.gameObject);
-		field.fieldSetShooter.fieldCount = 4;
+		// A column for each unit of the field's width.
+		field.fieldSetShooter.fieldCount = 10;
 		GameObject fieldPrefab = FieldShooterPrefab(shockwave);
 		field.fieldShooter = fieldPrefab.GetComponent<FieldShooter>();
 		SpawnPrefab(fieldPrefab);
 
 		// New titan fist: a fist drops on the player's column three times, each landing sending
 		// shock waves both ways and a rock.
-		ActiveSkill newTitanFist = SkillObject("new_titanfist", "new_titanfist");
-		ActiveSkillSpecial titan = Add<ActiveSkillSpecial>(newTitanFist.gameObject);
-		titan.activeSkill = newTitanFist;
+		ActiveSkillSpecial titan = Special("new_titanfist", "new_titanfist");
 		titan.newTitanFist = true;
-		titan.titanFistGroundPound = SkillShooter("GroundPound", newTitanFist.transform, player.transform, "new_titanfist", shockwave, 0.5f);
-		titan.titanFistGroundPound.movementsName = "straight";
-		titan.titanFistGroundPound.count = 2;
-		titan.titanFistGroundPound.angle = 180f;
+		titan.titanFistGroundPound = BothWays("GroundPound", titan.activeSkill, player, shockwave);
 		titan.titanFistGroundPound.transform.localEulerAngles = new Vector3(0f, 0f, 90f);
 		// The rock is put on the ground under the fist, in the battle field's own coordinates.
 		titan.titanFistRock = SkillShooter("TitanFistRock", battle.battle.transform, player.transform, "new_titanfist", shockwave, 0.5f);
@@ -115,59 +106,40 @@ static partial class Scene
 		umbrella.activeSkill = umbrellaSkill;
 		umbrella.umbrella = true;
 		// At level 2 each swing ends in a burst of magic where the umbrella stands.
-		umbrella.umbrellaMagicShooter = SkillShooter("UmbrellaMagic", umbrellaSkill.transform, player.transform, "special_umbrella", shockwave, 0.5f);
-		umbrella.umbrellaMagicShooter.movementsName = "straight";
-		umbrella.umbrellaMagicShooter.count = 2;
-		umbrella.umbrellaMagicShooter.angle = 180f;
+		umbrella.umbrellaMagicShooter = BothWays("UmbrellaMagic", umbrellaSkill, player, shockwave);
 		SpawnPrefab(UmbrellaPrefab());
 
 		// The titan fist: a fist punches in from one edge of the field three times, then one from
 		// the other.
-		ActiveSkill titanFistSkill = SkillObject("titanfist", "titanfist");
-		ActiveSkillSpecial fist = Add<ActiveSkillSpecial>(titanFistSkill.gameObject);
-		fist.activeSkill = titanFistSkill;
-		fist.titanFist = true;
+		Special("titanfist", "titanfist").titanFist = true;
 
 		// The mirage sword: a mirror image of the player walks the field swinging the player's
 		// weapon; when it fades it leaves shock waves behind.
-		ActiveSkill mirageSkill = SkillObject("mirage_sword", "mirage_sword");
-		ActiveSkillSpecial mirage = Add<ActiveSkillSpecial>(mirageSkill.gameObject);
-		mirage.activeSkill = mirageSkill;
+		ActiveSkillSpecial mirage = Special("mirage_sword", "mirage_sword");
 		mirage.mirageSword = true;
-		mirage.mirageShooter = SkillShooter("MirageShooter", mirageSkill.transform, player.transform, "mirage_sword", shockwave, 0.5f);
-		mirage.mirageShooter.movementsName = "straight";
-		mirage.mirageShooter.count = 2;
-		mirage.mirageShooter.angle = 180f;
+		mirage.mirageShooter = BothWays("MirageShooter", mirage.activeSkill, player, shockwave);
 		SpawnPrefab(MirageSwordPrefab());
 
 		// The shine sword: a sword drops from above onto the player's place, and the player's own
 		// weapon grows into a shining sword that tilts down; when it ends, it flashes and sends
 		// shock waves both ways.
-		ActiveSkill shineSkill = SkillObject("shine_sword", "shinesword");
-		ActiveSkillSpecial shine = Add<ActiveSkillSpecial>(shineSkill.gameObject);
-		shine.activeSkill = shineSkill;
+		ActiveSkillSpecial shine = Special("shine_sword", "shinesword");
 		shine.shineSword = true;
 		shine.shineSword2 = true;
 		shine.scalingTime.time = 0.3f;
 		shine.scalingEaseType = EaserEase.OutBack;
 		shine.rotateTime.time = 0.3f;
 		shine.rotateEaseType = EaserEase.InSine;
-		shine.shinigEffect = Make<ActiveSkillEffect>("ShiningEffect", shineSkill.transform);
+		shine.shinigEffect = Make<ActiveSkillEffect>("ShiningEffect", shine.transform);
 		shine.shinigEffect.useSound = "ShineSword";
 		shine.shinigEffect.useFlash = true;
 		shine.shinigEffect.flashTime = 0.2f;
 		shine.shinigEffect.blinkTime = 0.05f;
-		shine.shiningShooter = SkillShooter("ShiningShooter", shineSkill.transform, player.transform, "shinesword", shockwave, 0.5f);
-		shine.shiningShooter.movementsName = "straight";
-		shine.shiningShooter.count = 2;
-		shine.shiningShooter.angle = 180f;
+		shine.shiningShooter = BothWays("ShiningShooter", shine.activeSkill, player, shockwave);
 		SpawnPrefab(ShineSwordPrefab());
 
 		// The godspeed blade: the player's weapon spins round for the skill's time.
-		ActiveSkill rollingSkill = SkillObject("godspeedblade2", "godspeedblade2");
-		ActiveSkillSpecial rolling = Add<ActiveSkillSpecial>(rollingSkill.gameObject);
-		rolling.activeSkill = rollingSkill;
-		rolling.rollingSword = true;
+		Special("godspeedblade2", "godspeedblade2").rollingSword = true;
 
 		// The whip (Lamulana): its wielder is drawn in the player's place and the player's weapon
 		// hits no more; each use cracks the whip, and every few seconds the player gains its buff.
@@ -332,10 +304,7 @@ static partial class Scene
 		whip.size = new Vector2(0.6f, 0.15f);
 		whip.offset = new Vector2(0.4f, 0.2f);
 		whip.sharedMaterial = new PhysicsMaterial2D("Weapons");
-		BattleEffectDodge dodge = Add<BattleEffectDodge>(lamulana.character);
-		Set(dodge, "target", Sprite("DodgeShadow", lamulana.character.transform, "lamulana", false).transform);
-		Set(dodge, "characterSprite", player.characterSprite);
-		((Timer)typeof(BattleEffectDodge).GetField("timer", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(dodge)).time = 0.3f;
+		BattleEffectDodge dodge = Dodge(lamulana.character, lamulana.character.transform, "lamulana", player.characterSprite);
 		dodge.specialSprite = sprite;
 		dodge.visibleSprite = false;
 		dodge.isEnabled = false;
@@ -358,6 +327,15 @@ static partial class Scene
 		ActiveSkill skill = Add<ActiveSkill>(SkillItemObject(item));
 		skill.mainStateName = state;
 		return skill;
+	}
+
+	// An active skill (as SkillObject) whose ActiveSkillSpecial does what the caller's flag picks.
+	static ActiveSkillSpecial Special(string item, string state)
+	{
+		ActiveSkill skill = SkillObject(item, state);
+		ActiveSkillSpecial special = Add<ActiveSkillSpecial>(skill.gameObject);
+		special.activeSkill = skill;
+		return special;
 	}
 
 	// A passive hit: a trigger on the player's body, known by its material (the names the hit
@@ -392,6 +370,17 @@ static partial class Scene
 		return s;
 	}
 
+	// A skill's shooter of two shock waves half a turn apart (both ways), living half a second and
+	// taking the skill's data row.
+	static ProjectileShooter BothWays(string name, ActiveSkill skill, CharacterBehavior player, GameObject shockwave)
+	{
+		ProjectileShooter s = SkillShooter(name, skill.transform, player.transform, skill.mainStateName, shockwave, 0.5f);
+		s.movementsName = "straight";
+		s.count = 2;
+		s.angle = 180f;
+		return s;
+	}
+
 	// A projectile: a trigger of the Projectile material that its movements carry.
 	static GameObject ProjectilePrefab(string name)
 	{
@@ -420,6 +409,9 @@ static partial class Scene
 		dragon.projectileShooter2 = SkillShooter("BreathUp", g.transform, null, "dragon_breath", fire, 1f);
 		foreach (ProjectileShooter s in new[] { dragon.projectileShooter, dragon.projectileShooter2 })
 		{
+			// At the dragon's mouth, up over the field's edge: the breath comes down across the
+			// field's middle.
+			s.transform.localPosition = new Vector3(1f, 2f, 0f);
 			s.movementsName = "straight";
 			s.count = 3;
 			s.angle = 10f;
@@ -602,7 +594,7 @@ static partial class Scene
 		Set(flail, "head", head);
 		Set(flail, "chain", Enumerable.Range(0, 4).Select(i => Sprite("Chain" + i, g.transform, "flail_chain").gameObject).ToList());
 		flail.rotationSpeed = 360f;
-		((Timer)typeof(Flail).GetField("timer", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(flail)).time = 0.5f;
+		Get<Timer>(flail, "timer").time = 0.5f;
 		return g;
 	}
 }

@@ -85,7 +85,7 @@ static partial class Scene
 		BuildPopups(ui);
 		BuildShop(ui);
 		// The shop's screens are menus too (the prompts show over them, routes and play time wait).
-		menus.AddRange(new[] { shopChoices, shopManager.uiTrade.gameObject, shopManager.uiShopSelect.gameObject });
+		menus.AddRange(new[] { shopChoices, shopManager.uiTrade.gameObject });
 		// A shown menu holds the player still.
 		foreach (GameObject menu in menus)
 			Add<DisablePlayerControll>(menu);
@@ -184,7 +184,6 @@ static partial class Scene
 		Add<UIMenuItem>(row);
 		UIMenuItemSetText setText = Make<UIMenuItemSetText>("Label", row.transform);
 		setText.textMesh = Add<tk2dTextMesh>(setText.gameObject);
-		setText.textMesh.maxChars = 256;
 		equipment.equipmentItem.itemFactory.prefab = row.GetComponent<UIMenuItem>();
 
 		GameObject select = Obj("UIEquipmentItemSelect", g.transform, false);
@@ -260,8 +259,7 @@ static partial class Scene
 
 static partial class Scene
 {
-	// The shop: the buy/sell choices that a shop event opens, the trade screen, and the older
-	// shop screens (UIShopSelect with its UIShop list).
+	// The shop: the buy/sell choices that a shop event opens, and the trade screen.
 	static void BuildShop(Transform ui)
 	{
 		ShopManager shop = Make<ShopManager>("ShopManager", root);
@@ -288,15 +286,6 @@ static partial class Scene
 		trade.sellList = TradeList("SellList", trade, ShopManager.TradeInfo.TradeType.Sell);
 		shop.uiTrade = trade;
 
-		GameObject select = Obj("UIShopSelect", ui, false);
-		shop.uiShopSelect = Add<UIShopSelect>(select);
-		shop.uiShopSelect.menu = BasicMenu(select, "Buy", "Sell", "Cancel");
-		GameObject list = Obj("UIShop", select.transform, false);
-		shop.uiShop = Add<UIShop>(list);
-		shop.uiShop.menu = ItemRows(list, 6);
-		shop.uiShop.menu.isEnabled = false;
-		list.GetComponent<BasicMenuController>().canselBackMenu = false;
-		shop.uiShop.description = TextMesh("Description", list.transform);
 	}
 
 	static UITradeList TradeList(string name, UITrade trade, ShopManager.TradeInfo.TradeType type)

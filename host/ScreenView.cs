@@ -80,6 +80,11 @@ static class ScreenView
 		{
 			s.Append(", gold " + Singleton<ItemManager>.instance.itemInventory.gold);
 		}
+		// The item held out on the map (ItemEquipment), which the map events' conditions may check.
+		if (Singleton<ItemEquipment>.instance != null && Singleton<ItemEquipment>.instance.equipmentItem != null)
+		{
+			s.Append(", holding " + Singleton<ItemEquipment>.instance.equipmentItem.name);
+		}
 		s.AppendLine();
 		// The bag and what is worn (kept in a save and restored by a load).
 		if (game.gameData.currentMapIndex >= 0 && Singleton<ItemManager>.instance != null && Singleton<ItemManager>.instance.itemInventory != null && playerManager != null && playerManager.equipment != null && playerManager.equipment.equipments != null)

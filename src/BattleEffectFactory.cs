@@ -71,7 +71,7 @@ public class BattleEffectFactory : MonoBehaviour {
 
 	/// <summary>
 	/// Skills and Other attacks take their effect from the attack state; if that is also Skill or
-	/// Other, only Normal damage falls back to the attacker's own attack type.
+	/// Other, only Melee damage falls back to the attacker's own attack type.
 	/// </summary>
 	public void SetAttackEffect (BattleManager.AttackInfo attackInfo) {
 		//if skilldoesnot use state type effect

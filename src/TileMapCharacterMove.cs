@@ -58,6 +58,7 @@ public class TileMapCharacterMove : MonoBehaviour
         this.moveTowardPlayer.list.Add(moveTowardPlayer);
         move.Start();
         // Characters stay still until Play is called.
+        isPlaying = false;
     }
 
     // Update is called once per frame

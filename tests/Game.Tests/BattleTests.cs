@@ -1,11 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
+using static HostRun;
 
 /// <summary>Battle (job 5): a battle won from the start, and the damage rules it rests on.</summary>
 public class BattleTests
@@ -55,29 +54,14 @@ public class BattleTests
 
 	static void InNewGame(Action<BattleManager> test)
 	{
-		string saves = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
-		try
+		HostRun.InNewGame(() =>
 		{
-			Engine.Reset();
-			Application.dataPath = CoreRulesTests.AssetsPath();
-			Application.persistentDataPath = saves;
-			Directory.CreateDirectory(saves);
-			Assembly.Load("Host").GetType("Scene").GetMethod("Build", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Invoke(null, null);
-			GameManager.instance.StartApp();
-			Frames(30);
-			GameManager.instance.NewGame("Hero");
-			Frames(120);
 			// The opening event's message, closed.
 			Rewired.ReInput.players.GetPlayer(0).PressButton("Use");
 			Frames(30);
 			UnityEngine.Random.InitState(5);
 			test(BattleManager.instance);
-		}
-		finally
-		{
-			Engine.Reset();
-			if (Directory.Exists(saves)) Directory.Delete(saves, true);
-		}
+		});
 	}
 
 	// The battle field with the player, unequipped, and a slime of its level a unit to its right
@@ -97,11 +81,6 @@ public class BattleTests
 			Frames(1);
 			test(battle, player, slime);
 		});
-	}
-
-	static void Frames(int n)
-	{
-		for (int i = 0; i < n; i++) Engine.Step(1f / 60f);
 	}
 
 	// The player's loss of health from one hit of the slime's weapon.

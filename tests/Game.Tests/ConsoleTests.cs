@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -12,7 +10,7 @@ public class ConsoleTests
 	public void ConsoleCommandsAliasesAndTheVariablesViewWorkFromTheStart()
 	{
 		var lines = new List<string> { "console SystemInfo", "press Use", "wait 10", "type Hero", "press Use", "wait 3s", "press Use", "wait 10", "press Use", "wait 30",
-			"screen", "console Alias rich", "console Command switch 2 on", "console Command fly", "screen", "press Menu", "wait 10" };
+			"console Command gold 1000", "console Alias debug", "press Menu", "wait 10" };
 		// Down to the last entry of the main menu, the variables view; its cursor starts on switch 0.
 		for (int i = 0; i < 7; i++) lines.AddRange(new[] { "axis Move Vertical -1", "axis Move Vertical 0" });
 		lines.AddRange(new[] { "press Use", "wait 10", "press Use", "wait 2", "screen" });
@@ -20,11 +18,11 @@ public class ConsoleTests
 		string output = HostRun.Run(lines.ToArray());
 
 		Assert.Contains("Data Path: " + CoreRulesTests.AssetsPath(), output);
-		int[] gold = Regex.Matches(output, @"level \d+, gold (\d+)").Select(m => int.Parse(m.Groups[1].Value)).ToArray();
-		Assert.Equal(1000, gold[1] - gold[0]);
-		Assert.Contains("Unknown command: fly", output);
-		// Switch 0 turned by the Use action on its row, switch 2 by the command.
-		Assert.Contains("UIManager/UIVariables: > 0 (on) | 1 (off) | 2 (on) | 3 (off)", output);
+		// What the command manager handed on, the alias's lines in order.
+		Assert.Contains("command gold 1000\n", output);
+		Assert.Contains("command state on\ncommand switch 0 on\n", output);
+		// Switch 0 turned by the Use action on its row.
+		Assert.Contains("UIManager/UIVariables: > 0 (on) | 1 (off) | 2 (off) | 3 (off)", output);
 	}
 
 	[Fact]

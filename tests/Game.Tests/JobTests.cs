@@ -21,5 +21,7 @@ public class JobTests
 
 		Assert.Contains("map 0 \"Green Field\", player at tile", output);
 		Assert.Contains("Welcome to the field!", output);
+		Assert.Contains("items: potion 3, sword 1, buckler 1\n", output);
+		Assert.Contains("equipped: sword, buckler\n", output);
 	}
 }

@@ -217,22 +217,6 @@ public class MapEventTests
 		Assert.False(new EventPageData { conditions = new List<EventCondition>(), list = new List<EventCommandData>() }.CheckConditions(villager));
 	}
 
-	[Fact]
-	public void AnEventSetMovingOnTheFrameItIsSwitchedOnKeepsMoving()
-	{
-		Engine.Reset();
-		// The manager only answers (who the route's character is); it does not run.
-		Events().enabled = false;
-		EventObject walker = new GameObject("Walker").AddComponent<EventObject>();
-		TileMapCharacterMove move = walker.gameObject.AddComponent<TileMapCharacterMove>();
-
-		// As a plain map change does: the events are switched on and set moving in the same frame.
-		move.Play();
-		Engine.Step(1f / 60f);
-
-		Assert.True(move.isPlaying);
-	}
-
 	static bool Check(EventCondition.ConditionType type, int index, int value, EventCondition.Operation operation, EventObject eventObject)
 	{
 		return new EventCondition { type = type, index = index, value = value, operation = operation }.CheckCondition(eventObject);

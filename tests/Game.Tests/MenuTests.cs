@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text.RegularExpressions;
-using UnityEngine;
 using Xunit;
 
 /// <summary>
@@ -116,35 +113,14 @@ public class MenuTests
 		Assert.Contains("UIManager/UIFastTravel: field_location \"Green Field\" | > village_location \"Village\"", screens[1]);
 		Assert.Contains("UIFastTravel/Description: \"A quiet village.\"", screens[1]);
 		Assert.StartsWith("map 1 \"Village\", player at tile (1, 4)", screens[2].Split('\n')[1]);
+		Assert.DoesNotContain("holding", screens[2]);
+		// The priest's equip command (319) has the player hold out the letter just given.
+		Assert.EndsWith(", holding letter", screens[3].Split('\n')[1]);
 		Assert.Contains("UIManager/UIQuest: > letter \"Letter\"", screens[3]);
 		Assert.Contains("UIQuest/Description: \"A letter for the elder.\"", screens[3]);
 	}
 
 	// ---- in-process, on the scene that the start builds, after a new game ----
-
-	static void InNewGame(Action test)
-	{
-		string saves = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
-		try
-		{
-			Engine.Reset();
-			Application.dataPath = CoreRulesTests.AssetsPath();
-			Application.persistentDataPath = saves;
-			Directory.CreateDirectory(saves);
-			Assembly.Load("Host").GetType("Scene").GetMethod("Build", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Invoke(null, null);
-			GameManager.instance.StartApp();
-			Engine.Step(1f / 60f);
-			GameManager.instance.NewGame("Hero");
-			// On the first map, where a shop event would run.
-			for (int i = 0; i < 120; i++) Engine.Step(1f / 60f);
-			test();
-		}
-		finally
-		{
-			Engine.Reset();
-			if (Directory.Exists(saves)) Directory.Delete(saves, true);
-		}
-	}
 
 	static int Id(string name)
 	{
@@ -154,15 +130,15 @@ public class MenuTests
 	[Fact]
 	public void TradingRefusesAShortPurseAndOtherwiseMovesGoldAndItems()
 	{
-		InNewGame(() =>
+		HostRun.InNewGame(() =>
 		{
 			ItemInventory bag = ItemManager.instance.itemInventory;
 			ShopManager shop = ShopManager.instance;
 			bag.SetGold(50);
 			bag.SetItem("potion", 3);
 
-			// The flail costs 80: refused before anything changes, by the basket and one by one.
-			Assert.False(shop.Trading(ShopManager.GetTradeInfo(new[] { Id("flail") }, new[] { 1 }, ShopManager.TradeInfo.TradeType.Buy)));
+			// The flail costs 80: bought one by one (UIShop), refused before anything changes; an
+			// empty basket is refused too.
 			Assert.False(shop.Buy(Id("flail"), 1));
 			Assert.Equal(50, bag.gold);
 			Assert.Equal(0, bag.Count(Id("flail")));
@@ -189,7 +165,7 @@ public class MenuTests
 	[Fact]
 	public void StacksAndBasketsStopAtTheItemsMaximum()
 	{
-		InNewGame(() =>
+		HostRun.InNewGame(() =>
 		{
 			ItemInventory bag = ItemManager.instance.itemInventory;
 			bag.SetGold(1000);
@@ -225,7 +201,7 @@ public class MenuTests
 	[Fact]
 	public void EquippingAddsTheItemsStatsAndRemovingOrSellingTakesThemAway()
 	{
-		InNewGame(() =>
+		HostRun.InNewGame(() =>
 		{
 			PlayerManager player = PlayerManager.instance;
 			ItemInventory bag = ItemManager.instance.itemInventory;

@@ -1,9 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using UnityEngine;
 using Xunit;
+using static HostRun;
 
 /// <summary>
 /// Saves, options and achievements (jobs 9, 10, 15): one run of the start per job over two starts
@@ -84,52 +83,28 @@ public class SaveOptionTests
 	[Fact]
 	public void AnAchievementUnlockedOnLoadIsKeptForTheNextStart()
 	{
-		// The world-clear item, a save from the main menu, back to the title and Continue.
-		string[] first = Lines(NewGame, "console Command item world_clear 1\npress Menu\nwait 20", Repeat(Down, 4), "press Use\nwait 20\npress Use\nwait 20\npress Menu\nwait 20",
+		// Travel to the village, a step down and five right to the elder, whose world reset gives
+		// the world-clear item; a save from the main menu (its cursor still on Travel), back to the
+		// title and Continue.
+		string right = "axis Move Horizontal 1\nwait 3\naxis Move Horizontal 0\nwait 25";
+		string[] first = Lines(NewGame, "press Menu\nwait 10", Repeat(Down, 2), "press Use\nwait 10", Down, "press Use\nwait 2s", Down, Repeat(right, 5),
+			"press Use\nwait 30\npress Use\nwait 30\npress Use\nwait 3s\nscreen\npress Menu\nwait 20", Repeat(Down, 2), "press Use\nwait 20\npress Use\nwait 20\npress Menu\nwait 20",
 			Repeat(Down, 2), "press Use\nwait 2s", Down, "press Use\nwait 3s");
 
 		string output = RunTwice(first, Lines("screen"), out string unlocking);
 
-		Assert.DoesNotContain("achievement unlocked", unlocking.Substring(0, unlocking.IndexOf("> console")));
+		int reset = unlocking.IndexOf("> screen");
+		Assert.DoesNotContain("achievement unlocked", unlocking.Substring(0, reset));
+		Assert.Contains("world_clear 1", unlocking.Substring(reset));
 		Assert.Contains("achievement unlocked: Clear", unlocking);
 		Assert.Contains("achievement unlocked: Clear", output.Substring(0, output.IndexOf("> screen")));
 	}
 
 	// ---- in-process, on the scene that the start builds ----
 
-	// The start's scene over a save folder of its own, on the title.
-	static GameManager StartScene(string saves)
-	{
-		Engine.Reset();
-		Application.dataPath = CoreRulesTests.AssetsPath();
-		Application.persistentDataPath = saves;
-		Directory.CreateDirectory(saves);
-		Assembly.Load("Host").GetType("Scene").GetMethod("Build", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Invoke(null, null);
-		GameManager.instance.StartApp();
-		Frames(30);
-		return GameManager.instance;
-	}
-
-	static void Frames(int n)
-	{
-		for (int i = 0; i < n; i++) Engine.Step(1f / 60f);
-	}
-
 	static void InNewGame(Action<GameManager> test)
 	{
-		string saves = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
-		try
-		{
-			GameManager game = StartScene(saves);
-			game.NewGame("Hero");
-			Frames(120);
-			test(game);
-		}
-		finally
-		{
-			Engine.Reset();
-			if (Directory.Exists(saves)) Directory.Delete(saves, true);
-		}
+		HostRun.InNewGame(() => test(GameManager.instance));
 	}
 
 	[Fact]

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Reflection;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -29,80 +28,150 @@ public class SkillTests
 		Assert.Contains("SpawnManager/Fire: fire at", output);
 	}
 
-	// The weapons whose special is used from a skill slot: each, used once on the battle field,
-	// hurts a slime standing by the player (whose own weapon hits nothing) by its own means: the
-	// umbrella walking in, the titan fist punching, the mirror image's sword, the shining sword,
-	// the whip; the godspeed blade spins the player's weapon and the warp moves the player;
-	// nothing throws or logs an error on the way.
+	// Every skill object the scene builds for an item (host/SceneSkills.cs), used once on the
+	// battle field by a slime that stands still (neither its weapon nor the player's own hits):
+	// each shows its own effect, and nothing throws or logs an error on the way.
 	[Fact]
-	public void EachSpecialWeaponActsFromASkillSlot()
+	public void EachSkillItemActsOnTheBattleField()
 	{
-		string saves = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 		List<string> errors = new List<string>();
+		Application.LogCallback log = (text, trace, type) => { if (type == LogType.Exception || type == LogType.Error) errors.Add(text); };
+		Application.logMessageReceived += log;
 		try
 		{
-			Engine.Reset();
-			Application.dataPath = CoreRulesTests.AssetsPath();
-			Application.persistentDataPath = saves;
-			Directory.CreateDirectory(saves);
-			Assembly.Load("Host").GetType("Scene").GetMethod("Build", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).Invoke(null, null);
-			Application.logMessageReceived += (text, trace, type) => { if (type == LogType.Exception || type == LogType.Error) errors.Add(text); };
-			GameManager.instance.StartApp();
-			Engine.Step(0.5f);
-			GameManager.instance.NewGame("Hero");
-			for (int i = 0; i < 120; i++) Engine.Step(1f / 60f);
-			BattleManager battle = BattleManager.instance;
-			// The field, under way (hits count only then), with no waves.
-			battle.battle.SetActive(true);
-			battle.isEnded = false;
-			// The item put in the first skill slot and the battle player readied with it.
-			CharacterBehavior Equip(string item)
+			HostRun.InNewGame(() =>
 			{
-				ItemManager.instance.itemInventory.AddItem(item, 1);
-				PlayerManager.instance.Equipment("ActiveSkill1", ItemManager.instance.GetItem(item).id);
-				battle.SetPlayer();
-				return battle.player;
-			}
-			foreach (string weapon in new[] { "umbrella", "titanfist", "mirage_sword", "shine_sword", "lamulana" })
-			{
-				CharacterBehavior player = Equip(weapon);
-				CharacterBehavior slime = battle.SpawnEnemy("slime", player.transform.position + new Vector3(0.25f, 0f, 0f), 1, "default", false, null);
-				slime.battleBehaviour.enabled = false;
-				slime.battleWeapon.SetInvincibleLayer();
-				player.battleWeapon.SetInvincibleLayer();
+				BattleManager battle = BattleManager.instance;
+				// The field, under way (hits count only then), with no waves.
+				battle.battle.SetActive(true);
+				battle.isEnded = false;
+				CharacterBehavior slime = null;
+				BattleManager.DamageType? hit = null;
+				// The item alone in its slot (the first active or passive skill's, or the weapon's in
+				// place of the sword), the battle player readied with it and a fresh slime at the given
+				// offset from it.
+				CharacterBehavior Ready(string item, Vector3 offset)
+				{
+					SpawnManager.instance.AllDespawn();
+					PlayerManager manager = PlayerManager.instance;
+					ItemManager.instance.itemInventory.AddItem(item, 1);
+					int id = ItemManager.instance.GetItem(item).id;
+					bool passive = ItemManager.instance.GetItem(item).tags.Contains("passiveskill");
+					manager.Equipment("Weapon", item == "flail" ? id : ItemManager.instance.GetItemID("sword"));
+					manager.Equipment("ActiveSkill1", item == "flail" || passive ? -1 : id);
+					manager.Equipment("PassiveSkill1", passive ? id : -1);
+					battle.SetPlayer();
+					CharacterBehavior player = battle.player;
+					slime = battle.SpawnEnemy("slime", player.transform.position + offset, 1, "default", false, null);
+					slime.battleBehaviour.enabled = false;
+					slime.battleWeapon.SetInvincibleLayer();
+					hit = null;
+					slime.OnDamage += a => hit = a.damageType;
+					player.battleWeapon.SetInvincibleLayer();
+					Engine.Step(1f / 60f);
+					return player;
+				}
+				// Frames run until the condition holds, 6 s at most.
+				bool Until(Func<bool> condition)
+				{
+					for (int i = 0; i < 360 && !condition(); i++) Engine.Step(1f / 60f);
+					return condition();
+				}
+				Transform Spawned(string name)
+				{
+					return SpawnManager.instance.transform.Cast<Transform>().FirstOrDefault(t => t.name == name && t.gameObject.activeSelf);
+				}
+
+				// Those that hurt the slime beside the player: the weapons' specials (the umbrella
+				// walking in, the titan fist punching, the mirror image's sword, the shining sword, the
+				// whip), the flail swung round, the dragon's breath, the new titan fist dropping, the
+				// dog's bite, the bolts; the knight strikes by the wall it turns at and the field's shock
+				// waves reach a column further on.
+				foreach ((string item, float offset) in new[] { ("umbrella", 0.25f), ("titanfist", 0.25f), ("mirage_sword", 0.25f), ("shine_sword", 0.25f),
+					("lamulana", 0.25f), ("flail", 0.25f), ("dragon_breath", 0.25f), ("new_titanfist", 0.25f), ("wanko", 0.25f), ("magic_bolt", 0.25f),
+					("knight_move", 5f), ("field_shooter", 1.5f) })
+				{
+					CharacterBehavior player = Ready(item, new Vector3(offset, 0f, 0f));
+					int health = slime.state.health;
+					player.UseSkill(0, Vector2.zero);
+					Assert.True(Until(() => slime.state.health < health), item);
+				}
+
+				// The godspeed blade spins the player's own weapon for the skill's time (2 s).
+				CharacterBehavior hero = Ready("godspeedblade2", new Vector3(2f, 0f, 0f));
+				hero.UseSkill(0, Vector2.zero);
+				Engine.Step(0.1f);
+				Assert.NotEqual(0f, hero.battleWeapon.transform.localEulerAngles.z);
+				for (int i = 0; i < 25; i++) Engine.Step(0.1f);
+				Assert.Equal(0f, hero.battleWeapon.transform.localEulerAngles.z);
+
+				// The warp moves the player two units forward and brings its body back to its layer.
+				Ready("warp", new Vector3(-1f, 0f, 0f));
+				float x = hero.transform.position.x;
+				hero.UseSkill(0, Vector2.zero);
+				for (int i = 0; i < 5; i++) Engine.Step(0.1f);
+				Assert.Equal(x + 2f, hero.transform.position.x, 2);
+				Assert.Equal(LayerMask.NameToLayer("Player"), hero.characterSprite.sprite.gameObject.layer);
+
+				// The lift raises a platform in front of the player.
+				Ready("lift", new Vector3(-1f, 0f, 0f));
+				hero.UseSkill(0, Vector2.zero);
+				Assert.True(Until(() => Spawned("Lift") != null));
+				Assert.True(Spawned("Lift").position.x > hero.transform.position.x);
+
+				// Heal brings back some of the health lost, the player standing still.
+				Ready("heal", new Vector3(-1f, 0f, 0f));
+				hero.state.health = hero.state.totalMaxHealth / 2;
+				hero.UseSkill(0, Vector2.zero);
 				Engine.Step(1f / 60f);
-				int health = slime.state.health;
-				player.UseSkill(0, Vector2.zero);
-				for (int i = 0; i < 360 && slime.state.health == health; i++) Engine.Step(1f / 60f);
+				Assert.True(hero.isDoNotMovement);
+				Assert.True(Until(() => hero.state.health > hero.state.totalMaxHealth / 2));
 
-				Assert.True(slime.state.health < health, weapon);
-				SpawnManager.instance.AllDespawn();
+				// The war cry enrages the player and stuns the slime.
+				Ready("war_cry", new Vector3(1f, 0f, 0f));
+				hero.UseSkill(0, Vector2.zero);
 				Engine.Step(1f / 60f);
-			}
+				Assert.True(hero.IsContainsStateEffect("enrage"));
+				Assert.True(slime.IsContainsStateEffect("stun"));
 
-			// The godspeed blade spins the player's own weapon for the skill's time (2 s).
-			CharacterBehavior hero = Equip("godspeedblade2");
-			Engine.Step(1f / 60f);
-			hero.UseSkill(0, Vector2.zero);
-			Engine.Step(0.1f);
-			Assert.NotEqual(0f, hero.battleWeapon.transform.localEulerAngles.z);
-			for (int i = 0; i < 25; i++) Engine.Step(0.1f);
-			Assert.Equal(0f, hero.battleWeapon.transform.localEulerAngles.z);
+				// The bomb seed, tossed after 3 s, bursts into fire where it has flown to.
+				Ready("bomb_seed", new Vector3(-3f, 0f, 0f));
+				Vector3 seed = Vector3.zero;
+				Assert.True(Until(() =>
+				{
+					if (Spawned("MovementSpawn") != null) seed = Spawned("MovementSpawn").position;
+					return Spawned("Fire") != null;
+				}));
+				Assert.NotEqual(Vector3.zero, seed);
+				Assert.InRange(Spawned("Fire").position.x, seed.x - 0.2f, seed.x + 0.2f);
 
-			// The warp skill moves the player two units forward and brings its body back to its layer.
-			Equip("warp");
-			Engine.Step(1f / 60f);
-			float x = hero.transform.position.x;
-			hero.UseSkill(0, Vector2.zero);
-			for (int i = 0; i < 5; i++) Engine.Step(0.1f);
-			Assert.Equal(x + 2f, hero.transform.position.x, 2);
-			Assert.Equal(LayerMask.NameToLayer("Player"), hero.characterSprite.sprite.gameObject.layer);
+				// Trample: the player falling onto the slime stomps it; headbutt: the player jumping
+				// into it from below (held in the air).
+				Ready("trample", Vector3.zero);
+				hero.transform.position += new Vector3(0f, 0.5f, 0f);
+				Assert.True(Until(() => hit == BattleManager.DamageType.Trample), "trample");
+				Ready("headbutt", new Vector3(2f, 0f, 0f));
+				Assert.True(Until(() => hero.motor.isGrounded));
+				slime.GetComponent<Rigidbody2D>().gravityScale = 0f;
+				slime.transform.position = hero.transform.position + new Vector3(0f, 0.6f, 0f);
+				Engine.Step(1f / 60f);
+				Assert.Null(hit);
+				hero.Jump();
+				Assert.True(Until(() => hit == BattleManager.DamageType.Headbutt), "headbutt");
+
+				// Fury: a kill enrages the player.
+				Ready("fury", new Vector3(1f, 0f, 0f));
+				Assert.False(hero.IsContainsStateEffect("enrage"));
+				slime.state.health = 1;
+				battle.ApplyWeaponDamage(hero, slime, hero.transform.position, hero.battleWeapon);
+				Assert.True(slime.isDead);
+				Assert.True(hero.IsContainsStateEffect("enrage"));
+			});
 			Assert.Empty(errors);
 		}
 		finally
 		{
-			Engine.Reset();
-			if (Directory.Exists(saves)) Directory.Delete(saves, true);
+			Application.logMessageReceived -= log;
 		}
 	}
 
