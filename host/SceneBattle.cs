@@ -404,6 +404,7 @@ static partial class Scene
 		// The enemy's weapon state, added to its own on a weapon hit (one with no damage deals none).
 		enemy.weapon = characterStateData.GetSkillData("enemy_weapon");
 		Add<Enemy>(g);
+		EnemySkills(enemy);
 		return g;
 	}
 

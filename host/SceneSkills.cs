@@ -3,8 +3,8 @@
 // others' specials from a skill slot), named after the item and waiting inactive under
 // PlayerManager; and the prefabs their skills spawn by name through SpawnManager (the dragon, the
 // knight, the titan fist, the dog, the flail, the field shooter, the umbrella, the mirror image,
-// the shining sword, the lift, the seed and the projectiles). The skills take their numbers from
-// the skill data by name.
+// the shining sword, the lift, the seed, the dagger and the projectiles). The skills take their
+// numbers from the skill data by name.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -107,6 +107,12 @@ static partial class Scene
 		umbrella.umbrella = true;
 		// At level 2 each swing ends in a burst of magic where the umbrella stands.
 		umbrella.umbrellaMagicShooter = BothWays("UmbrellaMagic", umbrellaSkill, player, shockwave);
+		// Held, the umbrella shields the player, the more the higher its charge.
+		PassiveSkillChargeStateEffect guard = Add<PassiveSkillChargeStateEffect>(umbrellaSkill.gameObject);
+		guard.activeSkill = umbrellaSkill;
+		guard.procCoefficient = 1f;
+		guard.stateNames = Enumerable.Range(1, 4).Select(i => "umbrella_guard_" + i).ToList();
+		guard.delay.time = 0.5f;
 		SpawnPrefab(UmbrellaPrefab());
 
 		// The titan fist: a fist punches in from one edge of the field three times, then one from
@@ -260,6 +266,169 @@ static partial class Scene
 		cooldown.onAttack = true;
 		cooldown.procCoefficient = 0.5f;
 		cooldown.value = 0.5f;
+
+		SparkObject(player, fire);
+		CometObject(player, shockwave);
+		MeteorObject(player);
+		LuckyCharmObject();
+		DaggersObject(player, fire);
+		GreatSwordObject(player, shockwave);
+	}
+
+	// Daggers: a dagger appears by the player each second, two at most, hanging where it appears;
+	// each use sends every dagger's bolt flying (the daggers are spent) and throws a knife, high
+	// and low in turn.
+	static void DaggersObject(CharacterBehavior player, GameObject fire)
+	{
+		ActiveSkill skill = SkillObject("daggers", "daggers");
+		GameObject dagger = SpawnRoot("Dagger");
+		Add<Projectile>(dagger).life = 0f;
+		Add<tk2dSprite>(dagger).SetSprite("dagger");
+		// Its shooter fires for the player that shot the dagger.
+		ProjectileShooter daggerShooter = Add<ProjectileShooter>(dagger);
+		daggerShooter.projectilePrefabs = new[] { fire };
+		daggerShooter.movementsName = "straight";
+		ProjectileShooterSetValue setValue = Add<ProjectileShooterSetValue>(dagger);
+		setValue.projectileShooter = daggerShooter;
+		setValue.stateName = "daggers";
+		setValue.values.life = 1f;
+		setValue.values.speedScale = 0.5f;
+		SpawnPrefab(dagger);
+		ActiveSkillShooterSet set = Add<ActiveSkillShooterSet>(skill.gameObject);
+		set.activeSkill = skill;
+		set.shooter = SkillShooter("Daggers", skill.transform, player.transform, "daggers", dagger, 0f);
+		set.shooter.transform.localPosition = new Vector3(0f, 0.5f, 0f);
+		set.timer.time = 1f;
+		set.count = 2;
+		set.once = true;
+		ActiveSkillMultiShooter knives = Add<ActiveSkillMultiShooter>(skill.gameObject);
+		knives.activeSkill = skill;
+		knives.shooter = new[] { 0.3f, 0.05f }.Select(y =>
+		{
+			ProjectileShooter knife = SkillShooter("Knife", skill.transform, player.transform, "daggers", fire, 1f);
+			knife.movementsName = "straight";
+			knife.transform.localPosition = new Vector3(0f, y, 0f);
+			return knife;
+		}).ToArray();
+	}
+
+	// The great sword: on the first use it is drawn at the player's side, facing its way; each use
+	// swings it down and sends a shock wave ahead.
+	static void GreatSwordObject(CharacterBehavior player, GameObject shockwave)
+	{
+		ActiveSkill skill = SkillObject("great_sword", "great_sword");
+		GameObject blade = Obj("Blade", skill.transform, false);
+		blade.tag = "Player";
+		blade.layer = LayerMask.NameToLayer("Projectile");
+		Sprite("Sprite", blade.transform, "great_sword");
+		Projectile projectile = Add<Projectile>(blade);
+		projectile.invulnerable = true;
+		projectile.shooter = player.transform;
+		projectile.state = characterStateData.GetSkillData("great_sword");
+		Add<ColliderType>(blade);
+		BoxCollider2D collider = Add<BoxCollider2D>(blade);
+		collider.isTrigger = true;
+		collider.size = new Vector2(0.2f, 0.8f);
+		collider.offset = new Vector2(0.2f, 0.4f);
+		collider.sharedMaterial = new PhysicsMaterial2D("Projectile");
+		WeaponSwing swing = Add<WeaponSwing>(blade);
+		swing.timer.time = 0.25f;
+		swing.fromAngle = 60f;
+		swing.toAngle = -60f;
+		ActiveSkillObject draw = Add<ActiveSkillObject>(skill.gameObject);
+		draw.activeSkill = skill;
+		draw.target = blade;
+		draw.setActivate = true;
+		draw.setUserPosition = true;
+		draw.setUserDirection = true;
+		ActiveSkillSwing swingSkill = Add<ActiveSkillSwing>(skill.gameObject);
+		swingSkill.activeSkill = skill;
+		swingSkill.weaponSwing = swing;
+		ActiveSkillProjectileAdvance wave = Add<ActiveSkillProjectileAdvance>(skill.gameObject);
+		wave.activeSkill = skill;
+		wave.projectileShooter = SkillShooter("Wave", skill.transform, player.transform, "great_sword", shockwave, 0.5f);
+		wave.projectileShooter.movementsName = "straight";
+	}
+
+	// Spark: a spark flies ahead (or up or down as the stick points, exactly); the one ahead
+	// brings the player to the enemy it hits. Two charges, one coming back each second.
+	static void SparkObject(CharacterBehavior player, GameObject fire)
+	{
+		ActiveSkill skill = SkillObject("spark", "spark");
+		skill.maxResource = 2;
+		skill.useCost = 1;
+		ActiveSkillResourceRecharge recharge = Add<ActiveSkillResourceRecharge>(skill.gameObject);
+		recharge.skill = skill;
+		recharge.timer.time = 1f;
+		ActiveSkillProjectileVariation variation = Add<ActiveSkillProjectileVariation>(skill.gameObject);
+		variation.activeSkill = skill;
+		ActiveSkillProjectile Way(string name, float angle)
+		{
+			ActiveSkillProjectile way = Add<ActiveSkillProjectile>(skill.gameObject);
+			way.activeSkill = skill;
+			way.onUse = false;
+			way.autoInverse = true;
+			way.projectileShooter = SkillShooter(name, skill.transform, player.transform, "spark", fire, 1f);
+			way.projectileShooter.movementsName = "straight";
+			way.projectileShooter.transform.localEulerAngles = new Vector3(0f, 0f, angle);
+			return way;
+		}
+		variation.normal = Way("Spark", 0f);
+		variation.up = Way("SparkUp", 45f);
+		variation.down = Way("SparkDown", -45f);
+		PassiveSkillShooterWarp warp = Add<PassiveSkillShooterWarp>(skill.gameObject);
+		warp.shooter = variation.normal.projectileShooter;
+		warp.warpShooter = true;
+	}
+
+	// Comet: the player dashes the way it faces (or the stick points) for the skill's time,
+	// enraged meanwhile, shock waves rising from the ground behind it column by column.
+	static void CometObject(CharacterBehavior player, GameObject shockwave)
+	{
+		ActiveSkill skill = SkillObject("comet", "comet");
+		ActiveSkillCharge charge = Add<ActiveSkillCharge>(skill.gameObject);
+		charge.activeSkill = skill;
+		charge.behavior = player;
+		charge.fieldShooter = Make<FieldShooter>("Trail", skill.transform);
+		charge.fieldShooter.shooter = SkillShooter("Shooter", charge.fieldShooter.transform, player.transform, "comet", shockwave, 0.4f);
+		charge.fieldShooter.delay.time = 0.1f;
+		charge.fieldShooter.offset = new Vector2(1f, 0.15f);
+		ActiveSkillOnPassiveSkill rage = Add<ActiveSkillOnPassiveSkill>(skill.gameObject);
+		rage.activeSkill = skill;
+		rage.activeStateName = "enrage";
+	}
+
+	// Meteor: from the ground the player leaps up and comes down hard; in the air it shoots
+	// forward and down.
+	static void MeteorObject(CharacterBehavior player)
+	{
+		ActiveSkill skill = SkillObject("meteor", "meteor");
+		ActiveSkillMovement boost = Add<ActiveSkillMovement>(skill.gameObject);
+		boost.activeSkill = skill;
+		boost.velocity = new Vector2(4f, 0f);
+		ActiveSkillDrop drop = Add<ActiveSkillDrop>(skill.gameObject);
+		drop.activeSkill = skill;
+		drop.behavior = player;
+		drop.upVelocity = 6f;
+		drop.velocity = -8f;
+		drop.upTimer.time = 0.3f;
+	}
+
+	// The lucky charm (passive): a beaten enemy leaves an item bag, and every ten seconds a
+	// potion turns up.
+	static void LuckyCharmObject()
+	{
+		GameObject charm = SkillItemObject("lucky_charm");
+		PassiveSkillDrop drop = Add<PassiveSkillDrop>(charm);
+		drop.onFinishEnemy = true;
+		drop.procCoefficient = 1f;
+		drop.itemDropRate = 1f;
+		drop.absoluteItemDrop = 1;
+		PassiveSkillCreateItem potion = Add<PassiveSkillCreateItem>(charm);
+		potion.auto = true;
+		potion.itemID = 10;
+		potion.onEvent = true;
+		potion.time.time = 10f;
 	}
 
 	// The whip's wielder, a child of the whip's object (so it stands where the player stands): its

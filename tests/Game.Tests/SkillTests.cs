@@ -166,6 +166,96 @@ public class SkillTests
 				battle.ApplyWeaponDamage(hero, slime, hero.transform.position, hero.battleWeapon);
 				Assert.True(slime.isDead);
 				Assert.True(hero.IsContainsStateEffect("enrage"));
+
+				// The spark hits the slime ahead and brings the player to it; the charge spent comes
+				// back within a second. Aimed exactly up, it flies up past the slime.
+				Ready("spark", new Vector3(1.5f, 0f, 0f));
+				// Full, as each battle's start leaves it.
+				hero.activeSkills[0].Initialize(hero);
+				int before = slime.state.health;
+				hero.UseSkill(0, Vector2.zero);
+				Assert.Equal(1, hero.activeSkills[0].resource);
+				Assert.True(Until(() => slime.state.health < before), "spark");
+				Assert.InRange(hero.transform.position.x, slime.transform.position.x - 0.01f, slime.transform.position.x + 0.01f);
+				Assert.True(Until(() => hero.activeSkills[0].resource == 2));
+				Ready("spark", new Vector3(1.5f, 0f, 0f));
+				hero.UseSkill(0, new Vector2(0f, 1f));
+				Assert.True(Until(() => Spawned("Fire") != null && Spawned("Fire").position.y > hero.transform.position.y + 1f));
+				Assert.Equal(slime.state.totalMaxHealth, slime.state.health);
+
+				// The comet dashes the player forward, enraged, shock waves rising behind it, and ends
+				// with the skill's time.
+				Ready("comet", new Vector3(-3f, 0f, 0f));
+				x = hero.transform.position.x;
+				hero.UseSkill(0, Vector2.zero);
+				Engine.Step(1f / 60f);
+				Assert.True(hero.IsContainsStateEffect("enrage"));
+				Assert.True(Until(() => Spawned("Shockwave") != null));
+				for (int i = 0; i < 10; i++) Engine.Step(0.1f);
+				Assert.False(hero.IsContainsStateEffect("enrage"));
+				Assert.True(hero.transform.position.x > x + 0.5f);
+
+				// The meteor leaps the player up from the ground and brings it down; in the air it
+				// shoots the player forward.
+				Ready("meteor", new Vector3(-3f, 0f, 0f));
+				Assert.True(Until(() => hero.motor.isGrounded));
+				float y = hero.transform.position.y;
+				hero.UseSkill(0, Vector2.zero);
+				Assert.True(Until(() => hero.transform.position.y > y + 0.3f));
+				Assert.True(Until(() => hero.motor.isGrounded));
+				Assert.True(Until(() => !hero.activeSkills[0].isCoolDown));
+				hero.Jump();
+				Engine.Step(0.1f);
+				x = hero.transform.position.x;
+				hero.UseSkill(0, Vector2.zero);
+				Engine.Step(0.1f);
+				Assert.True(hero.transform.position.x > x + 0.2f);
+				Assert.True(Until(() => hero.motor.isGrounded));
+
+				// Daggers: one appears each second, two at most; a use fires both daggers' bolts (the
+				// daggers spent) and a knife, the next use's knife flying lower.
+				Ready("daggers", new Vector3(-3f, 0f, 0f));
+				Func<string, int> count = name => SpawnManager.instance.transform.Cast<Transform>().Count(t => t.name == name && t.gameObject.activeSelf);
+				for (int i = 0; i < 30; i++) Engine.Step(0.1f);
+				Assert.Equal(2, count("Dagger"));
+				hero.UseSkill(0, Vector2.zero);
+				Engine.Step(1f / 60f);
+				Assert.Equal(0, count("Dagger"));
+				Assert.Equal(3, count("Fire"));
+				Func<float> lowest = () => SpawnManager.instance.transform.Cast<Transform>().Where(t => t.name == "Fire" && t.gameObject.activeSelf).Min(t => t.position.y);
+				float high = lowest();
+				Assert.True(Until(() => !hero.activeSkills[0].isCoolDown && count("Fire") == 0));
+				hero.UseSkill(0, Vector2.zero);
+				Assert.True(lowest() < high - 0.2f);
+
+				// The great sword is drawn at the player's side on the first use and swung down,
+				// hurting the slime beside it and sending a shock wave.
+				Ready("great_sword", new Vector3(0.25f, 0f, 0f));
+				before = slime.state.health;
+				hero.UseSkill(0, Vector2.zero);
+				Transform blade = hero.GetComponentsInChildren<Transform>(true).First(t => t.name == "Blade");
+				Assert.True(blade.gameObject.activeSelf);
+				Engine.Step(0.1f);
+				Assert.InRange(blade.localEulerAngles.z, 0.1f, 59f);
+				Assert.True(Until(() => slime.state.health < before), "great_sword");
+				Assert.NotNull(Spawned("Shockwave"));
+
+				// The umbrella held shields the player by its charge: the level reached only.
+				Ready("umbrella", new Vector3(-3f, 0f, 0f));
+				Assert.True(Until(() => hero.IsContainsStateEffect("umbrella_guard_1")));
+				Assert.True(Until(() => hero.IsContainsStateEffect("umbrella_guard_4")));
+				Assert.False(hero.IsContainsStateEffect("umbrella_guard_1"));
+
+				// The lucky charm: a beaten enemy leaves an item bag, and a potion turns up every ten
+				// seconds.
+				Ready("lucky_charm", new Vector3(1f, 0f, 0f));
+				slime.state.health = 1;
+				battle.ApplyWeaponDamage(hero, slime, hero.transform.position, hero.battleWeapon);
+				Assert.NotNull(Spawned("ItemBagSpawn"));
+				SpawnManager.instance.AllDespawn();
+				int potions = ItemManager.instance.itemInventory.Count(10);
+				for (int i = 0; i < 101; i++) Engine.Step(0.1f);
+				Assert.Equal(potions + 1, ItemManager.instance.itemInventory.Count(10));
 			});
 			Assert.Empty(errors);
 		}
