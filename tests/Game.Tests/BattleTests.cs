@@ -64,7 +64,7 @@ public class BattleTests
 		});
 	}
 
-	// The battle field with the player, unequipped, and a slime of its level a unit to its right
+	// The battle field with the player, back at level 1 and unequipped, and a slime of its level a unit to its right
 	// that stands still and hits for 10 plus its weapon's 0 to 1. No battle runs, so only the hits
 	// that a test makes land.
 	static void OnTheField(Action<BattleManager, CharacterBehavior, CharacterBehavior> test)
@@ -74,6 +74,7 @@ public class BattleTests
 			battle.battle.SetActive(true);
 			battle.SetPlayer();
 			CharacterBehavior player = battle.player;
+			PlayerManager.instance.ChangeLevel(1 - player.state.level);
 			player.state.SetEquipment();
 			CharacterBehavior slime = battle.SpawnEnemy("slime", player.transform.position + Vector3.right, player.state.level, "default", false, null);
 			slime.battleBehaviour.enabled = false;

@@ -54,7 +54,8 @@ public static class HostRun
 	}
 
 	// The start's scene built in this process over a save folder of its own, half a second on the
-	// title, a new game begun and two seconds on its first map; then the test, and all dropped.
+	// title, New Game chosen, the name typed and entered as a player does, and three seconds on
+	// the first map (the intro's message still open); then the test, and all dropped.
 	public static void InNewGame(Action test)
 	{
 		string saves = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
@@ -67,8 +68,17 @@ public static class HostRun
 			Assembly.Load("Host").GetType("Scene").GetMethod("Build", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Invoke(null, null);
 			GameManager.instance.StartApp();
 			Frames(30);
-			GameManager.instance.NewGame("Hero");
-			Frames(120);
+			Rewired.Player player = Rewired.ReInput.players.GetPlayer(0);
+			player.PressButton("Use");
+			Frames(10);
+			UnityEngine.UI.InputField field = UnityEngine.Object.FindObjectOfType<UnityEngine.UI.InputField>();
+			field.isFocused = true;
+			Frames(1);
+			field.text = "Hero";
+			field.isFocused = false;
+			Frames(1);
+			player.PressButton("Use");
+			Frames(180);
 			test();
 		}
 		finally
