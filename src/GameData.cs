@@ -189,14 +189,14 @@ public class GameData
 		Singleton<PlayerManager>.instance.playerState.defaultState = new CharacterState();
 		Singleton<PlayerManager>.instance.playerState.defaultState.Set(defaultState);
 
-		Singleton<PlayerManager>.instance.InitializeState();
-
 		NewVariables();
 
 		EventManager.vortex.ResetVortex();
 
 		ItemInventory itemInventory = Singleton<ItemManager>.instance.itemInventory;
 		itemInventory.SetItemInventoryData(null, null);
+
+		Singleton<PlayerManager>.instance.InitializeState();
 	}
 
 	#endregion
@@ -551,8 +551,6 @@ public class GameData
 			int level = data.Load<int>("pl");
 			Singleton<PlayerManager>.instance.playerState.level = level;
 
-			Singleton<PlayerManager>.instance.InitializeState();
-
 			Singleton<PlayerManager>.instance.equipment.Initialize();
 			Singleton<PlayerManager>.instance.equipment.equipments = data.LoadList<int>("pe");
 			Singleton<PlayerManager>.instance.equipment.activeSkills = data.LoadList<int>("pas");
@@ -624,6 +622,8 @@ public class GameData
 			// load inventory data
 			ItemInventory itemInventory = Singleton<ItemManager>.instance.itemInventory;
 			itemInventory.SetItemInventoryData(data.LoadArray<int>("ii"), data.LoadArray<int>("ic"));
+
+			Singleton<PlayerManager>.instance.InitializeState();
 
 			// PlayTime
 			if (data.TagExists("pt"))

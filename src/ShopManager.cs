@@ -213,6 +213,7 @@ public class ShopManager : Singleton<ShopManager> {
             // TradingPrice.
             itemInventory.gold += price;
         }
+        Singleton<PlayerManager>.instance.InitializeState();
         Singleton<EventManager>.instance.RefreshEvents();
         return true;
     }

@@ -156,6 +156,28 @@ public class SaveOptionTests
 		});
 	}
 
+	// The state is rebuilt from the loaded equipment: the buckler's block and the armour's health.
+	[Fact]
+	public void ALoadGivesTheStatsOfTheSavedEquipment()
+	{
+		InNewGame(game =>
+		{
+			PlayerManager player = PlayerManager.instance;
+			player.Equipment("Chest", ItemManager.instance.GetItemID("leather_armor"));
+			int health = player.playerState.totalMaxHealth;
+			float block = player.playerState.totalBlockChance;
+			GameManager.Save();
+			player.Equipment("Chest", -1);
+			player.Equipment("Off-Hand", -1);
+
+			GameManager.Load("0_Hero");
+			Frames(90);
+			Assert.Equal(health, player.playerState.totalMaxHealth);
+			Assert.Equal(block, player.playerState.totalBlockChance);
+			Assert.True(block > 0);
+		});
+	}
+
 	[Fact]
 	public void SaveListsKeepTheirKindsAndADeletedSaveIsGone()
 	{
