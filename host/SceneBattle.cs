@@ -58,6 +58,11 @@ static partial class Scene
 		foreach (string name in battleData.battleField.Select(f => f.field).Concat(new[] { "grassland" }).Distinct())
 			battle.battleFields.Add(new BattleManager.BattleField { name = name, gameObject = Sprite("Field_" + name, field, "field_" + name).gameObject });
 		battle.defaultBattleFiedName = "grassland";
+		// The floor under the field, solid, on which drops come to rest (characters keep to the field
+		// by their motor).
+		BoxCollider2D floor = Make<BoxCollider2D>("Floor", field);
+		floor.offset = new Vector2(5f, -0.5f);
+		floor.size = new Vector2(20f, 1f);
 		battle.enemysParent = Obj("Enemies", field).transform;
 		battle.battleCameraPoint = Obj("CameraPoint", field).transform;
 		battle.battleCameraPoint.position = battle.cameraPosition;
@@ -204,8 +209,8 @@ static partial class Scene
 	}
 
 	// A character of the battle: behaviour, motor and body with its hit collider (the body's
-	// script hears the hits; none for a shadow of the player that can't be hit), its sprite on a
-	// child, and its weapon's collider.
+	// script hears the hits and the kill area kills it off the field; neither for a shadow of the
+	// player that can't be hit), its sprite on a child, and its weapon's collider.
 	static CharacterBehavior BattleCharacter(GameObject g, string tag, string sprite, bool hittable = true)
 	{
 		g.tag = tag;
@@ -261,6 +266,8 @@ static partial class Scene
 			hits.characterBehavior = behavior;
 			hits.weaponHitDelay.time = 0.1f;
 			hits.projectileHitDelay.time = 0.1f;
+			// It dies when it leaves the field (KillArea).
+			Add<KillAreaObject>(g).characterBehavior = behavior;
 		}
 		BattleWeapon weapon = Make<BattleWeapon>("Weapon", g.transform);
 		weapon.tag = tag;
@@ -315,8 +322,8 @@ static partial class Scene
 		GameObject coin = SpawnRoot("Coin");
 		Add<Rigidbody2D>(coin);
 		CircleCollider2D coinCollider = Add<CircleCollider2D>(coin);
+		// Solid, so that it comes to rest on the field's floor (the player's trigger still takes it).
 		coinCollider.radius = 0.08f;
-		coinCollider.isTrigger = true;
 		coinCollider.sharedMaterial = new PhysicsMaterial2D("Coin");
 		Coin c = Add<Coin>(coin);
 		c.sprite = Add<tk2dSprite>(coin);

@@ -93,9 +93,12 @@ static class ScreenView
 			s.AppendLine("items: " + string.Join(", ", items.itemInventory.inventory.Where(i => i != null && i.item != null).Select(i => i.item.name + " " + i.count)));
 			s.AppendLine("equipped: " + string.Join(", ", playerManager.equipment.equipments.Where(id => id != -1).Select(id => items.GetItem(id) != null ? items.GetItem(id).name : id.ToString())));
 			s.AppendLine("skills: " + string.Join(", ", playerManager.equipment.skillList.Select(id => id == -1 ? "-" : items.GetItem(id).name)));
-			// The player's totals with what is worn (PlayerManager.InitializeState adds the items' stats).
+			// The player's totals with what is worn (PlayerManager.InitializeState adds the items' stats);
+			// a hit's damage is the player's own and the weapon's.
 			CharacterState state = playerManager.playerState;
-			if (state != null) s.AppendLine("stats: damage " + state.totalMinDamage + "-" + state.totalMaxDamage + ", block " + F(state.totalBlockChance) + ", dodge " + F(state.totalDodgeChance) + ", critical " + F(state.totalCriticalHitChance));
+			CharacterState weapon = playerManager.equipment.weapon == -1 ? null : playerManager.stateData.GetEquipmentData(items.GetItem(playerManager.equipment.weapon).name);
+			int minWeapon = weapon == null ? 0 : weapon.totalMinDamage, maxWeapon = weapon == null ? 0 : weapon.totalMaxDamage;
+			if (state != null) s.AppendLine("stats: damage " + (state.totalMinDamage + minWeapon) + "-" + (state.totalMaxDamage + maxWeapon) + ", block " + F(state.totalBlockChance) + ", dodge " + F(state.totalDodgeChance) + ", critical " + F(state.totalCriticalHitChance));
 		}
 		if (Singleton<BattleManager>.instance != null && !Singleton<BattleManager>.instance.isEnded) s.AppendLine("battle under way");
 		if (Singleton<EventManager>.instance != null && Singleton<EventManager>.instance.eventInterpreter != null && EventManager.isRunEvent) s.AppendLine("event running");

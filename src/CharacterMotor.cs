@@ -632,11 +632,13 @@ public class CharacterMotor : MonoBehaviour
 		bool outside = characterBehavior != null && characterBehavior.state.outside;
 		bool ignoreCeiling = outside || (characterBehavior != null && characterBehavior.state.ingnoreCeiling);
 
-		if (!teleported && velocity.y <= 0f && position.y <= min.y && lastPosition.y >= min.y - floorTolerance)
+		// Below the floor it is put back on it even when thrown up on that frame (a knock-back as it
+		// lands), keeping the throw.
+		if (!teleported && (velocity.y <= 0f || position.y < min.y) && position.y <= min.y && lastPosition.y >= min.y - floorTolerance)
 		{
 			position.y = min.y;
-			velocity.y = 0f;
-			isGrounded = !fly;
+			velocity.y = Mathf.Max(velocity.y, 0f);
+			isGrounded = !fly && velocity.y == 0f;
 		}
 		else
 		{

@@ -181,9 +181,10 @@ public class PlayerManager : Singleton<PlayerManager>
 		}
 		playerState.SetLevel(GameManager.gameSystemData.playerStateRate);
 
-		// A weapon also held in a skill slot for its special counts its stats once.
+		// The weapon's stats are the battle player's weapon state (SetBattlePlayer), which a hit adds
+		// to this state, so they are left out here, also when the weapon is held in a skill slot.
 		playerState.SetEquipment();
-		foreach (int id in equipment.equipmentList.Concat(equipment.skillList.Where(id => id != equipment.weapon)))
+		foreach (int id in equipment.equipmentList.Concat(equipment.skillList).Where(id => id != equipment.weapon))
 		{
 			CharacterState itemState = GetEquipmentState(id);
 			if (itemState != null)

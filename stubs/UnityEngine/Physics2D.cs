@@ -8,7 +8,9 @@
 // trigger) or OnCollisionEnter2D / OnCollisionStay2D (with a Collision2D) to the scripts of both
 // objects (and of a body's object when the collider is on a child), and the matching Exit2D
 // message when it stops; the other collider is the argument. Colliders on the same object or
-// the same body do not meet. Bodies are not pushed apart. Layers: the layer named "IgnoreAll"
+// the same body do not meet. A body whose solid (non-trigger) collider would come to overlap a
+// solid collider that no body moves (a floor) stays where it was and loses its velocity, so that
+// it comes to rest on it; bodies are not otherwise pushed apart. Layers: the layer named "IgnoreAll"
 // meets nothing (what its name says; the project's collision matrix is not in the first commit);
 // all others meet each other.
 using System.Collections.Generic;
@@ -70,6 +72,7 @@ namespace UnityEngine
 
 		internal static void Simulate(float deltaTime)
 		{
+			List<Collider2D> solids = Engine.colliders.FindAll(c => IsLive(c) && !c.isTrigger && c.attachedRigidbody == null);
 			foreach (Rigidbody2D body in Engine.bodies.ToArray())
 			{
 				if (body.engineDestroyed || !body.gameObject.activeInHierarchy) continue;
@@ -78,7 +81,14 @@ namespace UnityEngine
 					body.angularVelocity += body.pendingTorque / body.Inertia() * ForceStep * Mathf.Rad2Deg;
 				body.pendingForce = Vector2.zero;
 				body.pendingTorque = 0f;
+				Vector3 from = body.transform.position;
+				bool inside = solids.Count > 0 && Stopped(body, solids);
 				body.transform.position += (Vector3)(body.velocity * deltaTime);
+				if (solids.Count > 0 && !inside && Stopped(body, solids))
+				{
+					body.transform.position = from;
+					body.velocity = Vector2.zero;
+				}
 				if (!body.fixedAngle && body.angularVelocity != 0f)
 					body.rotation += body.angularVelocity * deltaTime;
 			}
@@ -113,6 +123,20 @@ namespace UnityEngine
 				Send(p.Value, previous.ContainsKey(p.Key) ? "Stay2D" : "Enter2D");
 			foreach (KeyValuePair<long, Pair> p in previous)
 				if (!current.ContainsKey(p.Key)) Send(p.Value, "Exit2D");
+		}
+
+		// Whether a solid collider of the body overlaps one of the solids.
+		static bool Stopped(Rigidbody2D body, List<Collider2D> solids)
+		{
+			foreach (Collider2D c in body.GetComponentsInChildren<Collider2D>())
+			{
+				if (!IsLive(c) || c.isTrigger || !ReferenceEquals(c.attachedRigidbody, body)) continue;
+				foreach (Collider2D solid in solids)
+				{
+					if (LayersMeet(c.gameObject.layer, solid.gameObject.layer) && Overlaps(c.WorldShape(), solid.WorldShape())) return true;
+				}
+			}
+			return false;
 		}
 
 		internal static void Reset()

@@ -117,6 +117,32 @@ public class BattleTests
 		});
 	}
 
+	// The player at level 1 with the starting sword: its own 2-4 and the sword's 3-5 (Assets/Data),
+	// counted once, on a slime of its level.
+	[Fact]
+	public void ASwordHitDealsThePlayersAndTheSwordsDamageOnce()
+	{
+		InNewGame(battle =>
+		{
+			battle.battle.SetActive(true);
+			PlayerManager.instance.ChangeLevel(1 - PlayerManager.instance.playerState.level);
+			battle.SetPlayer();
+			CharacterBehavior player = battle.player;
+			CharacterBehavior slime = battle.SpawnEnemy("slime", player.transform.position + Vector3.right, 1, "default", false, null);
+			slime.battleBehaviour.enabled = false;
+			Frames(1);
+			List<int> hits = new List<int>();
+			for (int i = 0; i < 40; i++)
+			{
+				slime.state.health = 1000;
+				battle.ApplyWeaponDamage(player, slime, player.transform.position, player.battleWeapon);
+				hits.Add(1000 - slime.state.health);
+			}
+			Assert.Equal(5, hits.Min());
+			Assert.Equal(9, hits.Max());
+		});
+	}
+
 	[Fact]
 	public void CriticalHitsBlocksAndDodgesFollowTheirChances()
 	{
@@ -177,6 +203,21 @@ public class BattleTests
 			Frames(250);
 			Assert.Empty(slime.effects);
 			Assert.InRange(SlimeHit(battle, player, slime), 10, 11);
+		});
+	}
+
+	// Burning (the fury's) hurts the enemy over time; the kill it makes pays the enemy's XP once.
+	[Fact]
+	public void BurningHurtsOverTimeAndItsKillPaysOnce()
+	{
+		OnTheField((battle, player, slime) =>
+		{
+			int xp = PlayerManager.xp;
+			slime.state.health = 3;
+			BattleManager.AddStateEffect(slime, "burning", player, false);
+			Frames(240);
+			Assert.True(slime.isDead);
+			Assert.Equal(xp + slime.state.totalXP, PlayerManager.xp);
 		});
 	}
 
