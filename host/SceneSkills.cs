@@ -48,7 +48,7 @@ static partial class Scene
 		field.fieldSetShooter = Add<FieldShooterSetShooter>(fieldShooter.gameObject);
 		// A column for each unit of the field's width.
 		field.fieldSetShooter.fieldCount = 10;
-		GameObject fieldPrefab = FieldShooterPrefab(shockwave);
+		GameObject fieldPrefab = FieldShooterPrefab();
 		field.fieldShooter = fieldPrefab.GetComponent<FieldShooter>();
 		SpawnPrefab(fieldPrefab);
 
@@ -574,16 +574,16 @@ static partial class Scene
 		DragonBreath dragon = Add<DragonBreath>(g);
 		dragon.sprite = Add<tk2dSprite>(g);
 		dragon.breathSound = "DragonBreath";
-		dragon.projectileShooter = SkillShooter("Breath", g.transform, null, "dragon_breath", fire, 1f);
-		dragon.projectileShooter2 = SkillShooter("BreathUp", g.transform, null, "dragon_breath", fire, 1f);
+		dragon.projectileShooter = SkillShooter("Breath", g.transform, null, "dragon_breath", fire, 2f);
+		dragon.projectileShooter2 = SkillShooter("BreathUp", g.transform, null, "dragon_breath", fire, 2f);
 		foreach (ProjectileShooter s in new[] { dragon.projectileShooter, dragon.projectileShooter2 })
 		{
-			// At the dragon's mouth, up over the field's edge: the breath comes down across the
-			// field's middle.
-			s.transform.localPosition = new Vector3(1f, 2f, 0f);
+			// At the dragon's mouth, high over the field's edge: the breath comes down on the far
+			// half of the field, where the enemies stand.
+			s.transform.localPosition = new Vector3(2f, 3f, 0f);
 			s.movementsName = "straight";
-			s.count = 3;
-			s.angle = 10f;
+			s.count = 5;
+			s.angle = 5f;
 		}
 		// The breath sets the burning state on the enemies it hits.
 		dragon.stateEffect = Add<PassiveSkillShooterStateEffect>(g);
@@ -614,11 +614,14 @@ static partial class Scene
 		return g;
 	}
 
-	static GameObject FieldShooterPrefab(GameObject shockwave)
+	static GameObject FieldShooterPrefab()
 	{
 		GameObject g = SpawnRoot("FieldShooter");
 		FieldShooter field = Add<FieldShooter>(g);
-		field.shooter = SkillShooter("Shooter", g.transform, null, "field_shooter", shockwave, 0.4f);
+		// Its shock waves as wide as the column each rises in.
+		GameObject wave = ProjectilePrefab("FieldShockwave");
+		wave.GetComponent<BoxCollider2D>().size = new Vector2(1f, 0.3f);
+		field.shooter = SkillShooter("Shooter", g.transform, null, "field_shooter", wave, 0.4f);
 		field.delay.time = 0.15f;
 		field.offset = new Vector2(1f, 0.15f);
 		field.fieldOffset = 1;

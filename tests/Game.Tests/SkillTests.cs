@@ -28,9 +28,10 @@ public class SkillTests
 		Assert.Contains("SpawnManager/Fire: fire at", output);
 	}
 
-	// Every skill object the scene builds for an item (host/SceneSkills.cs), used once on the
-	// battle field by a slime that stands still (neither its weapon nor the player's own hits):
-	// each shows its own effect, and nothing throws or logs an error on the way.
+	// Every skill object the scene builds for an item (host/SceneSkills.cs), each item as the
+	// intro gives it, used once on the battle field by a slime that stands still (neither its
+	// weapon nor the player's own hits): each shows its own effect, and nothing throws or logs an
+	// error on the way.
 	[Fact]
 	public void EachSkillItemActsOnTheBattleField()
 	{
@@ -41,6 +42,9 @@ public class SkillTests
 		{
 			HostRun.InNewGame(() =>
 			{
+				// The intro's message closed: the intro gives the items.
+				Rewired.ReInput.players.GetPlayer(0).PressButton("Use");
+				HostRun.Frames(60);
 				BattleManager battle = BattleManager.instance;
 				// The field, under way (hits count only then), with no waves.
 				battle.battle.SetActive(true);
@@ -54,7 +58,7 @@ public class SkillTests
 				{
 					SpawnManager.instance.AllDespawn();
 					PlayerManager manager = PlayerManager.instance;
-					ItemManager.instance.itemInventory.AddItem(item, 1);
+					Assert.True(ItemManager.instance.itemInventory.Count(item) > 0, item);
 					int id = ItemManager.instance.GetItem(item).id;
 					bool passive = ItemManager.instance.GetItem(item).tags.Contains("passiveskill");
 					manager.Equipment("Weapon", item == "flail" ? id : ItemManager.instance.GetItemID("sword"));
@@ -84,12 +88,12 @@ public class SkillTests
 
 				// Those that hurt the slime beside the player: the weapons' specials (the umbrella
 				// walking in, the titan fist punching, the mirror image's sword, the shining sword, the
-				// whip), the flail swung round, the dragon's breath, the new titan fist dropping, the
-				// dog's bite, the bolts; the knight strikes by the wall it turns at and the field's shock
-				// waves reach a column further on.
+				// whip), the flail swung round, the new titan fist dropping, the dog's bite, the bolts;
+				// the knight strikes by the wall it turns at, and the dragon's breath and the field's
+				// shock waves reach the far side of the field, where the enemies stand.
 				foreach ((string item, float offset) in new[] { ("umbrella", 0.25f), ("titanfist", 0.25f), ("mirage_sword", 0.25f), ("shine_sword", 0.25f),
-					("lamulana", 0.25f), ("flail", 0.25f), ("dragon_breath", 0.25f), ("new_titanfist", 0.25f), ("wanko", 0.25f), ("magic_bolt", 0.25f),
-					("knight_move", 5f), ("field_shooter", 1.5f) })
+					("lamulana", 0.25f), ("flail", 0.25f), ("dragon_breath", 3f), ("new_titanfist", 0.25f), ("wanko", 0.25f), ("magic_bolt", 0.25f),
+					("knight_move", 5f), ("field_shooter", 3f) })
 				{
 					CharacterBehavior player = Ready(item, new Vector3(offset, 0f, 0f));
 					int health = slime.state.health;
