@@ -62,9 +62,9 @@ static partial class Scene
 		battle.battleCameraPoint = Obj("CameraPoint", field).transform;
 		battle.battleCameraPoint.position = battle.cameraPosition;
 		// The camera follows the map player out of battle and the battle's point in battle.
-		battle.battleCamera = mainCamera;
-		Add<FollowObject>(mainCamera).target = mapPlayer.transform;
-		FollowObject followBattle = Add<FollowObject>(mainCamera);
+		battle.battleCamera = mainCamera.transform.parent.gameObject;
+		Add<FollowObject>(battle.battleCamera).target = mapPlayer.transform;
+		FollowObject followBattle = Add<FollowObject>(battle.battleCamera);
 		followBattle.target = battle.battleCameraPoint;
 		followBattle.isEnabled = false;
 		battle.player = BattlePlayer(field);

@@ -15,7 +15,9 @@ static partial class Scene
 		commands.alias["debug"] = new CommandAliase { commands = new[] { "state on", "switch 0 on" } };
 		commands.OnCommand += (name, args) => Debug.Log("command " + name + " " + string.Join(" ", args));
 
-		// Each event shows its id, name and page while the event manager displays states.
+		// Each event shows its id, name and page while the event manager displays states, as it
+		// does in developer mode.
+		eventManager.isDisplayState = true;
 		GameObject eventPrefab = eventManager.eventFactory.eventPrefab.gameObject;
 		EventObjectStateView stateView = Add<EventObjectStateView>(eventPrefab);
 		stateView.displayObject = Obj("State", eventPrefab.transform, false);

@@ -66,7 +66,9 @@ static partial class Scene
 
 		// Cameras
 		GameCamera gameCamera = Make<GameCamera>("GameCamera", root);
-		mainCamera = Obj("MainCamera", gameCamera.transform);
+		// The main camera sits on the object that follows (BattleManager.battleCamera), so that a
+		// shake moves it about that spot.
+		mainCamera = Obj("MainCamera", Obj("Camera", gameCamera.transform).transform);
 		Add<Camera>(mainCamera);
 		Add<tk2dCamera>(mainCamera);
 		UnityStandardAssets.ImageEffects.Grayscale grayscale = Add<UnityStandardAssets.ImageEffects.Grayscale>(mainCamera);
@@ -84,7 +86,7 @@ static partial class Scene
 		screenEffects.eventFade = BuildFade("EventFade", screenEffects.transform);
 		screenEffects.screenColor = BuildScreenColor("ScreenColor", screenEffects.transform);
 		screenEffects.screenFlash = BuildScreenColor("ScreenFlash", screenEffects.transform);
-		screenEffects.cameraShake = Add<ShakeObject>(Obj("CameraShake", screenEffects.transform));
+		screenEffects.cameraShake = Add<ShakeObject>(mainCamera);
 		screenEffects.cameraShake.target = mainCamera.transform;
 		screenEffects.defaultShakeMinPower = new Vector3(-0.05f, -0.05f, 0f);
 		screenEffects.defaultShakeMaxPower = new Vector3(0.05f, 0.05f, 0f);

@@ -1,6 +1,6 @@
 // The host's `screen` command: what would be drawn now, read from the objects' state: the
-// player's map, tile and health, the open menus with their entries and cursor, the music, each
-// active text mesh's text and each active sprite by name and position.
+// player's map, tile and health, the camera's position, the open menus with their entries and
+// cursor, the music, each active text mesh's text and each active sprite by name and position.
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -14,6 +14,9 @@ static class ScreenView
 		StringBuilder s = new StringBuilder();
 		s.AppendLine("time " + Time.time.ToString("0.00", CultureInfo.InvariantCulture) + " s" + (Time.timeScale == 0 ? " (paused)" : ""));
 		PrintPlayer(s);
+		// Where the main camera looks from (a screen shake moves it).
+		Vector3 camera = GameCamera.main.transform.position;
+		s.AppendLine("camera at (" + F(camera.x) + ", " + F(camera.y) + ")");
 		PrintMenus(s);
 		PrintMusic(s);
 		List<GameObject> shown = Engine.objects.Where(g => g.activeInHierarchy).ToList();

@@ -30,7 +30,7 @@ public class UIBasicItemMenu : MonoBehaviour {
 	}
 	/// <summary>
 	/// Fills the rows from list; the cursor is pulled back onto the last shown row when the list
-	/// got shorter.
+	/// got shorter (the first row when none is shown, ready for the first item to come).
 	/// </summary>
 	public void RefreshFixedItemMenu() {
 		List<UIMenuItem> rows = menu.items;
@@ -54,7 +54,7 @@ public class UIBasicItemMenu : MonoBehaviour {
 		menu.AllRefreshMenuItem();
 		int shown = Mathf.Min(rows.Count, list.Count - offset);
 		if(menu.selectedItemIndex >= shown) {
-			menu.selectedItemIndex = shown - 1;
+			menu.selectedItemIndex = Mathf.Max(shown - 1, 0);
 		}
 	}
 	/// <summary>

@@ -1,8 +1,9 @@
 // Stand-in for Dark Tonic's Master Audio (DarkTonic.MasterAudio.MasterAudio): sound effects by
 // name and music playlists. There is no sound device: each sound played is recorded in
-// playedSounds and printed ("[sound] Name"), and each clip a playlist is told to play is kept as
-// its current clip and printed ("[music] Playlist: Clip"). The art is blank, so a playlist, and
-// a clip of it, exists once a name asks for it.
+// playedSounds and printed ("[sound] Name", with the volume it plays at under the master volume
+// when not full), and each clip a playlist is told to play is kept as its current clip and
+// printed ("[music] Playlist: Clip" with its volume under the playlist master volume). The art is
+// blank, so a playlist, and a clip of it, exists once a name asks for it.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -42,7 +43,8 @@ namespace DarkTonic.MasterAudio
 		public static void PlaySound(string sType, float volumePercentage = 1f, float pitch = 1f)
 		{
 			playedSounds.Add(sType);
-			System.Console.WriteLine("[sound] " + sType + (volumePercentage != 1f || pitch != 1f ? " (volume " + volumePercentage + ", pitch " + pitch + ")" : ""));
+			float volume = volumePercentage * masterVolumeLevel;
+			System.Console.WriteLine("[sound] " + sType + (volume != 1f || pitch != 1f ? " (volume " + volume + ", pitch " + pitch + ")" : ""));
 		}
 
 		// The playlist of that name (made when new); logErrorIfNotFound has nothing to report here.

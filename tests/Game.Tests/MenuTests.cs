@@ -103,8 +103,9 @@ public class MenuTests
 	public void CreditsFastTravelAndQuestsOpenFromTheMenus()
 	{
 		string[] title = Steps(Down, Down, Down, Down, new[] { "press Use", "wait 10", "screen", "press Use", "wait 10" }, Up, Up, Up, Up);
-		string[] travel = Steps(new[] { "press Menu", "wait 10" }, Down, Down, new[] { "press Use", "wait 10" }, Down, new[] { "screen", "press Use", "wait 2s", "screen" });
-		// In the village the priest gives a letter, which the quest list shows.
+		// The quest list opened while empty, then travel.
+		string[] travel = Steps(new[] { "press Menu", "wait 10" }, Down, Down, Down, new[] { "press Use", "wait 10", "press Menu", "wait 10" }, Up, new[] { "press Use", "wait 10" }, Down, new[] { "screen", "press Use", "wait 2s", "screen" });
+		// In the village the priest gives a letter, which the quest list shows, selected and described.
 		string[] quest = Steps(Right, Right, Right, Up, Up, new[] { "press Use", "wait 30", "press Use", "wait 2s", "press Use", "wait 3s", "press Menu", "wait 10" }, Down, new[] { "press Use", "wait 10", "screen" });
 		string output = HostRun.Run(Steps(title, NewGame, travel, quest));
 		string[] screens = Screens(output);
