@@ -63,7 +63,7 @@ public class ActiveSkillFieldShooter : MonoBehaviour
         // the user's side.
         f.tag = tag;
         f.shooter.tag = tag;
-        CustomUtility.SetLayerRecursively(f.gameObject, gameObject.layer);
+        CustomUtility.SetLayerRecursively(f.gameObject, this.gameObject.layer);
         f.shooter.shooter = activeSkill.characterBehavior.transform;
         f.shooter.motor = activeSkill.characterBehavior.motor;
         if (side)
