@@ -313,6 +313,9 @@ public class ActiveSkillProjectile : MonoBehaviour
         BattleBehaviour me = activeSkill.characterBehavior.GetComponent<BattleBehaviour>();
         if (me != null)
         {
+            if (me.target == null)
+                return;
+
             // Aims from this component's position rather than the shooter's.
             Vector3 vectorToTarget = me.target.transform.position - transform.position;
             vectorToTarget.Normalize();
