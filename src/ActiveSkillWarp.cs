@@ -69,6 +69,20 @@ public class ActiveSkillWarp : MonoBehaviour {
 		characterBehavior.battleWeapon.SetNormalLayer();
 		characterBehavior.characterSprite.isVisible = true;
 		characterBehavior.isWarp = false;
+		// A delayed warp under way gives gravity back while disabled and takes it again on enable,
+		// where Update carries the warp on.
+		if(warp)
+		{
+			characterBehavior.motor.gravity = true;
+		}
+	}
+
+	void OnEnable ()
+	{
+		if(warp)
+		{
+			characterBehavior.motor.gravity = false;
+		}
 	}
 
 	void Update () {
