@@ -75,6 +75,25 @@ public class BasicMenuController : MonoBehaviour {
 	void Start() {
 
 	}
+	void OnDestroy() {
+		if(ControllerManager.instance != null) {
+			ControllerManager.instance.OnLeft -= HandleOnLeft;
+			ControllerManager.instance.OnRight -= HandleOnRight;
+			ControllerManager.instance.OnDown -= HandleOnDown;
+			ControllerManager.instance.OnUp -= HandleOnUp;
+			ControllerManager.instance.OnLeftPress -= HandleOnLeftPress;
+			ControllerManager.instance.OnRightPress -= HandleOnRightPress;
+			ControllerManager.instance.OnUpPress -= HandleOnUpPress;
+			ControllerManager.instance.OnDownPress -= HandleOnDownPress;
+		}
+		if(ReInput.isReady) {
+			Rewired.Player player = ReInput.players.GetPlayer(0);
+			if(player != null) {
+				player.RemoveInputEventDelegate(Use);
+				player.RemoveInputEventDelegate(Cansel);
+			}
+		}
+	}
 	// Update is called once per frame
 	void Update () {
 		pressStart.UpdateTimer();

@@ -233,6 +233,34 @@ public class PlayerChacterController : MonoBehaviour
         player.AddInputEventDelegate(UsePotion, UpdateLoopType.Update, InputActionEventType.ButtonJustPressed, "Quick Use");
     }
 
+    void OnDestroy()
+    {
+        if (Singleton<ControllerManager>.instance != null)
+        {
+            Singleton<ControllerManager>.instance.OnLeftPress -= HandleOnLeftPress;
+            Singleton<ControllerManager>.instance.OnRightPress -= HandleOnRightPress;
+            Singleton<ControllerManager>.instance.OnDownPress -= HandleOnDownPress;
+            Singleton<ControllerManager>.instance.OnUpPress -= HandleOnUpPress;
+            Singleton<ControllerManager>.instance.OnUpRelease -= HandleOnUpRelease;
+            Singleton<ControllerManager>.instance.OnDownRelease -= HandleOnDownRelease;
+            Singleton<ControllerManager>.instance.OnLeftRelease -= HandleOnLeftRelease;
+            Singleton<ControllerManager>.instance.OnRightRelease -= HandleOnRightRelease;
+        }
+        if (ReInput.isReady)
+        {
+            Player player = ReInput.players.GetPlayer(0);
+            player.RemoveInputEventDelegate(Use);
+            player.RemoveInputEventDelegate(UsePress);
+            player.RemoveInputEventDelegate(UseRelease);
+            player.RemoveInputEventDelegate(Menu);
+            player.RemoveInputEventDelegate(Action);
+            player.RemoveInputEventDelegate(ActionPress);
+            player.RemoveInputEventDelegate(ActionRelease);
+            player.RemoveInputEventDelegate(ViewState);
+            player.RemoveInputEventDelegate(UsePotion);
+        }
+    }
+
     /// <summary>
     /// Any arrow release clears the charge built toward directional movement, so the next press
     /// starts again from zero.

@@ -25,6 +25,17 @@ public class UIInputNumbers : MonoBehaviour {
 		Singleton<ControllerManager>.instance.OnRight += HandleOnRight;
 		ReInput.players.GetPlayer(0).AddInputEventDelegate(Use, UpdateLoopType.Update, InputActionEventType.ButtonJustPressed, "Use");
 	}
+	void OnDestroy() {
+		if(Singleton<ControllerManager>.instance != null) {
+			Singleton<ControllerManager>.instance.OnUp -= HandleOnUp;
+			Singleton<ControllerManager>.instance.OnDown -= HandleOnDown;
+			Singleton<ControllerManager>.instance.OnLeft -= HandleOnLeft;
+			Singleton<ControllerManager>.instance.OnRight -= HandleOnRight;
+		}
+		if(ReInput.isReady) {
+			ReInput.players.GetPlayer(0).RemoveInputEventDelegate(Use);
+		}
+	}
 	/// <summary>
 	/// Each opening starts from 0 on the highest digit, and input waits activeDelay seconds so the
 	/// press that opened the window does not enter it.

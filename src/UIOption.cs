@@ -258,6 +258,14 @@ public class UIOption : MonoBehaviour
 		menu.menu.CreateMenuItems();
 		RefreshMenu();
 	}
+	void OnDestroy()
+	{
+		if (Singleton<ControllerManager>.instance != null)
+		{
+			Singleton<ControllerManager>.instance.OnLeft -= HandleOnLeft;
+			Singleton<ControllerManager>.instance.OnRight -= HandleOnRight;
+		}
+	}
 
 	void HandleOnUseSelectItem(UIMenuItem obj)
 	{

@@ -261,6 +261,14 @@ public class UISave : MonoBehaviour
 		CreateItemMenu(menuCount);
 	}
 
+	void OnDestroy()
+	{
+		if (ReInput.isReady)
+		{
+			ReInput.players.GetPlayer(0).RemoveInputEventDelegate(SaveDelete);
+		}
+	}
+
 	void Update()
 	{
 		if (!menu.isEnabled)

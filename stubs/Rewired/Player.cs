@@ -104,6 +104,12 @@ namespace Rewired
 			delegates.Add(new InputEventDelegate { callback = callback, updateLoop = updateLoop, eventType = eventType, actionName = actionName });
 		}
 
+		// Every delegate with this callback, whatever its event and action.
+		public void RemoveInputEventDelegate(Action<InputActionEventData> callback)
+		{
+			delegates.RemoveAll(d => d.callback == callback);
+		}
+
 		// Host: holds or releases the action's button.
 		public void SetButton(string actionName, bool held)
 		{

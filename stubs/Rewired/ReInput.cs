@@ -31,6 +31,12 @@ namespace Rewired
 
 		static PlayerHelper helper = new PlayerHelper();
 
+		// Ready while the scene's input manager runs.
+		public static bool isReady
+		{
+			get { return InputManager.current != null; }
+		}
+
 		public static PlayerHelper players
 		{
 			get
