@@ -301,13 +301,13 @@ public class BattleBehaviour : MonoBehaviour
 
     private void OnChampion()
     {
-        // isChampion takes priority; notChampion is used only when isChampion is empty. This is
-        // called only when the enemy is a champion.
-        if (eventData.isChampion != string.Empty)
+        // isChampion is used for champions and notChampion for all other enemies. This is called
+        // for every enemy.
+        if (behavior.state.champion && eventData.isChampion != string.Empty)
         {
             ChangeBehaviour(eventData.isChampion);
         }
-        else if (eventData.notChampion != string.Empty)
+        else if (!behavior.state.champion && eventData.notChampion != string.Empty)
         {
             ChangeBehaviour(eventData.notChampion);
         }
@@ -401,10 +401,7 @@ public class BattleBehaviour : MonoBehaviour
             heightDistance = Mathf.Abs(heightDistance);
             groundHeightDistance = BattleManager.groundHeight - transform.position.y;
             groundHeightDistance = Mathf.Abs(groundHeightDistance);
-            if (behavior.state.champion)
-            {
-                OnChampion();
-            }
+            OnChampion();
 
             // Several triggers can fire in one frame, and each calls ChangeBehaviour, so the last
             // one to fire decides the behaviour that runs. The order of these checks is therefore
