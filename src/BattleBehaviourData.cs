@@ -1368,11 +1368,12 @@ public class BattleBehaviourData : DataScriptableObject
 					bool isFire = Singleton<ItemManager>.instance.itemInventory.Exists(494);
 					bool isWater = Singleton<ItemManager>.instance.itemInventory.Exists(495);
 					bool isThunder = Singleton<ItemManager>.instance.itemInventory.Exists(496);
-					// Switching to the default does not return, so execution continues and the
-					// weighted choice below switches behaviour again.
-					if(!isFire && !isWater && !isThunder)
+					// When all three items are held, the default behaviour is used instead of the
+					// weighted choice below.
+					if(isFire && isWater && isThunder)
 					{
 						battleBehaviour.ChangeBehaviour(battleBehaviour.defaultBehavior);
+						return;
 					}
 					float[] weight = new float[4];
 					weight[0] = 1.0f;
