@@ -39,7 +39,7 @@ public class BattleCharacterSprite : MonoBehaviour
             _isVisible = value;
             if (isVisible)
             {
-                sprite.color = Color.white;
+                sprite.color = _color;
             }
             else
             {
@@ -54,23 +54,29 @@ public class BattleCharacterSprite : MonoBehaviour
     }
 
 	[SerializeField]
-	private Color _color;
+	private Color _color = Color.white;
 	public Color color
 	{
 		get { return _color; }
 		set
 		{
 			_color = value;
-			SetColor(_color);
+			if (_isVisible)
+			{
+				SetColor(_color);
+			}
 		}
 	}
 
 	private void SetColor(Color color)
     {
-        // Equipment follows the body colour, so equipmentsSprites must be assigned before color is
-        // set, unlike the isVisible setter which checks null.
+        // Equipment follows the body colour when equipmentsSprites is assigned, as in the
+        // isVisible setter which checks null.
         sprite.color = color;
-        equipmentsSprites.color = color;
+        if (equipmentsSprites != null)
+        {
+            equipmentsSprites.color = color;
+        }
     }
 
     public bool isAction;
