@@ -559,9 +559,9 @@ public class BattleManager : Singleton<BattleManager>
     {
         CharacterBehavior enemy = factory.SpawnEnemy(name, position, level, behaviour, champion, championNames, spawnData);
 
-        enemy.characterSprite.sprite.gameObject.layer = LayerMask.NameToLayer("EnemyBody");
-
         if (enemy == null) return null;
+
+        enemy.characterSprite.sprite.gameObject.layer = LayerMask.NameToLayer("EnemyBody");
         enemys.Add(enemy.gameObject.GetComponent<CharacterBehavior>());
         return enemy;
     }
@@ -2868,7 +2868,7 @@ public class BattleManager : Singleton<BattleManager>
             break;
         }
 
-        Singleton<ItemManager>.instance.itemInventory.RemoveItems("add_battle_end", 1);
+        Singleton<ItemManager>.instance.itemInventory.AddItems("add_battle_end", 1);
         Singleton<ItemManager>.instance.itemInventory.RemoveItems("remove_battle_end", 1);
     }
 }
