@@ -133,15 +133,15 @@ public class BattlePack {
 
 	void Spawn()
 	{
-		bool finished = false;
+		bool finished = true;
 
 		for (int i = 0; i < wave.member.Length; i++)
 		{
-			// finished keeps only the last member's result, so the pack ends when the final member
-			// is used up, even if earlier members still have spawns left.
+			// finished stays true only when every member is used up, so the pack ends once no
+			// member has spawns left.
 			if(counter[i] >= count[i])
 			{
-				finished = true;
+				continue;
 			}
 			else
 			{
