@@ -44,13 +44,13 @@ public class CharacterDirection : MonoBehaviour
 		public bool scaleDirectsion;
 
 		/// <summary>
-		/// Defaults: left rotates 180 degrees around Z with unit scale, right keeps zero rotation
-		/// and mirrors X with scale -1.
+		/// Defaults: left rotates 180 degrees around Z with scale -1 on X and Y, so it ends
+		/// unmirrored and upright; right keeps zero rotation and mirrors X with scale -1.
 		/// </summary>
 		public Vector3 leftAngle = new Vector3(0.0f, 0.0f, 180.0f);
 		public Vector3 rightAngle = Vector3.zero;
 
-		public Vector3 leftScale = new Vector3(1, 1, 1);
+		public Vector3 leftScale = new Vector3(-1, -1, 1);
 		public Vector3 rightScale = new Vector3(-1, 1, 1);
 
 		public ProjectileShooter shooter;
