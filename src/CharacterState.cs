@@ -2281,6 +2281,7 @@ public class CharacterState {
 	/// </summary>
 	public CharacterState GetTotalEffect() {
 		CharacterState totalEffect = new CharacterState();
+		totalEffect.tags = new List<string>();
 		foreach (var e in effect) {
 			totalEffect.Add(e);
 		}
@@ -2306,6 +2307,7 @@ public class CharacterState {
 	/// </summary>
 	public CharacterState GetTotalMeleeEffect() {
 		CharacterState effect = new CharacterState();
+		effect.tags = new List<string>();
 		foreach (var e in meleeEffect) {
 			effect.Add(e);
 		}
@@ -2365,6 +2367,7 @@ public class CharacterState {
 		blockAmout = 0;
 		blockChance = 0.0f;
 		blockReflection = 0.0f;
+		blockRate = 0.0f;
 		dodgeChance = 0.0f;
 		damageReflection = 0.0f;
 
@@ -2449,6 +2452,7 @@ public class CharacterState {
 		axeDamageBonus = 0.0f;
 		piercingDamageBonus = 0.0f;
 		spearDamageBonus = 0.0f;
+		fistDamageBonus = 0.0f;
 
 		airDamageBonus = 0.0f;
 		dotDamageBonus = 0.0f;
@@ -2566,6 +2570,7 @@ public class CharacterState {
 		blockAmout = other.blockAmout;
 		blockChance = other.blockChance;
 		blockReflection = other.blockReflection;
+		blockRate = other.blockRate;
 		dodgeChance = other.dodgeChance;
 		damageReflection = other.damageReflection;
 
@@ -2645,6 +2650,7 @@ public class CharacterState {
 		axeDamageBonus = other.axeDamageBonus;
 		piercingDamageBonus = other.piercingDamageBonus;
 		spearDamageBonus = other.spearDamageBonus;
+		fistDamageBonus = other.fistDamageBonus;
 
 		airDamageBonus = other.airDamageBonus;
 		dotDamageBonus = other.dotDamageBonus;
@@ -2742,6 +2748,7 @@ public class CharacterState {
 		blockAmout += other.blockAmout;
 		blockChance += other.blockChance;
 		blockReflection += other.blockReflection;
+		blockRate += other.blockRate;
 		dodgeChance += other.dodgeChance;
 		damageReflection += other.damageReflection;
 
@@ -2821,6 +2828,7 @@ public class CharacterState {
 		axeDamageBonus += other.axeDamageBonus;
 		piercingDamageBonus += other.piercingDamageBonus;
 		spearDamageBonus += other.spearDamageBonus;
+		fistDamageBonus += other.fistDamageBonus;
 
 		airDamageBonus += other.airDamageBonus;
 		dotDamageBonus += other.dotDamageBonus;
