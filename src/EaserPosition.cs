@@ -88,8 +88,7 @@ public class EaserPosition : EaserObject
 
     public override void StartEase(float time = 0f)
     {
-        // The base is called with no start time, so this ease always begins at t 0.
-        base.StartEase();
+        base.StartEase(time);
 
         _from = from;
         _to = to;
@@ -124,13 +123,6 @@ public class EaserPosition : EaserObject
         }
 
         // set from position
-        if (space == Space.Self)
-        {
-            easeObject.localPosition = _from;
-        }
-        else
-        {
-            easeObject.position = _from;
-        }
+        SetPosition(_from);
     }
 }
