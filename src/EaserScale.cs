@@ -49,7 +49,7 @@ public class EaserScale : EaserObject
 
     public override void StartEase(float time = 0f)
     {
-        base.StartEase();
+        base.StartEase(time);
 
         _from = from;
         _to = to;
