@@ -46,7 +46,7 @@ public class EaserTk2dSpriteColor : EaserObject
 
     public override void StartEase(float time = 0f)
     {
-        base.StartEase();
+        base.StartEase(time);
 
         _from = from;
         _to = to;
