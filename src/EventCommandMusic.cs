@@ -27,10 +27,11 @@ public class EventCommandMusic : EventCommand
 
     public override void Start()
     {
-        // A null name or "none" returns without setting isEnded, so this command does not report
+        // A null name or "none" plays nothing, and this command still reports
         // itself as finished.
         if (musicName == null || "none" == musicName)
         {
+            isEnded = true;
             return;
         }
 

@@ -24,9 +24,10 @@ public class EventCommandPlayMusicEffect : EventCommand
 
     public override void Start()
     {
-        // As with the music command, "none" or null leaves isEnded unset.
+        // As with the music command, "none" or null plays nothing and still ends the command.
         if (musicName == null || "none" == musicName)
         {
+            isEnded = true;
             return;
         }
 

@@ -22,9 +22,10 @@ public class EventCommandSoundEffect : EventCommand
 
     public override void Start()
     {
-        // Null, empty or "none" returns without setting isEnded.
+        // Null, empty or "none" plays nothing and still ends the command.
         if (soundName == null || string.Empty == soundName || "none" == soundName)
         {
+            isEnded = true;
             return;
         }
 
