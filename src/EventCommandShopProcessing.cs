@@ -29,9 +29,14 @@ public class EventCommandShopProcessing : EventCommand
         merchandiseList = new List<ShopItem>();
         merchandiseList.Add(new ShopItem(data.intParameters[0], data.intParameters[1]));
 
-        // Every code-"605" entry in the interpreter's list is added, not only the ones directly
-        // after this command.
-        List<EventCommandData> commands = eventInterpreter.list.FindAll(c => c.code == "605");
+        // Only the code-"605" entries directly after this command in the interpreter's list are
+        // added.
+        List<EventCommandData> commands = new List<EventCommandData>();
+        int index = eventInterpreter.list.IndexOf(data);
+        for (int i = index + 1; index >= 0 && i < eventInterpreter.list.Count && eventInterpreter.list[i].code == "605"; i++)
+        {
+            commands.Add(eventInterpreter.list[i]);
+        }
         commands.ForEach(c => { merchandiseList.Add(new ShopItem(c.intParameters[0], c.intParameters[1])); });
 
         // purchaseOnly is read but not passed to OpenShop.
