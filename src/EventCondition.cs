@@ -134,9 +134,9 @@ public class EventCondition : System.ICloneable {
                             }
                         case Operand.Variable:
                             {
-                                // With a Variable operand, the value is the same variable at
-                                // index, so the comparison is with itself.
-                                return IntVariale(variables.intVariables[index], variables);
+                                // With a Variable operand, the value is read from the variable
+                                // whose index is value.
+                                return variables.IsDefinedValue(value) && IntVariale(variables.intVariables[value], variables);
                             }
                     }
                     return false;
@@ -157,7 +157,7 @@ public class EventCondition : System.ICloneable {
                             }
                         case Operand.Variable:
                             {
-                                return IntVariale(variables.intVariables[index],variables);
+                                return variables.IsDefinedValue(value) && IntVariale(variables.intVariables[value],variables);
                             }
                     }
                     return false;
@@ -175,11 +175,11 @@ public class EventCondition : System.ICloneable {
                             }
                         case Operand.Variable:
                             {
-                                if (variables.IsDefinedValue(index) == false)
+                                if (variables.IsDefinedValue(value) == false)
                                 {
                                     return false;
                                 }
-                                return ItemCount(variables.intVariables[index]);
+                                return ItemCount(variables.intVariables[value]);
                             }
                     }
                     return false;
