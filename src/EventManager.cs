@@ -209,7 +209,12 @@ public class EventManager : Singleton<EventManager> {
 		eventDataObject.Read();
 
 		//全マップイベントの生成
-		eventFactory.CreateEventObjects(eventDataList);
+		eventObjectList = eventFactory.CreateEventObjects(eventDataList);
+		if(currentEventObjectList != null) {
+			currentEventObjectList = null;
+			previousEventObjectList = null;
+			SetEventObjects(currentEventIndex);
+		}
 	}
 	public void AllDestoryEvent() {
 		// Requires eventObjectList to be filled, which only happens when all events were created
