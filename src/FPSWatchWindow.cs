@@ -37,9 +37,9 @@ public class FPSWatchWindow : ConsoleWatchWindow {
 
     public override void OnUpdate()
     {
-        // Exponential moving average: each frame moves the smoothed frame time 10% toward the
-        // latest one. For example, 0.016 s with a new frame of 0.026 s gives 0.017 s.
-        deltaTime += (Time.deltaTime - deltaTime) * 0.1f;
+        // Exponential moving average: the first frame seeds the smoothed frame time, then each frame
+        // moves it 10% toward the latest one. For example, 0.016 s with a new frame of 0.026 s gives 0.017 s.
+        deltaTime = deltaTime == 0.0f ? Time.deltaTime : deltaTime + (Time.deltaTime - deltaTime) * 0.1f;
         
         // Tick starts at 10, so the first update computes at once. After that, 10 updates return
         // early, so stats refresh every 11th frame.
