@@ -34,7 +34,7 @@ public class HideJoyStick : MonoBehaviour {
 			return;
 		}
 		
-		isVisible = false;
+		isVisible = true;
 	}
 	
 	public void Visible () {
