@@ -33,7 +33,7 @@ public class HideMenuButton : MonoBehaviour {
 			return;
 		}
 
-		isVisible = false;
+		isVisible = true;
 	}
 
 	public void Visible () {
