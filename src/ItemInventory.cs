@@ -350,9 +350,9 @@ public class ItemInventory
 			}
 
 
-			// Setting to exactly the cap, or above it, leaves the stored count unchanged and
-			// returns an Add info with value 0 and no event.
-			if (count < max) {
+			// Setting to exactly the cap, or above it, stores the cap and fires OnAddItem with
+			// type Set.
+			if (count <= max) {
 				data.count = count;
 
 				info = new ChangeInfo (itemID, ChangeInfo.Type.Set, count, data, isNewItem, false, over);
