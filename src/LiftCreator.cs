@@ -30,12 +30,11 @@ public class LiftCreator : MonoBehaviour {
 		if(setAbsolutePosition)
 		{
 			Vector3 v3 = absolutePosition;
-			// These masks only change v3, which is not used; the full absolutePosition is always
-			// applied.
+			// Unselected axes of absolutePosition become zero before it is applied.
 			if(!setAbsolutePositionX) v3.x = 0;
 			if(!setAbsolutePositionY) v3.y = 0;
 			if(!setAbsolutePositionZ) v3.z = 0;
-			spawnObj.transform.position = absolutePosition;
+			spawnObj.transform.position = v3;
 		}
 
 		// Checked after the absolute branch, so the player position wins when both flags are set.
