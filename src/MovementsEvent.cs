@@ -496,7 +496,7 @@ public class MovementsEvent {
 		if(movementsObject.target == null) {
 			movementsObject.SearchClosestTarget(radius);
 			if(movementsObject.target == null)
-				return Vector3.zero;
+				return movementsObject.transform.position;
 		}
 		
 		CharacterBehavior characterBehavior = movementsObject.target.GetComponent<CharacterBehavior>();
@@ -633,7 +633,7 @@ public class MovementsEvent {
 		} else if(movementsObject.target == null) {
 			movementsObject.SearchClosestTarget(radius);
 			if(movementsObject.target == null)
-				return movementsObject.velocity;
+				return movementsObject.transform.position;
 			SetOrbit(movementsObject);
 		} else if(first) {//初回だけ
 			SetOrbit(movementsObject);
