@@ -116,7 +116,7 @@ public class ParticleSetter : SpawnSetter {
 			easer.easeType = easeColor;
 			// Both easers run for the particle's lifetime, so the colour fade and scale change
 			// finish as the particle dies.
-			easer.time = particle.life;
+			easer.time = particle != null ? particle.life : life;
 			easer.StartEase(0f);
 		}
 		
@@ -125,7 +125,7 @@ public class ParticleSetter : SpawnSetter {
 		if (easerScale != null) {
 			easerScale.easeType = easeScale;
 			easerScale.from = transform.localScale;
-			easerScale.time = particle.life;
+			easerScale.time = particle != null ? particle.life : life;
 			easerScale.StartEase(0f);
 		}
 			
