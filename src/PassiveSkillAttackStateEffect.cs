@@ -114,8 +114,8 @@ public class PassiveSkillAttackStateEffect : PassiveSkill {
 		if(onFinishEnemy)
 			characterBehavior.OnFinishEnemy += HandleOnFinishEnemy;
 		if(onStart)
-			OnInitialize += HandleOnStart;
-		// This is subscribed twice, so with onStart set the handler runs twice per initialize.
+			OnInitialize -= HandleOnStart;
+		// Removing before adding keeps a single subscription, so the handler runs once per initialize.
 		if(onStart)
 			OnInitialize += HandleOnStart;
 		if(onTimerFinished)
