@@ -83,8 +83,16 @@ public class PassiveSkillDrop : PassiveSkill {
             characterBehavior.OnAttack -= HandleOnAttack;
         if (onDamage)
             characterBehavior.OnDamage -= HandleOnDamage;
+        if (onGetGlobe)
+            characterBehavior.OnGetGlobe -= HandleOnGetGlobe;
+        if (onGetCoin)
+            characterBehavior.OnGetCoin -= HandleOnGetCoin;
+        if (onGetItem)
+            characterBehavior.OnGetItem -= HandleOnGetItem;
         if (onJump)
             characterBehavior.motor.OnJump -= HandleOnJump;
+        if (onExtraJump)
+            characterBehavior.motor.OnExtraJump -= HandleOnExtraJump;
         if (onRevive)
             characterBehavior.OnRevive -= HandleOnRevive;
     }
@@ -97,9 +105,9 @@ public class PassiveSkillDrop : PassiveSkill {
         if(auto) {
             dropDelay.UpdateTimer();
             if(dropDelay.isFinished) {
-                dropDelay.StartTimer();
                 // An auto drop passes no attack, so only the owner's find bonuses apply.
                 Drop(characterBehavior.transform.position, null);
+                dropDelay.StartTimer();
             }
         }
         else {
