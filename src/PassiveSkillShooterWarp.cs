@@ -66,7 +66,7 @@ public class PassiveSkillShooterWarp : PassiveSkill {
         if(projectilePoint) {
             // This ignores isEnabled only for the subscription. The move happens for every end
             // event type.
-            projectile.shooter.position = projectile.transform.position;
+            Warp(projectile.transform.position, projectile.shooter);
         }
     }
 }
