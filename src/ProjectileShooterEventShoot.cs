@@ -87,7 +87,7 @@ public class ProjectileShooterEventShoot : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Fires autoShooter from each active projectile, not timeShooter.
+	/// Fires timeShooter from each active projectile.
 	/// </summary>
 	void HandleOnTimerFinished () {
 		Debug.LogError ("timer shoot");
@@ -97,8 +97,8 @@ public class ProjectileShooterEventShoot : MonoBehaviour {
 
 		projectileShooter.projectileList.ForEach ((Projectile p) => {
 			if (p.gameObject.activeSelf) {
-				SetPosition (autoShooter, p);
-				autoShooter.Shoot (false);
+				SetPosition (timeShooter, p);
+				timeShooter.Shoot (false);
 			}
 		});
 	}
