@@ -93,17 +93,14 @@ public class ProjectileShooterSetSprite : MonoBehaviour {
 			}
 			Vector3 scale = this.scale;
 
-			// This inversion is overwritten below, because both flipX branches reassign scale.x
-			// from this.scale.
+			// Inverse projectiles are mirrored; flipX below mirrors the result again.
 			if (projectile.inverse) {
 				scale.x = scale.x * -1;
 			}
 
 	
 			if (flipX) {
-				scale.x = -this.scale.x;
-			} else {
-				scale.x = this.scale.x;
+				scale.x = -scale.x;
 			}
 
 			// The random flip is applied after flipX, so it can undo it.
