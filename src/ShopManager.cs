@@ -246,9 +246,9 @@ public class ShopManager : Singleton<ShopManager> {
             // In normal mode the price check runs before the entry is found, so it also blocks
             // creating a new entry. In simple mode it runs only when an entry already exists.
             if (checkPrice && !simpleMode) {
-                // The basket total is the absolute value of the signed sum, so sales already in
-                // the list would reduce the apparent cost.
-                if (!CheckPrice(itemID, Mathf.Abs(TradingPrice(list))))
+                // The basket cost is the negated signed sum, so sales already in the list reduce
+                // the cost and a net gain counts as negative cost.
+                if (!CheckPrice(itemID, -TradingPrice(list)))
                     return null;
             }
         }
@@ -259,7 +259,7 @@ public class ShopManager : Singleton<ShopManager> {
             if (value > 0) {
                 if (checkPrice) {
                     if (simpleMode) {
-                        if (!CheckPrice(itemID, Mathf.Abs(TradingPrice(list))))
+                        if (!CheckPrice(itemID, -TradingPrice(list)))
                             return null;
                     }
                 }
