@@ -53,9 +53,17 @@ public class TradeController : MonoBehaviour {
 
     void Awake() {
         var player = ReInput.players.GetPlayer(0);
-        // Registered once in Awake and never removed here, so these callbacks outlive OnDisable.
+        // Registered once in Awake and removed only in OnDestroy, so these callbacks outlive OnDisable.
         player.AddInputEventDelegate(Trade, UpdateLoopType.Update, InputActionEventType.ButtonJustPressed, "Use");
         player.AddInputEventDelegate(Cansel, UpdateLoopType.Update, InputActionEventType.ButtonJustPressed, "Menu");
+    }
+
+    void OnDestroy() {
+        if (!ReInput.isReady) return;
+        var player = ReInput.players.GetPlayer(0);
+        if (player == null) return;
+        player.RemoveInputEventDelegate(Trade);
+        player.RemoveInputEventDelegate(Cansel);
     }
 
     // Use this for initialization
