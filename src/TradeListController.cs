@@ -33,6 +33,18 @@ public class TradeListController : MonoBehaviour {
         }
     }
 
+    void OnDestroy() {
+        if (Singleton<ControllerManager>.instance == null) return;
+        Singleton<ControllerManager>.instance.OnLeft -= HandleOnLeft;
+        Singleton<ControllerManager>.instance.OnRight -= HandleOnRight;
+        Singleton<ControllerManager>.instance.OnDown -= HandleOnDown;
+        Singleton<ControllerManager>.instance.OnUp -= HandleOnUp;
+        Singleton<ControllerManager>.instance.OnLeftPress -= HandleOnLeftPress;
+        Singleton<ControllerManager>.instance.OnRightPress -= HandleOnRightPress;
+        Singleton<ControllerManager>.instance.OnUpPress -= HandleOnUpPress;
+        Singleton<ControllerManager>.instance.OnDownPress -= HandleOnDownPress;
+    }
+
     void HandleOnUpPress() {
         if (!isActive) return;
         // Repeats begin only after pressStart runs out, then fire at most once per pressDelay
@@ -64,10 +76,11 @@ public class TradeListController : MonoBehaviour {
     }
 
     /// <summary>
-    /// Unlike the other handlers this does not check isActive, so a held left or right can change
+    /// Like the other handlers this checks isActive, so a held left or right cannot change
     /// quantity while the list is disabled.
     /// </summary>
     void DoPress(string type) {
+        if (!isActive) return;
         if (!pressStart.isFinished) return;
         if (pressDelay.isFinished) {
             pressDelay.StartTimer();
