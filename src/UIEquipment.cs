@@ -249,12 +249,24 @@ public class UIEquipment : MonoBehaviour
 
         // 装備を外す
         Rewired.Player playerInput = ReInput.players.GetPlayer(0);
-        // Registered once in Start and never removed here.
+        // Registered once in Start and removed in OnDestroy.
         playerInput.AddInputEventDelegate(RemoveEquipment, UpdateLoopType.Update, InputActionEventType.ButtonJustPressed, "Action");
         // Build first, then relabel, then fill the picker for the slot under the cursor.
         CreateEquipmentMenu();
         RefreshEquipmentMenu();
         HandleOnSelectItem(menu.selectedItem);
+    }
+
+    private void OnDestroy()
+    {
+        if (ReInput.isReady)
+        {
+            Rewired.Player playerInput = ReInput.players.GetPlayer(0);
+            if (playerInput != null)
+            {
+                playerInput.RemoveInputEventDelegate(RemoveEquipment);
+            }
+        }
     }
 
     private void HandleOnEquipment(bool isEquipping)
