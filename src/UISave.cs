@@ -494,9 +494,9 @@ public class UISave : MonoBehaviour
 			scrollNext.SetActive(true);
 		}
 		// Keeps the cursor inside the list after deletion or shrinking. An empty list selects -1.
-		if (menu.selectedItemIndex >= list.Count)
+		if (index + menu.selectedItemIndex >= list.Count)
 		{
-			menu.SelectItem(list.Count - 1);
+			menu.SelectItem(list.Count - 1 - index);
 		}
 	}
 }
