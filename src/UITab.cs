@@ -51,10 +51,10 @@ public class UITab : MonoBehaviour {
 	private UITab ChangeTab(UITab tab) {
 		// Choosing the open tab again does not close it or fire OnChangeTab.
 		if(tab == currentTab) { return tab; }
-		if(currentTab != null) { currentTab.Close();}
+		if(currentTab != null) { currentTab.Close(); currentTab._isOpen = false; }
 		previousTab = currentTab;
 		currentTab = tab;
-		if(currentTab != null) { currentTab.Open(); }
+		if(currentTab != null) { currentTab.Open(); currentTab._isOpen = true; }
 		if(OnChangeTab != null) { OnChangeTab(currentTab, previousTab); }
 		return currentTab;
 	}
@@ -68,7 +68,7 @@ public class UITab : MonoBehaviour {
 	/// </summary>
 	public void CloseAll() {
 		foreach(var t in tabs) {
-			if (t.isOpen) { t.Close(); }
+			if (t.isOpen) { t.isOpen = false; }
 		}
 		previousTab = currentTab;
 		currentTab = null;
