@@ -16,6 +16,7 @@ public static class UIUtility
         // 1文字ずつテキスト情報を取得する
         CharacterInfo charInfo;
         string str = text.text;
+        currentFont.RequestCharactersInTexture(str, text.fontSize, text.fontStyle);
 
         // Width is the sum of each character's advance, with no kerning or wrapping. Characters
         // missing from the font texture report no usable info.
@@ -24,7 +25,7 @@ public static class UIUtility
             char ch = str[i];
 
             // フォントからテキスト情報を取得
-            bool b = currentFont.GetCharacterInfo(ch, out charInfo);
+            bool b = currentFont.GetCharacterInfo(ch, out charInfo, text.fontSize, text.fontStyle);
 
             // 取得した情報から横幅を求める
             width += charInfo.advance;

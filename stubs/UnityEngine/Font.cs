@@ -5,14 +5,19 @@ namespace UnityEngine
 {
 	public class Font : Object
 	{
-		// The size GetCharacterInfo reports for.
+		// The size a text that gives none is measured at.
 		public int fontSize { get; set; } = 16;
 
-		public bool GetCharacterInfo(char ch, out CharacterInfo info)
+		// No font texture here: every character is at hand at any size and style.
+		public void RequestCharactersInTexture(string characters, int size, FontStyle style)
+		{
+		}
+
+		public bool GetCharacterInfo(char ch, out CharacterInfo info, int size, FontStyle style)
 		{
 			info = new CharacterInfo();
-			info.size = fontSize;
-			info.advance = Advance(ch, fontSize);
+			info.size = size;
+			info.advance = Advance(ch, size);
 			info.width = info.advance;
 			return true;
 		}
