@@ -54,6 +54,8 @@ public class UIVariablesController : MonoBehaviour
         // Item names hold the switch index, set when the menu is built, so renaming items breaks
         // this lookup.
         var num = int.Parse(obj.name);
+        if (num >= vars.switches.Length)
+            return;
 
         vars.switches[num] = toggle.IsOn;
     }
