@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Reflection;
 using System.Text;
+using System.Globalization;
 using System.IO;
 using System;
 using UnityEngine;
@@ -86,7 +87,7 @@ public static class UniCSV
             var obj2 = field.GetValue(obj);
             if (obj2 != null)
             {
-                w = obj2.ToString();
+                w = Convert.ToString(obj2, CultureInfo.InvariantCulture);
             }
         }
         return w;
@@ -390,18 +391,18 @@ public static class UniCSV
                     field_.SetValue(obj, ToInt(data_));
                 }
 
-                if (fieldType == typeof(uint))
+                else if (fieldType == typeof(uint))
                 {
                     // Parsed as a float and then truncated, so "3.7" gives 3.
                     field_.SetValue(obj, (uint)ToFloat(data_));
                 }
 
-                if (fieldType == typeof(byte))
+                else if (fieldType == typeof(byte))
                 {
                     field_.SetValue(obj, ToByte(data_));
                 }
 
-                if (fieldType == typeof(float))
+                else if (fieldType == typeof(float))
                 {
                     field_.SetValue(obj, ToFloat(data_));
                 }
@@ -587,8 +588,8 @@ public static class UniCSV
 		{
 			return 0f;
 		}
-		// Uses the current culture's number format. Null or empty gives 0.
-		return float.Parse(text);		
+		// Uses the invariant number format. Null or empty gives 0.
+		return float.Parse(text, CultureInfo.InvariantCulture);
 	}
 
 	/// <summary>
@@ -620,8 +621,8 @@ public static class UniCSV
 		// Extra parts are ignored, and fewer than two throws. float.Parse accepts the space after
 		// each comma that Vector2ToString leaves.
 		string[] splitValues = text.Split(',');
-		var x = float.Parse(splitValues[0]);
-		var y = float.Parse(splitValues[1]);
+		var x = float.Parse(splitValues[0], CultureInfo.InvariantCulture);
+		var y = float.Parse(splitValues[1], CultureInfo.InvariantCulture);
 		return new Vector2(x, y);
 	}
 
@@ -640,9 +641,9 @@ public static class UniCSV
 
 		// Needs at least three comma-separated parts, e.g. "1, 2, 3".
 		string[] splitValues = text.Split(',');
-		var x = float.Parse(splitValues[0]);
-		var y = float.Parse(splitValues[1]);
-		var z = float.Parse(splitValues[2]);
+		var x = float.Parse(splitValues[0], CultureInfo.InvariantCulture);
+		var y = float.Parse(splitValues[1], CultureInfo.InvariantCulture);
+		var z = float.Parse(splitValues[2], CultureInfo.InvariantCulture);
 		return new Vector3(x, y, z);
 	}
 
@@ -659,10 +660,10 @@ public static class UniCSV
             return new Quaternion(0, 0, 0, 0);
 		}
 		string[] splitValues = text.Split(',');
-		var x = float.Parse(splitValues[0]);
-		var y = float.Parse(splitValues[1]);
-		var z = float.Parse(splitValues[2]);
-		var w = float.Parse(splitValues[3]);
+		var x = float.Parse(splitValues[0], CultureInfo.InvariantCulture);
+		var y = float.Parse(splitValues[1], CultureInfo.InvariantCulture);
+		var z = float.Parse(splitValues[2], CultureInfo.InvariantCulture);
+		var w = float.Parse(splitValues[3], CultureInfo.InvariantCulture);
 		return new Quaternion(x, y, z, w);
 	}
 
@@ -679,13 +680,13 @@ public static class UniCSV
 		}
 		// Alpha is optional and defaults to 1, so "1,0,0" is opaque red. Empty text gives white.
 		string[] splitValues = text.Split(',');
-		var r = float.Parse(splitValues[0]);
-		var g = float.Parse(splitValues[1]);
-		var b = float.Parse(splitValues[2]);
+		var r = float.Parse(splitValues[0], CultureInfo.InvariantCulture);
+		var g = float.Parse(splitValues[1], CultureInfo.InvariantCulture);
+		var b = float.Parse(splitValues[2], CultureInfo.InvariantCulture);
 		float a = 1f;
 		if(splitValues.Length > 3)
 		{
-			a = float.Parse(splitValues[3]);
+			a = float.Parse(splitValues[3], CultureInfo.InvariantCulture);
 		}
 		return new Color(r, g, b, a);
 	}
@@ -730,14 +731,14 @@ public static class UniCSV
 
         foreach (var x in objects)
         {
-            // Without a converter each element's own ToString is used.
+            // Without a converter each element is written with the invariant culture.
             if (func != null)
             {
                 w += func(x);
             }
             else
             {
-                w += x.ToString();
+                w += Convert.ToString(x, CultureInfo.InvariantCulture);
             }
             w += separator;
         }
@@ -746,37 +747,32 @@ public static class UniCSV
 		return w;
 	}
 
+    private static string FloatToString(float value)
+    {
+        return value.ToString("R", CultureInfo.InvariantCulture);
+    }
+
     public static string Vector2ToString(Vector2 value) {
-		// Strips the parentheses from Unity's "(x, y)" form, leaving "x, y" for ToVector2 to
-		// split.
-		string w = value.ToString();
-		w = w.TrimStart('(');
-		w = w.TrimEnd(')');
+		// Written in the "x, y" form for ToVector2 to split.
+		string w = FloatToString(value.x) + ", " + FloatToString(value.y);
 		return w;
 	}
 	
 	public static string Vector3ToString(Vector3 value) {
-		// Strips the parentheses from "(x, y, z)", leaving "x, y, z" for ToVector3 to split.
-		string w = value.ToString();
-		w = w.TrimStart('(');
-		w = w.TrimEnd(')');
+		// Written in the "x, y, z" form for ToVector3 to split.
+		string w = FloatToString(value.x) + ", " + FloatToString(value.y) + ", " + FloatToString(value.z);
 		return w;
 	}
 
 	public static string QuaternionToString(Quaternion value) {
-		// Strips the parentheses from "(x, y, z, w)", leaving "x, y, z, w" for ToQuaternion to
-		// split.
-		string w = value.ToString();
-		w = w.TrimStart('(');
-		w = w.TrimEnd(')');
+		// Written in the "x, y, z, w" form for ToQuaternion to split.
+		string w = FloatToString(value.x) + ", " + FloatToString(value.y) + ", " + FloatToString(value.z) + ", " + FloatToString(value.w);
 		return w;
 	}
 	
 	public static string ColorToString(Color value) {
-		string w = value.ToString();
-		// Removes the five-character "RGBA(" prefix, then the closing parenthesis.
-		w = w.Remove(0, 5);
-		w = w.TrimEnd(')');
+		// Written in the "r, g, b, a" form for ToColor to split.
+		string w = FloatToString(value.r) + ", " + FloatToString(value.g) + ", " + FloatToString(value.b) + ", " + FloatToString(value.a);
 		return w;
 	}
 
