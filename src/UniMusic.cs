@@ -63,6 +63,8 @@ public class UniMusic : Singleton<UniMusic>
 	[SerializeField]
 	bool isPlayingME;
 
+	bool isMusicPausedByME;
+
 	[SerializeField]
 	bool isFading;
 
@@ -148,7 +150,10 @@ public class UniMusic : Singleton<UniMusic>
 		if (isPlayingME) {
 			if (!meAudioSource.isPlaying) {
 				isPlayingME = false;
-				Resume();
+				if (isMusicPausedByME) {
+					isMusicPausedByME = false;
+					Resume();
+				}
 			}
 		}
 
@@ -225,6 +230,7 @@ public class UniMusic : Singleton<UniMusic>
 	}
 
 	void _Stop() {
+		isMusicPausedByME = false;
 		audioSource.Stop();
 	}
 
@@ -261,6 +267,7 @@ public class UniMusic : Singleton<UniMusic>
 
 		if (audioSource.isPlaying) {
 			audioSource.Pause();
+			isMusicPausedByME = true;
 		}
 
 		SetAudio();
