@@ -243,7 +243,7 @@ public class Wanderer : MonoBehaviour {
 		else if (tiledMapPropertiesList.Count == 1)
 		{
 			// Sorting by new Guids shuffles the list, so First is a random element.
-			t = tiledMapPropertiesList[0].encounter_list.OrderBy(i => Guid.NewGuid()).First();
+			t = tiledMapPropertiesList[0].encounter_list.OrderBy(i => Guid.NewGuid()).DefaultIfEmpty(defaultTroopID).First();
 		} 
 
 		else {
