@@ -9,7 +9,7 @@ public class ConsoleTests
 	[Fact]
 	public void ConsoleCommandsAliasesAndTheVariablesViewWorkFromTheStart()
 	{
-		var lines = new List<string> { "console SystemInfo", "press Use", "wait 10", "type Hero", "press Use", "wait 3s", "press Use", "wait 10", "press Use", "wait 30",
+		var lines = new List<string> { "console SystemInfo", "console FPS", "wait 1", "screen", "press Use", "wait 10", "type Hero", "press Use", "wait 3s", "press Use", "wait 10", "press Use", "wait 30",
 			"console Command gold 1000", "console Alias debug", "press Menu", "wait 10" };
 		// Down to the last entry of the main menu, the variables view; its cursor starts on switch 0.
 		for (int i = 0; i < 7; i++) lines.AddRange(new[] { "axis Move Vertical -1", "axis Move Vertical 0" });
@@ -18,6 +18,8 @@ public class ConsoleTests
 		string output = HostRun.Run(lines.ToArray());
 
 		Assert.Contains("Data Path: " + CoreRulesTests.AssetsPath(), output);
+		// The FPS window's first reading is the frame's own time (1/60 s), not a tenth of it.
+		Assert.Contains("\"16.7 ms (60 fps)\"", output.Substring(0, output.IndexOf("> press Use")));
 		// What the command manager handed on, the alias's lines in order.
 		Assert.Contains("command gold 1000\n", output);
 		Assert.Contains("command state on\ncommand switch 0 on\n", output);

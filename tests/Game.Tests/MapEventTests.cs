@@ -200,6 +200,8 @@ public class MapEventTests
 		Assert.False(Check(EventCondition.ConditionType.Variable, 0, 2, EventCondition.Operation.NotEqual, villager));
 		Assert.False(Check(EventCondition.ConditionType.Variable, 0, 2, EventCondition.Operation.GreaterThan, villager));
 		Assert.False(Check(EventCondition.ConditionType.Variable, 99, 0, EventCondition.Operation.Equal, villager));
+		// With a Variable operand, value names the variable compared with: 2 > -3.
+		Assert.True(new EventCondition { type = EventCondition.ConditionType.Variable, index = 0, value = 1, operation = EventCondition.Operation.GreaterThan, operand = EventCondition.Operand.Variable }.CheckCondition(villager));
 		Assert.True(Check(EventCondition.ConditionType.Item, 10, 3, EventCondition.Operation.Equal, villager));
 		Assert.False(Check(EventCondition.ConditionType.Item, 10, 3, EventCondition.Operation.LessThan, villager));
 		// A switch condition holds when the switch equals boolean: here, when switch 5 is off.

@@ -160,6 +160,12 @@ public class MenuTests
 			Assert.False(shop.Sell(Id("potion"), 1));
 			Assert.True(shop.Buy(Id("meat"), 1));
 			Assert.Equal(50 - 5, bag.gold);
+
+			// A sale in the basket pays toward a buy added after it: with 15 gold and a bomb sold
+			// for 15, a bomb (30) can go in.
+			basket = ShopManager.GetTradeInfo(new[] { Id("bomb") }, new[] { 1 }, ShopManager.TradeInfo.TradeType.Sell);
+			bag.SetGold(15);
+			Assert.NotNull(ShopManager.ChangeBuyItem(ref basket, Id("bomb"), 1, true, false));
 		});
 	}
 
