@@ -2933,7 +2933,7 @@ public class CharacterState {
 		string text = string.Empty;
 		// Starts as an empty list. The order of the Add calls below is the order the lines are
 		// shown in.
-		List<er<string, string>> list = Enumerable.Range(0, 0).Select(x => new er<string, string>(string.Empty, string.Empty)).ToList();
+		var list = Enumerable.Range(0, 0).Select(x => new { name = string.Empty, text = string.Empty }).ToList();
 
 		// The damage range is left out when maxDamage is zero, even if minDamage is not.
 		if (maxDamage != 0) {
@@ -2941,40 +2941,40 @@ public class CharacterState {
 			text += BR;
 		}
 
-		list.Add(new er<string, string>("multiAttackChance", ToText("multiAttackChance", totalMultiAttackChance, true)));
-		list.Add(new er<string, string>("criticalHitChance", ToText("criticalHitChance", totalCriticalHitChance, true)));
-		list.Add(new er<string, string>("criticalHitChanceBonus", ToText("criticalHitChanceBonus", totalCriticalHitChanceBonus, true)));
-		list.Add(new er<string, string>("criticalHitDamage", ToText("criticalHitDamage", totalCriticalHitDamage, true)));
-		list.Add(new er<string, string>("airborneCriticalChance", ToText("airborneCriticalChance", totalAirborneCriticalChance, true)));
-		list.Add(new er<string, string>("burningCriticalChance", ToText("burningCriticalChance", totalBurningCriticalChance, true)));
-		list.Add(new er<string, string>("backstabCriticalChance", ToText("backstabCriticalChance", totalBackstabCriticalChance, true)));
-		list.Add(new er<string, string>("throwingWeaponCriticalChance", ToText("throwingWeaponCriticalChance", totalThrowingWeaponCriticalChance, true)));
+		list.Add(new { name = "multiAttackChance", text = ToText("multiAttackChance", totalMultiAttackChance, true) });
+		list.Add(new { name = "criticalHitChance", text = ToText("criticalHitChance", totalCriticalHitChance, true) });
+		list.Add(new { name = "criticalHitChanceBonus", text = ToText("criticalHitChanceBonus", totalCriticalHitChanceBonus, true) });
+		list.Add(new { name = "criticalHitDamage", text = ToText("criticalHitDamage", totalCriticalHitDamage, true) });
+		list.Add(new { name = "airborneCriticalChance", text = ToText("airborneCriticalChance", totalAirborneCriticalChance, true) });
+		list.Add(new { name = "burningCriticalChance", text = ToText("burningCriticalChance", totalBurningCriticalChance, true) });
+		list.Add(new { name = "backstabCriticalChance", text = ToText("backstabCriticalChance", totalBackstabCriticalChance, true) });
+		list.Add(new { name = "throwingWeaponCriticalChance", text = ToText("throwingWeaponCriticalChance", totalThrowingWeaponCriticalChance, true) });
 
-		list.Add(new er<string, string>("damageBonus", ToText("damageBonus", totalDamageBonus, true)));
-		list.Add(new er<string, string>("skillDamageBonus", ToText("skillDamageBonus", totalSkillDamageBonus, true)));
-		list.Add(new er<string, string>("meleeDamageBonus", ToText("meleeDamageBonus", totalMeleeDamageBonus, true)));
-		list.Add(new er<string, string>("projectileDamageBonus", ToText("projectileDamageBonus", totalProjectileDamageBonus, true)));
-		list.Add(new er<string, string>("explosionDamageBonus", ToText("explosionDamageBonus", totalExplosionDamageBonus, true)));
+		list.Add(new { name = "damageBonus", text = ToText("damageBonus", totalDamageBonus, true) });
+		list.Add(new { name = "skillDamageBonus", text = ToText("skillDamageBonus", totalSkillDamageBonus, true) });
+		list.Add(new { name = "meleeDamageBonus", text = ToText("meleeDamageBonus", totalMeleeDamageBonus, true) });
+		list.Add(new { name = "projectileDamageBonus", text = ToText("projectileDamageBonus", totalProjectileDamageBonus, true) });
+		list.Add(new { name = "explosionDamageBonus", text = ToText("explosionDamageBonus", totalExplosionDamageBonus, true) });
 		// explosionRadius goes through percentage formatting, so a radius of 2 prints as 200 %.
-		list.Add(new er<string, string>("explosionRadius", ToText("explosionRadius", totalExplosionRadius, true)));
-		list.Add(new er<string, string>("damageOverTimeDamageBonus", ToText("damageOverTimeDamageBonus", totalDamageOverTimeDamageBonus, true)));
-		list.Add(new er<string, string>("physicalDamageBonus", ToText("physicalDamageBonus", totalPhysicalDamageBonus, true)));
-		list.Add(new er<string, string>("fireDamageBonus", ToText("fireDamageBonus", totalFireDamageBonus, true)));
-		list.Add(new er<string, string>("iceDamageBonus", ToText("iceDamageBonus", totalIceDamageBonus, true)));
-		list.Add(new er<string, string>("lightningDamageBonus", ToText("lightningDamageBonus", totalLightningDamageBonus, true)));
-		list.Add(new er<string, string>("poisonDamageBonus", ToText("poisonDamageBonus", totalPoisonDamageBonus, true)));
-		list.Add(new er<string, string>("magicDamageBonus", ToText("magicDamageBonus", totalMagicDamageBonus, true)));
-		list.Add(new er<string, string>("swordDamageBonus", ToText("swordDamageBonus", totalSwordDamageBonus, true)));
-		list.Add(new er<string, string>("axeDamageBonus", ToText("axeDamageBonus", totalAxeDamageBonus, true)));
-		list.Add(new er<string, string>("piercingDamageBonus", ToText("piercingDamageBonus", totalPiercingDamageBonus, true)));
-		list.Add(new er<string, string>("spearDamageBonus", ToText("spearDamageBonus", totalSpearDamageBonus, true)));
-		list.Add(new er<string, string>("backstabDamageBonus", ToText("backstabDamageBonus", totalBackstabDamageBonus, true)));
-		list.Add(new er<string, string>("airDamageBonus", ToText("airDamageBonus", totalAirDamageBonus, true)));
-		list.Add(new er<string, string>("dotDamageBonus", ToText("dotDamageBonus", totalDOTDamageBonus, true)));
-		list.Add(new er<string, string>("artifactEffectBonus", ToText("artifactEffectBonus", totalArtifactEffectBonus, true)));
-		list.Add(new er<string, string>("throwingWeaponDamageBonus", ToText("throwingWeaponDamageBonus", totalThrowingWeaponDamageBonus, true)));
-		list.Add(new er<string, string>("bombDamageBonus", ToText("bombDamageBonus", totalBombDamageBonus, true)));
-		list.Add(new er<string, string>("championDamageBonus", ToText("championDamageBonus", totalChampionDamageBonus, true)));
+		list.Add(new { name = "explosionRadius", text = ToText("explosionRadius", totalExplosionRadius, true) });
+		list.Add(new { name = "damageOverTimeDamageBonus", text = ToText("damageOverTimeDamageBonus", totalDamageOverTimeDamageBonus, true) });
+		list.Add(new { name = "physicalDamageBonus", text = ToText("physicalDamageBonus", totalPhysicalDamageBonus, true) });
+		list.Add(new { name = "fireDamageBonus", text = ToText("fireDamageBonus", totalFireDamageBonus, true) });
+		list.Add(new { name = "iceDamageBonus", text = ToText("iceDamageBonus", totalIceDamageBonus, true) });
+		list.Add(new { name = "lightningDamageBonus", text = ToText("lightningDamageBonus", totalLightningDamageBonus, true) });
+		list.Add(new { name = "poisonDamageBonus", text = ToText("poisonDamageBonus", totalPoisonDamageBonus, true) });
+		list.Add(new { name = "magicDamageBonus", text = ToText("magicDamageBonus", totalMagicDamageBonus, true) });
+		list.Add(new { name = "swordDamageBonus", text = ToText("swordDamageBonus", totalSwordDamageBonus, true) });
+		list.Add(new { name = "axeDamageBonus", text = ToText("axeDamageBonus", totalAxeDamageBonus, true) });
+		list.Add(new { name = "piercingDamageBonus", text = ToText("piercingDamageBonus", totalPiercingDamageBonus, true) });
+		list.Add(new { name = "spearDamageBonus", text = ToText("spearDamageBonus", totalSpearDamageBonus, true) });
+		list.Add(new { name = "backstabDamageBonus", text = ToText("backstabDamageBonus", totalBackstabDamageBonus, true) });
+		list.Add(new { name = "airDamageBonus", text = ToText("airDamageBonus", totalAirDamageBonus, true) });
+		list.Add(new { name = "dotDamageBonus", text = ToText("dotDamageBonus", totalDOTDamageBonus, true) });
+		list.Add(new { name = "artifactEffectBonus", text = ToText("artifactEffectBonus", totalArtifactEffectBonus, true) });
+		list.Add(new { name = "throwingWeaponDamageBonus", text = ToText("throwingWeaponDamageBonus", totalThrowingWeaponDamageBonus, true) });
+		list.Add(new { name = "bombDamageBonus", text = ToText("bombDamageBonus", totalBombDamageBonus, true) });
+		list.Add(new { name = "championDamageBonus", text = ToText("championDamageBonus", totalChampionDamageBonus, true) });
 
 		// Skips entries whose text came back empty, so stats at exactly zero leave no blank lines.
 		// Every kept line ends with a newline, including the last one.
@@ -2994,25 +2994,25 @@ public class CharacterState {
 		string BR = "\n";
 		string text = string.Empty;
 
-		List<er<string, string>> list = Enumerable.Range(0, 0).Select(x => new er<string, string>(string.Empty, string.Empty)).ToList();
+		var list = Enumerable.Range(0, 0).Select(x => new { name = string.Empty, text = string.Empty }).ToList();
 
 		// An integer count, passed without percentage formatting so it prints as a plain number.
-		list.Add(new er<string, string>("blockAmout", ToText("blockAmout", totalBlockAmout, false)));
-		list.Add(new er<string, string>("blockChance", ToText("blockChance", totalBlockChance, true)));
-		list.Add(new er<string, string>("dodgeChance", ToText("dodgeChance", totalDodgeChance, true)));
-		list.Add(new er<string, string>("damageReflection", ToText("damageReflection", totalDamageReflection, true)));
-		list.Add(new er<string, string>("knockbackResist", ToText("knockbackResist", totalKnockbackResist, true)));
-		list.Add(new er<string, string>("damageResist", ToText("damageResist", totalDamageResist, true)));
-		list.Add(new er<string, string>("meleeResist", ToText("meleeResist", totalMeleeResist, true)));
-		list.Add(new er<string, string>("projectileResist", ToText("projectileResist", totalProjectileResist, true)));
-		list.Add(new er<string, string>("explosionResist", ToText("explosionResist", totalExplosionResist, true)));
-		list.Add(new er<string, string>("damageOverTimeResist", ToText("damageOverTimeResist", totalDamageOverTimeResist, true)));
-		list.Add(new er<string, string>("physicalResist", ToText("physicalResist", totalPhysicalResist, true)));
-		list.Add(new er<string, string>("fireResist", ToText("fireResist", totalFireResist, true)));
-		list.Add(new er<string, string>("iceResist", ToText("iceResist", totalIceResist, true)));
-		list.Add(new er<string, string>("lightningResist", ToText("lightningResist", totalLightningResist, true)));
-		list.Add(new er<string, string>("poisonResist", ToText("poisonResist", totalPoisonResist, true)));
-		list.Add(new er<string, string>("magicResist", ToText("magicResist", totalMagicResist, true)));
+		list.Add(new { name = "blockAmout", text = ToText("blockAmout", totalBlockAmout, false) });
+		list.Add(new { name = "blockChance", text = ToText("blockChance", totalBlockChance, true) });
+		list.Add(new { name = "dodgeChance", text = ToText("dodgeChance", totalDodgeChance, true) });
+		list.Add(new { name = "damageReflection", text = ToText("damageReflection", totalDamageReflection, true) });
+		list.Add(new { name = "knockbackResist", text = ToText("knockbackResist", totalKnockbackResist, true) });
+		list.Add(new { name = "damageResist", text = ToText("damageResist", totalDamageResist, true) });
+		list.Add(new { name = "meleeResist", text = ToText("meleeResist", totalMeleeResist, true) });
+		list.Add(new { name = "projectileResist", text = ToText("projectileResist", totalProjectileResist, true) });
+		list.Add(new { name = "explosionResist", text = ToText("explosionResist", totalExplosionResist, true) });
+		list.Add(new { name = "damageOverTimeResist", text = ToText("damageOverTimeResist", totalDamageOverTimeResist, true) });
+		list.Add(new { name = "physicalResist", text = ToText("physicalResist", totalPhysicalResist, true) });
+		list.Add(new { name = "fireResist", text = ToText("fireResist", totalFireResist, true) });
+		list.Add(new { name = "iceResist", text = ToText("iceResist", totalIceResist, true) });
+		list.Add(new { name = "lightningResist", text = ToText("lightningResist", totalLightningResist, true) });
+		list.Add(new { name = "poisonResist", text = ToText("poisonResist", totalPoisonResist, true) });
+		list.Add(new { name = "magicResist", text = ToText("magicResist", totalMagicResist, true) });
 
 		foreach (var l in list) {
 			if (l.text == string.Empty) {
@@ -3032,15 +3032,15 @@ public class CharacterState {
 		string BR = "\n";
 		string text = string.Empty;
 
-		List<er<string, string>> list = Enumerable.Range(0, 0).Select(x => new er<string, string>(string.Empty, string.Empty)).ToList();
+		var list = Enumerable.Range(0, 0).Select(x => new { name = string.Empty, text = string.Empty }).ToList();
 
-		list.Add(new er<string, string>("healthBonus", ToText("healthBonus", totalHealthBonus, true)));
-		list.Add(new er<string, string>("lifePerSecond", ToText("lifePerSecond", totalLifePerSecond, false)));
-		list.Add(new er<string, string>("lifePerKill", ToText("lifePerKill", totalLifePerKill, false)));
-		list.Add(new er<string, string>("lifePerHit", ToText("lifePerHit", totalLifePerHit, false)));
-		list.Add(new er<string, string>("lifeSteal", ToText("lifeSteal", totalLifeSteal, true)));
-		list.Add(new er<string, string>("healingBonus", ToText("healingBonus", totalHealingBonus, true)));
-		list.Add(new er<string, string>("healthGlobeHealingBonus", ToText("healthGlobeHealingBonus", totalHealthGlobeHealingBonus, true)));
+		list.Add(new { name = "healthBonus", text = ToText("healthBonus", totalHealthBonus, true) });
+		list.Add(new { name = "lifePerSecond", text = ToText("lifePerSecond", totalLifePerSecond, false) });
+		list.Add(new { name = "lifePerKill", text = ToText("lifePerKill", totalLifePerKill, false) });
+		list.Add(new { name = "lifePerHit", text = ToText("lifePerHit", totalLifePerHit, false) });
+		list.Add(new { name = "lifeSteal", text = ToText("lifeSteal", totalLifeSteal, true) });
+		list.Add(new { name = "healingBonus", text = ToText("healingBonus", totalHealingBonus, true) });
+		list.Add(new { name = "healthGlobeHealingBonus", text = ToText("healthGlobeHealingBonus", totalHealthGlobeHealingBonus, true) });
 
 		foreach (var l in list) {
 			if (l.text == string.Empty) {
@@ -3060,18 +3060,18 @@ public class CharacterState {
 		string BR = "\n";
 		string text = string.Empty;
 
-		List<er<string, string>> list = Enumerable.Range(0, 0).Select(x => new er<string, string>(string.Empty, string.Empty)).ToList();
+		var list = Enumerable.Range(0, 0).Select(x => new { name = string.Empty, text = string.Empty }).ToList();
 
-		list.Add(new er<string, string>("movementSpeed", ToText("movementSpeed", totalMovementSpeed, false)));
-		list.Add(new er<string, string>("movementSpeedBonus", ToText("movementSpeedBonus", totalMovementSpeedBonus, true)));
-		list.Add(new er<string, string>("extraJump", ToText("extraJump", totalExtraJump, false)));
-		list.Add(new er<string, string>("jumpPowerBonus", ToText("jumpPowerBonus", totalJumpPowerBonus, true)));
-		list.Add(new er<string, string>("glide", ToText("glide", totalGlide, true)));
-		list.Add(new er<string, string>("trampleCount", ToText("trampleCount", totalTrampleCount, true)));
-		list.Add(new er<string, string>("headbuttCount", ToText("headbuttCount", totalHeadbuttCount, true)));
-		list.Add(new er<string, string>("procRateBonus", ToText("procRateBonus", totalProcRateBonus, true)));
-		list.Add(new er<string, string>("cooldownReduction", ToText("cooldownReduction", totalCooldownReduction, true)));
-		list.Add(new er<string, string>("cooldownSpeed", ToText("cooldownSpeed", totalCooldownSpeed, true)));
+		list.Add(new { name = "movementSpeed", text = ToText("movementSpeed", totalMovementSpeed, false) });
+		list.Add(new { name = "movementSpeedBonus", text = ToText("movementSpeedBonus", totalMovementSpeedBonus, true) });
+		list.Add(new { name = "extraJump", text = ToText("extraJump", totalExtraJump, false) });
+		list.Add(new { name = "jumpPowerBonus", text = ToText("jumpPowerBonus", totalJumpPowerBonus, true) });
+		list.Add(new { name = "glide", text = ToText("glide", totalGlide, true) });
+		list.Add(new { name = "trampleCount", text = ToText("trampleCount", totalTrampleCount, true) });
+		list.Add(new { name = "headbuttCount", text = ToText("headbuttCount", totalHeadbuttCount, true) });
+		list.Add(new { name = "procRateBonus", text = ToText("procRateBonus", totalProcRateBonus, true) });
+		list.Add(new { name = "cooldownReduction", text = ToText("cooldownReduction", totalCooldownReduction, true) });
+		list.Add(new { name = "cooldownSpeed", text = ToText("cooldownSpeed", totalCooldownSpeed, true) });
 
 		foreach (var l in list) {
 			if (l.text == string.Empty) {
@@ -3090,13 +3090,13 @@ public class CharacterState {
 		string BR = "\n";
 		string text = string.Empty;
 
-		List<er<string, string>> list = Enumerable.Range(0, 0).Select(x => new er<string, string>(string.Empty, string.Empty)).ToList();
+		var list = Enumerable.Range(0, 0).Select(x => new { name = string.Empty, text = string.Empty }).ToList();
 
-		list.Add(new er<string, string>("goldFind", ToText("goldFind", totalGoldFind, true)));
-		list.Add(new er<string, string>("globeFind", ToText("globeFind", totalGlobeFind, true)));
-		list.Add(new er<string, string>("itemFind", ToText("itemFind", totalItemFind, true)));
-		list.Add(new er<string, string>("battleXPBonus", ToText("battleXPBonus", totalBattleXPBonus, true)));
-		list.Add(new er<string, string>("xpBonus", ToText("xpBonus", totalXPBonus, true)));
+		list.Add(new { name = "goldFind", text = ToText("goldFind", totalGoldFind, true) });
+		list.Add(new { name = "globeFind", text = ToText("globeFind", totalGlobeFind, true) });
+		list.Add(new { name = "itemFind", text = ToText("itemFind", totalItemFind, true) });
+		list.Add(new { name = "battleXPBonus", text = ToText("battleXPBonus", totalBattleXPBonus, true) });
+		list.Add(new { name = "xpBonus", text = ToText("xpBonus", totalXPBonus, true) });
 
 		foreach (var l in list) {
 			if (l.text == string.Empty) {
@@ -3116,107 +3116,107 @@ public class CharacterState {
 		separator = "\n";
 		string text = string.Empty;
 
-		List<er<string, string>> list = Enumerable.Range(0, 0).Select(x => new er<string, string>(string.Empty, string.Empty)).ToList();
+		var list = Enumerable.Range(0, 0).Select(x => new { name = string.Empty, text = string.Empty }).ToList();
 
 		// These health lines are added to the list first but are appended to the text after the
 		// damage line. The damage line is written directly into text before the list is walked.
-		list.Add(new er<string, string>("maxHealth", ToText("maxHealth", maxHealth, false)));
-		list.Add(new er<string, string>("healthBonus", ToText("healthBonus", healthBonus, true)));
-		list.Add(new er<string, string>("lifePerSecond", ToText("lifePerSecond", lifePerSecond, false)));
-		list.Add(new er<string, string>("lifePerKill", ToText("lifePerKill", lifePerKill, false)));
-		list.Add(new er<string, string>("lifePerHit", ToText("lifePerHit", lifePerHit, false)));
-		list.Add(new er<string, string>("lifeSteal", ToText("lifeSteal", lifeSteal, true)));
-		list.Add(new er<string, string>("healing", ToText("healing", healing, false)));
+		list.Add(new { name = "maxHealth", text = ToText("maxHealth", maxHealth, false) });
+		list.Add(new { name = "healthBonus", text = ToText("healthBonus", healthBonus, true) });
+		list.Add(new { name = "lifePerSecond", text = ToText("lifePerSecond", lifePerSecond, false) });
+		list.Add(new { name = "lifePerKill", text = ToText("lifePerKill", lifePerKill, false) });
+		list.Add(new { name = "lifePerHit", text = ToText("lifePerHit", lifePerHit, false) });
+		list.Add(new { name = "lifeSteal", text = ToText("lifeSteal", lifeSteal, true) });
+		list.Add(new { name = "healing", text = ToText("healing", healing, false) });
 		// Uses the combined total, while the lines around it use this instance's own fields.
-		list.Add(new er<string, string>("healingBonus", ToText("healingBonus", totalHealingBonus, true)));
-		list.Add(new er<string, string>("healthGlobeHealingBonus", ToText("healthGlobeHealingBonus", healthGlobeHealingBonus, true)));
+		list.Add(new { name = "healingBonus", text = ToText("healingBonus", totalHealingBonus, true) });
+		list.Add(new { name = "healthGlobeHealingBonus", text = ToText("healthGlobeHealingBonus", healthGlobeHealingBonus, true) });
 
 		if (maxDamage != 0) {
 			text += Singleton<GameManager>.instance.GetText("state_damage") + " " + minDamage + " - " + maxDamage;
 			text += separator;
 		}
 
-		list.Add(new er<string, string>("multiAttackChance", ToText("multiAttackChance", multiAttackChance, true)));
-		list.Add(new er<string, string>("criticalHitChance", ToText("criticalHitChance", criticalHitChance, true)));
-		list.Add(new er<string, string>("criticalHitChanceBonus", ToText("criticalHitChanceBonus", criticalHitChanceBonus, true)));
-		list.Add(new er<string, string>("criticalHitDamage", ToText("criticalHitDamage", criticalHitDamage, true)));
-		list.Add(new er<string, string>("airborneCriticalChance", ToText("airborneCriticalChance", airborneCriticalChance, true)));
-		list.Add(new er<string, string>("burningCriticalChance", ToText("burningCriticalChance", burningCriticalChance, true)));
-		list.Add(new er<string, string>("backstabCriticalChance", ToText("backstabCriticalChance", backstabCriticalChance, true)));
+		list.Add(new { name = "multiAttackChance", text = ToText("multiAttackChance", multiAttackChance, true) });
+		list.Add(new { name = "criticalHitChance", text = ToText("criticalHitChance", criticalHitChance, true) });
+		list.Add(new { name = "criticalHitChanceBonus", text = ToText("criticalHitChanceBonus", criticalHitChanceBonus, true) });
+		list.Add(new { name = "criticalHitDamage", text = ToText("criticalHitDamage", criticalHitDamage, true) });
+		list.Add(new { name = "airborneCriticalChance", text = ToText("airborneCriticalChance", airborneCriticalChance, true) });
+		list.Add(new { name = "burningCriticalChance", text = ToText("burningCriticalChance", burningCriticalChance, true) });
+		list.Add(new { name = "backstabCriticalChance", text = ToText("backstabCriticalChance", backstabCriticalChance, true) });
 		// Uses the combined total, unlike the other critical lines in this method.
-		list.Add(new er<string, string>("throwingWeaponCriticalChance", ToText("throwingWeaponCriticalChance", totalThrowingWeaponCriticalChance, true)));
+		list.Add(new { name = "throwingWeaponCriticalChance", text = ToText("throwingWeaponCriticalChance", totalThrowingWeaponCriticalChance, true) });
 
-		list.Add(new er<string, string>("blockAmout", ToText("blockAmout", blockAmout, false)));
-		list.Add(new er<string, string>("blockChance", ToText("blockChance", blockChance, true)));
-		list.Add(new er<string, string>("dodgeChance", ToText("dodgeChance", dodgeChance, true)));
-		list.Add(new er<string, string>("damageReflection", ToText("damageReflection", damageReflection, true)));
+		list.Add(new { name = "blockAmout", text = ToText("blockAmout", blockAmout, false) });
+		list.Add(new { name = "blockChance", text = ToText("blockChance", blockChance, true) });
+		list.Add(new { name = "dodgeChance", text = ToText("dodgeChance", dodgeChance, true) });
+		list.Add(new { name = "damageReflection", text = ToText("damageReflection", damageReflection, true) });
 
-		list.Add(new er<string, string>("movementSpeed", ToText("movementSpeed", movementSpeed, false)));
-		list.Add(new er<string, string>("movementSpeedBonus", ToText("movementSpeedBonus", movementSpeedBonus, true)));
+		list.Add(new { name = "movementSpeed", text = ToText("movementSpeed", movementSpeed, false) });
+		list.Add(new { name = "movementSpeedBonus", text = ToText("movementSpeedBonus", movementSpeedBonus, true) });
 		// Only the base jumpPower is shown here, and it is formatted as a percentage.
-		list.Add(new er<string, string>("jumpPower", ToText("jumpPower", jumpPower, true)));
-		list.Add(new er<string, string>("extraJump", ToText("extraJump", extraJump, false)));
-		list.Add(new er<string, string>("jumpPowerBonus", ToText("jumpPowerBonus", jumpPowerBonus, true)));
-		list.Add(new er<string, string>("glide", ToText("glide", glide, true)));
+		list.Add(new { name = "jumpPower", text = ToText("jumpPower", jumpPower, true) });
+		list.Add(new { name = "extraJump", text = ToText("extraJump", extraJump, false) });
+		list.Add(new { name = "jumpPowerBonus", text = ToText("jumpPowerBonus", jumpPowerBonus, true) });
+		list.Add(new { name = "glide", text = ToText("glide", glide, true) });
 
-		list.Add(new er<string, string>("knockbackResist", ToText("knockbackResist", knockbackResist, true)));
+		list.Add(new { name = "knockbackResist", text = ToText("knockbackResist", knockbackResist, true) });
 
-		list.Add(new er<string, string>("goldFind", ToText("goldFind", goldFind, true)));
-		list.Add(new er<string, string>("globeFind", ToText("globeFind", globeFind, true)));
-		list.Add(new er<string, string>("itemFind", ToText("itemFind", itemFind, true)));
+		list.Add(new { name = "goldFind", text = ToText("goldFind", goldFind, true) });
+		list.Add(new { name = "globeFind", text = ToText("globeFind", globeFind, true) });
+		list.Add(new { name = "itemFind", text = ToText("itemFind", itemFind, true) });
 
-		list.Add(new er<string, string>("backstabDamageBonus", ToText("backstabDamageBonus", backstabDamageBonus, true)));
+		list.Add(new { name = "backstabDamageBonus", text = ToText("backstabDamageBonus", backstabDamageBonus, true) });
 
-		list.Add(new er<string, string>("damageBonus", ToText("damageBonus", damageBonus, true)));
-		list.Add(new er<string, string>("damageResist", ToText("damageResist", damageResist, true)));
-		list.Add(new er<string, string>("skillDamageBonus", ToText("skillDamageBonus", skillDamageBonus, true)));
-		list.Add(new er<string, string>("meleeDamageBonus", ToText("meleeDamageBonus", meleeDamageBonus, true)));
-		list.Add(new er<string, string>("meleeResist", ToText("meleeResist", meleeResist, true)));
-		list.Add(new er<string, string>("projectileDamageBonus", ToText("projectileDamageBonus", projectileDamageBonus, true)));
-		list.Add(new er<string, string>("projectileResist", ToText("projectileResist", projectileResist, true)));
-		list.Add(new er<string, string>("explosionDamageBonus", ToText("explosionDamageBonus", explosionDamageBonus, true)));
-		list.Add(new er<string, string>("explosionResist", ToText("explosionResist", explosionResist, true)));
-		list.Add(new er<string, string>("explosionRadius", ToText("explosionRadius", explosionRadius, true)));
-		list.Add(new er<string, string>("damageOverTimeDamageBonus", ToText("damageOverTimeDamageBonus", damageOverTimeDamageBonus, true)));
-		list.Add(new er<string, string>("damageOverTimeResist", ToText("damageOverTimeResist", damageOverTimeResist, true)));
-		list.Add(new er<string, string>("physicalDamageBonus", ToText("physicalDamageBonus", physicalDamageBonus, true)));
-		list.Add(new er<string, string>("physicalResist", ToText("physicalResist", physicalResist, true)));
-		list.Add(new er<string, string>("magicDamageBonus", ToText("magicDamageBonus", magicDamageBonus, true)));
-		list.Add(new er<string, string>("magicResist", ToText("magicResist", magicResist, true)));
-		list.Add(new er<string, string>("poisonDamageBonus", ToText("poisonDamageBonus", poisonDamageBonus, true)));
-		list.Add(new er<string, string>("poisonResist", ToText("poisonResist", poisonResist, true)));
-		list.Add(new er<string, string>("fireDamageBonus", ToText("fireDamageBonus", fireDamageBonus, true)));
-		list.Add(new er<string, string>("fireResist", ToText("fireResist", fireResist, true)));
-		list.Add(new er<string, string>("iceDamageBonus", ToText("iceDamageBonus", iceDamageBonus, true)));
-		list.Add(new er<string, string>("iceResist", ToText("iceResist", iceResist, true)));
-		list.Add(new er<string, string>("lightningDamageBonus", ToText("lightningDamageBonus", lightningDamageBonus, true)));
-		list.Add(new er<string, string>("lightningResist", ToText("lightningResist", lightningResist, true)));
-		list.Add(new er<string, string>("swordDamageBonus", ToText("swordDamageBonus", swordDamageBonus, true)));
-		list.Add(new er<string, string>("axeDamageBonus", ToText("axeDamageBonus", axeDamageBonus, true)));
-		list.Add(new er<string, string>("piercingDamageBonus", ToText("piercingDamageBonus", piercingDamageBonus, true)));
-		list.Add(new er<string, string>("spearDamageBonus", ToText("spearDamageBonus", spearDamageBonus, true)));
-		list.Add(new er<string, string>("airDamageBonus", ToText("airDamageBonus", airDamageBonus, true)));
-		list.Add(new er<string, string>("dotDamageBonus", ToText("dotDamageBonus", dotDamageBonus, true)));
-		list.Add(new er<string, string>("artifactEffectBonus", ToText("artifactEffectBonus", artifactEffectBonus, true)));
-		list.Add(new er<string, string>("throwingWeaponDamageBonus", ToText("throwingWeaponDamageBonus", throwingWeaponDamageBonus, true)));
-		list.Add(new er<string, string>("bombDamageBonus", ToText("bombDamageBonus", bombDamageBonus, true)));
+		list.Add(new { name = "damageBonus", text = ToText("damageBonus", damageBonus, true) });
+		list.Add(new { name = "damageResist", text = ToText("damageResist", damageResist, true) });
+		list.Add(new { name = "skillDamageBonus", text = ToText("skillDamageBonus", skillDamageBonus, true) });
+		list.Add(new { name = "meleeDamageBonus", text = ToText("meleeDamageBonus", meleeDamageBonus, true) });
+		list.Add(new { name = "meleeResist", text = ToText("meleeResist", meleeResist, true) });
+		list.Add(new { name = "projectileDamageBonus", text = ToText("projectileDamageBonus", projectileDamageBonus, true) });
+		list.Add(new { name = "projectileResist", text = ToText("projectileResist", projectileResist, true) });
+		list.Add(new { name = "explosionDamageBonus", text = ToText("explosionDamageBonus", explosionDamageBonus, true) });
+		list.Add(new { name = "explosionResist", text = ToText("explosionResist", explosionResist, true) });
+		list.Add(new { name = "explosionRadius", text = ToText("explosionRadius", explosionRadius, true) });
+		list.Add(new { name = "damageOverTimeDamageBonus", text = ToText("damageOverTimeDamageBonus", damageOverTimeDamageBonus, true) });
+		list.Add(new { name = "damageOverTimeResist", text = ToText("damageOverTimeResist", damageOverTimeResist, true) });
+		list.Add(new { name = "physicalDamageBonus", text = ToText("physicalDamageBonus", physicalDamageBonus, true) });
+		list.Add(new { name = "physicalResist", text = ToText("physicalResist", physicalResist, true) });
+		list.Add(new { name = "magicDamageBonus", text = ToText("magicDamageBonus", magicDamageBonus, true) });
+		list.Add(new { name = "magicResist", text = ToText("magicResist", magicResist, true) });
+		list.Add(new { name = "poisonDamageBonus", text = ToText("poisonDamageBonus", poisonDamageBonus, true) });
+		list.Add(new { name = "poisonResist", text = ToText("poisonResist", poisonResist, true) });
+		list.Add(new { name = "fireDamageBonus", text = ToText("fireDamageBonus", fireDamageBonus, true) });
+		list.Add(new { name = "fireResist", text = ToText("fireResist", fireResist, true) });
+		list.Add(new { name = "iceDamageBonus", text = ToText("iceDamageBonus", iceDamageBonus, true) });
+		list.Add(new { name = "iceResist", text = ToText("iceResist", iceResist, true) });
+		list.Add(new { name = "lightningDamageBonus", text = ToText("lightningDamageBonus", lightningDamageBonus, true) });
+		list.Add(new { name = "lightningResist", text = ToText("lightningResist", lightningResist, true) });
+		list.Add(new { name = "swordDamageBonus", text = ToText("swordDamageBonus", swordDamageBonus, true) });
+		list.Add(new { name = "axeDamageBonus", text = ToText("axeDamageBonus", axeDamageBonus, true) });
+		list.Add(new { name = "piercingDamageBonus", text = ToText("piercingDamageBonus", piercingDamageBonus, true) });
+		list.Add(new { name = "spearDamageBonus", text = ToText("spearDamageBonus", spearDamageBonus, true) });
+		list.Add(new { name = "airDamageBonus", text = ToText("airDamageBonus", airDamageBonus, true) });
+		list.Add(new { name = "dotDamageBonus", text = ToText("dotDamageBonus", dotDamageBonus, true) });
+		list.Add(new { name = "artifactEffectBonus", text = ToText("artifactEffectBonus", artifactEffectBonus, true) });
+		list.Add(new { name = "throwingWeaponDamageBonus", text = ToText("throwingWeaponDamageBonus", throwingWeaponDamageBonus, true) });
+		list.Add(new { name = "bombDamageBonus", text = ToText("bombDamageBonus", bombDamageBonus, true) });
 		// Uses the combined total, unlike the other bonus lines in this method.
-		list.Add(new er<string, string>("championDamageBonus", ToText("championDamageBonus", totalChampionDamageBonus, true)));
-		list.Add(new er<string, string>("procCoefficient", ToText("procCoefficient", procCoefficient, true)));
-		list.Add(new er<string, string>("procRateBonus", ToText("procRateBonus", procRateBonus, true)));
+		list.Add(new { name = "championDamageBonus", text = ToText("championDamageBonus", totalChampionDamageBonus, true) });
+		list.Add(new { name = "procCoefficient", text = ToText("procCoefficient", procCoefficient, true) });
+		list.Add(new { name = "procRateBonus", text = ToText("procRateBonus", procRateBonus, true) });
 		// cooldown is formatted as a percentage, so a value of 2 prints as 200 %.
-		list.Add(new er<string, string>("cooldown", ToText("cooldown", cooldown, true)));
-		list.Add(new er<string, string>("cooldownReduction", ToText("cooldownReduction", cooldownReduction, true)));
-		list.Add(new er<string, string>("cooldownSpeed", ToText("cooldownSpeed", cooldownSpeed, true)));
-		list.Add(new er<string, string>("battleXPBonus", ToText("battleXPBonus", battleXPBonus, true)));
-		list.Add(new er<string, string>("xpBonus", ToText("xpBonus", xpBonus, true)));
-		list.Add(new er<string, string>("reviveChance", ToText("reviveChance", reviveChance, true)));
-		list.Add(new er<string, string>("reviveHealth", ToText("reviveHealth", reviveHealth, true)));
-		list.Add(new er<string, string>("trampleCount", ToText("trampleCount", trampleCount, true)));
-		list.Add(new er<string, string>("headbuttCount", ToText("headbuttCount", headbuttCount, true)));
-		list.Add(new er<string, string>("itemEffectBonus", ToText("itemEffectBonus", itemEffectBonus, true)));
-		list.Add(new er<string, string>("itemMagnetRadius", ToText("itemMagnetRadius", itemMagnetRadius, true)));
-		list.Add(new er<string, string>("itemMagnetPower", ToText("itemMagnetPower", itemMagnetPower, true)));
+		list.Add(new { name = "cooldown", text = ToText("cooldown", cooldown, true) });
+		list.Add(new { name = "cooldownReduction", text = ToText("cooldownReduction", cooldownReduction, true) });
+		list.Add(new { name = "cooldownSpeed", text = ToText("cooldownSpeed", cooldownSpeed, true) });
+		list.Add(new { name = "battleXPBonus", text = ToText("battleXPBonus", battleXPBonus, true) });
+		list.Add(new { name = "xpBonus", text = ToText("xpBonus", xpBonus, true) });
+		list.Add(new { name = "reviveChance", text = ToText("reviveChance", reviveChance, true) });
+		list.Add(new { name = "reviveHealth", text = ToText("reviveHealth", reviveHealth, true) });
+		list.Add(new { name = "trampleCount", text = ToText("trampleCount", trampleCount, true) });
+		list.Add(new { name = "headbuttCount", text = ToText("headbuttCount", headbuttCount, true) });
+		list.Add(new { name = "itemEffectBonus", text = ToText("itemEffectBonus", itemEffectBonus, true) });
+		list.Add(new { name = "itemMagnetRadius", text = ToText("itemMagnetRadius", itemMagnetRadius, true) });
+		list.Add(new { name = "itemMagnetPower", text = ToText("itemMagnetPower", itemMagnetPower, true) });
 
 		// Walks the list in insertion order and drops empty entries, so zero-valued stats never
 		// appear. Every kept line ends with the separator.

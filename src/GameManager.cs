@@ -711,7 +711,7 @@ public class GameManager : Singleton<GameManager>
         });
         // The position in initialEquipments is the equipment slot: entry 0 goes to slot 0, and
         // each id is also added once to the inventory so the equipped item is owned.
-        var initEquip = instance.gameData.initialEquipments.Select((id, index) => new gd<int, int>(id, index));
+        var initEquip = instance.gameData.initialEquipments.Select((id, index) => new { id, index });
         foreach(var p in initEquip)
         {
             ItemManager.instance.itemInventory.AddItem(p.id, 1);
