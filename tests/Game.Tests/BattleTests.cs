@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 using static HostRun;
 
-/// <summary>Battle (job 5): a battle won from the start, and the damage rules it rests on.</summary>
+/// <summary>Battle: a battle won from the start, and the damage rules it rests on.</summary>
 public class BattleTests
 {
 	[Fact]

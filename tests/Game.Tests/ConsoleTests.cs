@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Developer mode (job 12): the developer console, the game's command manager and its
+/// <summary>Developer mode: the developer console, the game's command manager and its
 /// aliases, the variables view.</summary>
 public class ConsoleTests
 {

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using static HostRun;
 
-/// <summary>The enemies' skills (job 5): the golem boss's, as host/SceneEnemySkills.cs gives them.</summary>
+/// <summary>The enemies' skills: the golem boss's, as host/SceneEnemySkills.cs gives them.</summary>
 public class EnemySkillTests
 {
 	// The golem in its rage on the field: its behaviour's skill calls one bat, its timer brings up

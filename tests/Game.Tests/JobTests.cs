@@ -2,7 +2,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>One short run of the start for each job (shared/jobs.md), checked on what it prints.</summary>
+/// <summary>One short run of the start for each job, checked on what it prints.</summary>
 public class JobTests
 {
 	[Fact]

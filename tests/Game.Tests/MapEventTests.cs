@@ -7,7 +7,7 @@ using DarkTonic.MasterAudio;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The map (jobs 3, 4, 13, 14): walking, map events, wanderers and music from the start;
+/// <summary>The map: walking, map events, wanderers and music from the start;
 /// then the rules they rest on: branches with else, labels and common events, variable commands and
 /// conditions, page choice, events set moving, passability.</summary>
 public class MapEventTests

@@ -5,7 +5,7 @@ using Xunit;
 using static HostRun;
 
 /// <summary>
-/// Saves, options and achievements (jobs 9, 10, 15): one run of the start per job over two starts
+/// Saves, options and achievements: one run of the start per job over two starts
 /// sharing a save folder, then the save rules in-process on the scene the start builds.
 /// </summary>
 public class SaveOptionTests

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Skills in battle (job 6): a skill used from the start, and the rules it rests on.</summary>
+/// <summary>Skills in battle: a skill used from the start, and the rules it rests on.</summary>
 public class SkillTests
 {
 	[Fact]
