@@ -1,6 +1,6 @@
 // Stand-in for Unity's LayerMask (UnityEngine): a bit mask of layers, and the project's layer
 // table: Unity's built-in layers and the user layers named in the game's code, each at a fixed
-// index (the project settings themselves are not in the first commit).
+// index (the project settings themselves are not among the scripts).
 using System;
 
 namespace UnityEngine

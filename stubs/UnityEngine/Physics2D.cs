@@ -11,7 +11,7 @@
 // the same body do not meet. A body whose solid (non-trigger) collider would come to overlap a
 // solid collider that no body moves (a floor) stays where it was and loses its velocity, so that
 // it comes to rest on it; bodies are not otherwise pushed apart. Layers: the layer named "IgnoreAll"
-// meets nothing (what its name says; the project's collision matrix is not in the first commit);
+// meets nothing (what its name says; the project's collision matrix is not among the scripts);
 // all others meet each other.
 using System.Collections.Generic;
 
