@@ -10,9 +10,7 @@ public class BitInt {
 	public static bool Get(int bit, int index){
 		int bitindex = 1 << index;
 		
-		// The test is greater than zero, so a bit reads true only when the masked value is
-		// positive.
-		if((bit & bitindex) > 0){
+		if((bit & bitindex) != 0){
 			return true;
 		}
 		
@@ -25,7 +23,7 @@ public class BitInt {
 		for (int i = 0; i < length; i++) {
 			int bitindex = 1 << i;
 			
-			if((bit & bitindex) > 0){
+			if((bit & bitindex) != 0){
 				result[i] = true;
 			}else{
 				result[i] = false;
@@ -81,7 +79,7 @@ public class BitInt {
 		get{
 			int bitindex = 1 << index;
 			
-			if((value & bitindex) > 0){
+			if((value & bitindex) != 0){
 				return true;
 			}
 			

@@ -92,6 +92,9 @@ public class CoreRulesTests
 		Assert.Equal(new[] { true, false, true, false }, switches.Take(4));
 		Assert.DoesNotContain(true, switches.Skip(4));
 		Assert.DoesNotContain(true, variables.GetSelfSwitches(0, 6));
+		// The top switch is the sign bit and still reads as on.
+		variables.SetSelfSwitch(true, 31, 0, 1);
+		Assert.True(variables.GetSelfSwitches(0, 1)[31]);
 
 		variables.Erase();
 		Assert.DoesNotContain(true, variables.GetSelfSwitches(0, 1));
@@ -118,6 +121,8 @@ public class CoreRulesTests
 		// The top bit is the sign bit: setting it leaves the others alone.
 		Assert.Equal(int.MinValue | 1, BitInt.Set(1, 31, true));
 		Assert.Equal(1, BitInt.Set(int.MinValue | 1, 31, false));
+		Assert.True(new BitInt(int.MinValue)[31]);
+		Assert.True(BitInt.Get(int.MinValue, 31));
 	}
 
 	[Fact]
