@@ -46,7 +46,7 @@ public class BounceProjectile : MonoBehaviour {
 			return;
 		}
 
-		if (other.sharedMaterial == null || other.sharedMaterial.name != "Weapon") {
+		if (other.sharedMaterial == null || other.sharedMaterial.name != "Weapons") {
 			return;
 		}
 
