@@ -299,7 +299,7 @@ public class MovementsEvent {
 
 	//角度を指定して移動
 	private Vector3 Angle(MovementsObject movementsObject, bool first) {
-		movementsObject.toAngle = movementsObject.lookAngle + (!movementsObject.inverse ? angle : -angle);
+		movementsObject.toAngle = movementsObject.angle + (!movementsObject.inverse ? angle : -angle);
 		//回転するか回転しないか
 		if(rotation)
 			movementsObject.moveAnagle = RotationToAngle(movementsObject.moveAnagle, movementsObject.toAngle, rotationSpeed);

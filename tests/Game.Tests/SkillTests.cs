@@ -353,6 +353,20 @@ public class SkillTests
 		Assert.Single(enemy.effects);
 	}
 
+	[Fact]
+	public void AnAngleMovementReadEachFrameHoldsItsHeading()
+	{
+		Engine.Reset();
+		new GameObject("MovementsManager").AddComponent<MovementsManager>();
+		MovementsObject mover = new GameObject("Bolt").AddComponent<MovementsObject>();
+		mover.movements.list.Add(new MovementsEvent("Angle") { angle = 90, once = false });
+		mover.StartMovements();
+		for (int i = 0; i < 30; i++) Engine.Step();
+
+		Assert.Equal(90f, mover.moveAnagle, 3);
+		Assert.Equal(0f, mover.transform.position.x, 3);
+	}
+
 	static CharacterBehavior Character(string tag)
 	{
 		GameObject g = new GameObject(tag);
