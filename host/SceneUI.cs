@@ -193,6 +193,7 @@ static partial class Scene
 		itemSelect.controller = select.GetComponent<BasicMenuController>();
 		itemSelect.controller.canselBackMenu = false;
 		itemSelect.uiEquipment = equipment;
+		itemSelect.description = TextMesh("Description", select.transform);
 		equipment.itemSelect = itemSelect;
 		return equipment;
 	}

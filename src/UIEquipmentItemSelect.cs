@@ -12,6 +12,7 @@ public class UIEquipmentItemSelect : UIBasicItemMenu
     public string itemTag;
     public string itemType;
     public UIEquipment uiEquipment;
+    public UITextMesh description;
 	public BasicMenuController	controller;
 
     public bool sortItemID = false;     ///< ID順に並び替え
@@ -100,6 +101,7 @@ public class UIEquipmentItemSelect : UIBasicItemMenu
         {
             str += ("\n" + equipmentStateData.ToText(" "));      // 装備可能なら変化表示
         }
+        description.text = str;
     }
 
     // Update is called once per frame

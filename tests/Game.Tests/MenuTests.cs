@@ -61,6 +61,8 @@ public class MenuTests
 		Assert.Contains("damage 5-9, block 0.15", Line(screens[0], "stats:"));
 		// Weapon slot chosen: the picker lists the weapons held.
 		Assert.Contains("UIEquipment/UIEquipmentItemSelect: > sword \"Sword\" | flail \"Flail\"", screens[1]);
+		// The item under the cursor is described, with what it gives.
+		Assert.Contains("UIEquipmentItemSelect/Description: \"Sword.\\nDamage 3 - 5", screens[1]);
 		Assert.Equal("equipped: flail, buckler", Line(screens[2], "equipped:"));
 		Assert.Contains("damage 6-12", Line(screens[2], "stats:"));
 		Assert.Contains("sword \"Flail\" | buckler \"Buckler\"", Line(screens[2], "UIManager/UIEquipment/EquipmentItems"));
