@@ -116,13 +116,11 @@ public class EasePosition : MonoBehaviour
 
         if (ease.isEnded)
         {
+            isStarted = false;
             if (OnEndEase != null)
 			{
                 OnEndEase();
             }
-            // Cleared after the callback, so a handler that calls StartEase is immediately stopped
-            // again.
-            isStarted = false;
         }
     }
 }
